@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class InstantiationValuesManager : MonoBehaviour {
+
+    public bool resetOnDeath;
+    public int instantiationIndex;
+}

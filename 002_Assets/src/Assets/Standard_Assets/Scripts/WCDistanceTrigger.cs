@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WCDistanceTrigger : MonoBehaviour
+{
+    public Collider2D[] volumeTriggers;
+}

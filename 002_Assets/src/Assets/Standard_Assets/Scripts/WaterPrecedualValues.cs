@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class WaterPrecedualValues : MonoBehaviour
+{
+    public float height;
+    public float heightCorrection;
+}

@@ -1,0 +1,4 @@
+interface ReactToCinematic
+{
+	void OnStartCinematic();
+}

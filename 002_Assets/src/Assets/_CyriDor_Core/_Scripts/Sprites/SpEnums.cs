@@ -1,0 +1,13 @@
+public enum SpFlag
+{
+	None,
+	JustCreated,
+	MarkedForDestruction
+}
+
+public enum SpPadStyle
+{
+	Transparent,
+	Clamp,
+	Repeat
+}

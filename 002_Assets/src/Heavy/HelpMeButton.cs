@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HelpMeButton : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+}

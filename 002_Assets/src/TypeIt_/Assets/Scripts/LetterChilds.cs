@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LetterChilds : MonoBehaviour {
+    public Transform masterLetter;
+    public Transform triggerLetter;
+}
