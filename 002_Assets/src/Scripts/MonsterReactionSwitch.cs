@@ -23,6 +23,7 @@ public class MonsterReactionSwitch : MonoBehaviour
         Doom_BreakWall_Reaction,
         Doom_Ram_Reaction,
         Doom_Agro_Reaction,
+        Inkularity,
     }
 
     public MonsterReaction monsterReaction;

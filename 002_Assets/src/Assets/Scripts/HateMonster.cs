@@ -231,14 +231,14 @@ public class HateMonster : MonoBehaviour, EndFightMonsterInterface
 
     void CheckStateChange()
     {
-        RaycastHit2D mHit = Rays.CastRay(RayStartPosition, RayStartPosition + new Vector2(-thisTransform.localScale.x, 0), 2f, physicsMask);
+        RaycastHit2D mHit = Rays.CastRay(RayStartPosition, RayStartPosition + new Vector2(-thisTransform.localScale.x, 0), 2f, physicsMask, false);
 
         RaycastHit2D _newHit = mHit;
         if (mHit)
         {
             if (mHit.transform.tag == "wc_sonar" || mHit.transform.tag == "wc_asset_distance_trigger")
             {
-                mHit = Rays.GetSecondHit(RayStartPosition, RayStartPosition + new Vector2(-thisTransform.localScale.x, 0), 2f, physicsMask);
+                mHit = Rays.GetSecondHit(RayStartPosition, RayStartPosition + new Vector2(-thisTransform.localScale.x, 0), 2f, physicsMask, false);
                 _newHit = mHit;
             }
         }
@@ -851,7 +851,7 @@ public class HateMonster : MonoBehaviour, EndFightMonsterInterface
     bool JumpPossible(Vector2 hitPoint)
     {
         Vector2 newStart = hitPoint + new Vector2(-thisTransform.localScale.x, 0f);
-        bool jumpPossible = Rays.RayHit(newStart, newStart + Vector2.up, 1.2f, World.staticJustGround);
+        bool jumpPossible = Rays.RayHit(newStart, newStart + Vector2.up, 1.2f, World.staticJustGround, false);
         return jumpPossible;
     }
 

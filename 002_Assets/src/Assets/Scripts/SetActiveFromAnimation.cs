@@ -14,7 +14,7 @@ public class SetActiveFromAnimation : MonoBehaviour
 	public void ActivateGameObject()
 	{
 		gameObj.SetActive(true);
-		ColliderManager.EnableAll2DColliders(gameObjectTransform);
+		ColliderManager.EnableAll2DColliders(gameObjectTransform, true);
     }
 
     public void DeactivateGameObject()

@@ -25,6 +25,7 @@ public class Menu : MonoBehaviour {
     int mScrapBookFontSize = -1;
     float mStatScrollHeight = 1000.0f;
     public enum MenuType { MAIN_MENU, GAME_MENU };
+    public enum ChapterIndex { Prologue };
     public MenuType menuType;
     SubMenuType subMenuType;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System;
 using myClasses;
 using MyObjectManager;
-using WordCraft = myClasses.WordCraft;
 
 public partial class HeroController : MonoBehaviour
 {

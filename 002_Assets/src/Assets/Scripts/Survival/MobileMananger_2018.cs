@@ -627,7 +627,7 @@ public class MobileManager : MonoBehaviour
     {
         ResetWordscramblerIfActive();
         if (HeroController.heroIsUsingDisplay)
-            DisplayCamera.EnableCamera(false);
+            DisplayCamera.EnableCamera(false, 0, true);
         ExitSegmentSelector(false, false);
         DeactivateMainmenu();
 
@@ -1011,7 +1011,7 @@ public class MobileManager : MonoBehaviour
         ResetWordscramblerIfActive();
         ResetHintMenu();
         if (HeroController.heroIsUsingDisplay)
-            DisplayCamera.EnableCamera(false);
+            DisplayCamera.EnableCamera(false, 0, true);
         if (Menu.Instance)
         {
             ResetShareButton();

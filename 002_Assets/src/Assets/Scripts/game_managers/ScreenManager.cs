@@ -14,7 +14,7 @@ public class ScreenManager : MonoBehaviour {
 
 	private static ScreenManager mInstance = null;
 	private bool mFullScreen = true;
-	private Display mMainDisplay;
+	private UnityEngine.Display mMainDisplay;
 	private int mMonitorIndex;
 	
 	public static bool qualitiyFirstInitToLow = false;
@@ -66,17 +66,17 @@ public class ScreenManager : MonoBehaviour {
 
 	public int GetNumberOfDisplays()
 	{
-		return Display.displays.Length;
+		return UnityEngine.Display.displays.Length;
 	}
 
 	void DetermineResolutions()
 	{
-		if(mMonitorIndex >= Display.displays.Length || mMonitorIndex < 0)
+		if(mMonitorIndex >= UnityEngine.Display.displays.Length || mMonitorIndex < 0)
 		{
 			mMonitorIndex = 0;		
 		}
 
-		mMainDisplay = Display.displays [mMonitorIndex];
+		mMainDisplay = UnityEngine.Display.displays [mMonitorIndex];
 
 		Resolution[] allResolutions = Screen.resolutions;
 		mWantedWidth = mMainDisplay.systemWidth;
@@ -285,7 +285,7 @@ public class ScreenManager : MonoBehaviour {
 	public void ToogleDisplay()
 	{
 		int num = mMonitorIndex + 1;
-		if (num >= Display.displays.Length || num < 0)
+		if (num >= UnityEngine.Display.displays.Length || num < 0)
 		{
 			num = 0;	
 		}
@@ -300,10 +300,10 @@ public class ScreenManager : MonoBehaviour {
 
 	IEnumerator SwitchToDisplay(int _index)
 	{
-		if(_index < Display.displays.Length && _index >= 0)
+		if(_index < UnityEngine.Display.displays.Length && _index >= 0)
 		{
 			mMonitorIndex = _index;
-			mMainDisplay = Display.displays[mMonitorIndex];
+			mMainDisplay = UnityEngine.Display.displays[mMonitorIndex];
 			PlayerPrefs.SetInt ("UnitySelectMonitor", mMonitorIndex);
 			PlayerPrefs.Save ();
 			if (!DeveloperCfg.IsLinux ()) {
@@ -418,7 +418,7 @@ public class ScreenManager : MonoBehaviour {
 		mDisplayWidth = mWantedWidth;
 		mDisplayHeight = mWantedHeight;
 		yield return new WaitForEndOfFrame();
-		mMainDisplay = Display.displays[mMonitorIndex];
+		mMainDisplay = UnityEngine.Display.displays[mMonitorIndex];
 		yield return new WaitForEndOfFrame();
 		Screen.fullScreen = mFullScreen;
 		yield return new WaitForEndOfFrame();

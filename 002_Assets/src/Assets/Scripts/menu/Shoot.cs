@@ -165,7 +165,7 @@ public class Shoot : MonoBehaviour
     bool WhiteBubbleInFrontOfShoot()
     {
         RaycastHit2D[] hitCheck =
-                Rays.CastRayAll(shootBarrel.position, myHeroController.thisTransform.position, shootDistance + 3, targetLayerMask);
+                Rays.CastRayAll(shootBarrel.position, myHeroController.thisTransform.position, shootDistance + 3, targetLayerMask, false);
         bool sonarsanswerInTime = false;
         if (hitCheck != null)
         {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyClasses;
 using System.Collections;
 using System.Collections.Generic;
 using myClasses;
@@ -213,7 +212,7 @@ public class Display : MonoBehaviour
 				if (useMachine.machineActive && mDisplayIsWorking)
 				{
 					ActivateDisplay(true, "0-0");
-					base.gameObject.transform.parent.transform.GetComponent<UseMachine>().SetHighlightColors(true);
+					base.gameObject.transform.parent.transform.GetComponent<UseMachine>().SetHighlightColors(true, true);
 				}
 			}
 		}
@@ -227,7 +226,7 @@ public class Display : MonoBehaviour
 		}
 		ActivateDisplay(false, string.Empty);
 		StartCoroutine(CancelDisplayUse());
-		base.gameObject.transform.parent.transform.GetComponent<UseMachine>().SetHighlightColors(false);
+		base.gameObject.transform.parent.transform.GetComponent<UseMachine>().SetHighlightColors(false, true);
 	}
 
 	public void Deactivate()
@@ -252,7 +251,7 @@ public class Display : MonoBehaviour
 				if (!HeroController.heroIsUsingDisplay && HeroController.m_TouchButtonDown && !HeroController.scrambleIsPossible && !PlatformIndependant.RunsOnNintendoPlatform() && !World.myHeroController.stinging && !HeroController.heroDied && mDisplayIsWorking)
 				{
 					Debug.Log("Display activated");
-					MobileManager.Instance.AllowTouchControl(true);
+					MobileManager.Instance.AllowTouchControl(true, true);
 					ActivateDisplayUse(usingTimer);
 					return;
 				}
@@ -971,7 +970,7 @@ public class Display : MonoBehaviour
 			{
 				DisplayCamera.EnableCamera(false, Mathf.Clamp((int)useMachine.machineType, 0, 1), usingTimer);
 			}
-			MobileManager.Instance.AllowTouchControl(false);
+			MobileManager.Instance.AllowTouchControl(false, true);
 			mainCameraScript.ToggleBlurMainCamera(-1);
 			ResetSelection();
 			HeroController.heroIsUsingDisplay = false;

@@ -1323,7 +1323,7 @@ public class DoomMonster : MonoBehaviour, EndFightMonsterInterface
 	void CheckTriggerSide(MonsterReactionSwitch doomReaction)
 	{
 		if((doomReaction.triggerSide == MonsterReactionSwitch.TriggerSide.Right && DoomIsFacingRight()) || 
-		   (doomReaction.triggerSide == MonsterReactionSwitch.TriggerSide.Left && !DoomIsFacingRight()))
+		   (doomReaction.triggerSide == MonsterReactionSwitch.TriggerSide.left && !DoomIsFacingRight()))
 		{
 	  	   CheckReactionsAccordingToheroPosition();
 		}

@@ -1,6 +1,8 @@
 [System.Serializable]
 public partial class ColorCorrectionControl : UnityEngine.MonoBehaviour 
 {
+	public ColorCorrectionCurves colorCorrectionCurves;
+
 	public virtual void Start ()
 	{
 		colorCorrectionCurves = (ColorCorrectionCurves)GetComponent("ColorCorrectionCurves");

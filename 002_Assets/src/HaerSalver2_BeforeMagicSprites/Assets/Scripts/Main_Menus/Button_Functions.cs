@@ -481,7 +481,7 @@ public class Button_Functions : MonoBehaviour
 	{
 		ResetWordscramblerIfActive ();
 		if (HeroController.heroIsUsingDisplay) {
-			DisplayCamera.EnableCamera (false);
+			DisplayCamera.EnableCamera (false, 0, true);
 		}
 		Hint_Menu.Instance.ResetDeathCounter ();
 		ExitSegmentSelector (false, false);
@@ -804,7 +804,7 @@ public class Button_Functions : MonoBehaviour
 		ResetWordscramblerIfActive ();
 		ResetHintMenu ();
 		if (HeroController.heroIsUsingDisplay) {
-			DisplayCamera.EnableCamera (false);
+			DisplayCamera.EnableCamera (false, 0, true);
 		}
 		if(Menu.Instance)
 		{
