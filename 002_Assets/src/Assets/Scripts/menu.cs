@@ -760,6 +760,7 @@ public class Menu : MonoBehaviour {
         demoWSTutorialSegmentNumber = 4;
 
         StartCoroutine(myClasses.Wait.CallMethodAtEndFrame("SetTutorialSegmentNumber", gameObject));
+        InitMenu();
     }
 
     public void InitMenu()
