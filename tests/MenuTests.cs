@@ -1,0 +1,105 @@
+using System.Linq;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+// The start (scene 0, the menu scene as Start/ builds it) and the menu's jobs: start a game, settings, progress,
+// language and exit.
+public class MenuTests : GameTest
+{
+    static string Highlighted()
+    {
+        return HostGui.LastFrame.Where(r => r.Kind == "Label" && r.Color == Color.white && r.Text != " Commit")
+            .Select(r => r.Text).FirstOrDefault();
+    }
+
+    static void BootToMainMenu(bool firstStart)
+    {
+        MenuScene.Register();
+        Engine.LoadScene(0);
+        Engine.RunSeconds(10f);
+        MenuScene.Press(KeyCode.Return);
+        Engine.RunFrames(60);
+        if (!firstStart) return;
+        Assert.Contains(HostGui.LastFrame, r => r.Texture == "mBrightnessCompare[0]");
+        MenuScene.Press(KeyCode.Return);
+        Engine.RunFrames(60);
+    }
+
+    [Fact]
+    public void BootShowsLogosThenMainMenuAndMovesTheSelection()
+    {
+        MenuScene.Register();
+        Engine.LoadScene(0);
+        Engine.RunSeconds(10f);
+        Assert.Contains(HostGui.LastFrame, r => r.Text == "Press any key");
+        MenuScene.Press(KeyCode.Return);
+        Engine.RunFrames(60);
+        MenuScene.Press(KeyCode.Return);
+        Engine.RunFrames(60);
+        Assert.Equal("Start new game", Highlighted());
+        MenuScene.Press(KeyCode.DownArrow);
+        Assert.Equal("Settings", Highlighted());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void StartNewGameLoadsTheEmptySceneManager()
+    {
+        BootToMainMenu(true);
+        MenuScene.Press(KeyCode.Return);
+        Engine.RunSeconds(3f);
+        Assert.Equal(6, Engine.ActiveSceneIndex);
+        Assert.Equal(0, SaveGameWrapper.getInstance().GetInt("sequentiellProgression"));
+    }
+
+    [Fact]
+    public void VolumeSetInSettingsIsAppliedSavedAndReadBackByANewRun()
+    {
+        BootToMainMenu(true);
+        MenuScene.Press(KeyCode.DownArrow);
+        MenuScene.Press(KeyCode.Return);
+        for (int i = 0; i < 3; i++) MenuScene.Press(KeyCode.DownArrow);
+        HostInput.SetAxis(MyInput.horizontalAxe, -1f);
+        Engine.RunSeconds(2f);
+        HostInput.SetAxis(MyInput.horizontalAxe, 0f);
+        float volume = AudioListener.volume;
+        Assert.InRange(volume, 0.1f, 0.9f);
+        SaveGameWrapper.getInstance().SaveGameStorage();
+
+        NewRun(saveFolder);
+        AudioListener.volume = 1f;
+        BootToMainMenu(false);
+        Assert.Equal(volume, AudioListener.volume, 3);
+    }
+
+    [Fact]
+    public void SavedProgressIsReadBackByANewRun()
+    {
+        BootToMainMenu(true);
+        SaveGameWrapper.getInstance().SetInt("achievedSegments", 7);
+        SaveGameWrapper.getInstance().SaveGameStorage();
+
+        NewRun(saveFolder);
+        BootToMainMenu(false);
+        Assert.Equal(7, Menu.Instance.segmentsAchieved);
+    }
+
+    [Fact]
+    public void ExitQuitsTheGame()
+    {
+        BootToMainMenu(true);
+        MenuScene.Press(KeyCode.DownArrow);
+        MenuScene.Press(KeyCode.DownArrow);
+        MenuScene.Press(KeyCode.Return);
+        Assert.True(HostApp.QuitRequested);
+    }
+
+    [Fact]
+    public void TextFallsBackToEnglishAndAMissingKeyReadsNA()
+    {
+        HostApp.SetLanguage(SystemLanguage.German);
+        Assert.Equal("Settings", LanguageManager.TRANS("menu.settings"));
+        Assert.Equal("NA", LanguageManager.TRANS("menu.no_such_key"));
+    }
+}
