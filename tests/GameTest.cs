@@ -2,9 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityStandIn;
+using Xunit;
 
 // Each test starts as a new run of the game: the engine stand-in reset, the game's static state back to what a
 // fresh process has, and an empty save folder of its own (or the one a test hands on, for "a new run").
@@ -58,6 +60,27 @@ public abstract class GameTest : IDisposable
             }
         }
         return value;
+    }
+
+    // The menu item the menu draws highlighted (white).
+    protected static string Highlighted()
+    {
+        return HostGui.LastFrame.Where(r => r.Kind == "Label" && r.Color == Color.white && r.Text != " Commit")
+            .Select(r => r.Text).FirstOrDefault();
+    }
+
+    // Boots the start's menu scene through the logos to the main menu; a first start passes the brightness screen.
+    protected static void BootToMainMenu(bool firstStart)
+    {
+        MenuScene.Register();
+        Engine.LoadScene(0);
+        Engine.RunSeconds(10f);
+        MenuScene.Press(KeyCode.Return);
+        Engine.RunFrames(60);
+        if (!firstStart) return;
+        Assert.Contains(HostGui.LastFrame, r => r.Texture == "mBrightnessCompare[0]");
+        MenuScene.Press(KeyCode.Return);
+        Engine.RunFrames(60);
     }
 
     protected static GameObject Make(string name, params Type[] components)

@@ -7,25 +7,6 @@ using Xunit;
 // language and exit.
 public class MenuTests : GameTest
 {
-    static string Highlighted()
-    {
-        return HostGui.LastFrame.Where(r => r.Kind == "Label" && r.Color == Color.white && r.Text != " Commit")
-            .Select(r => r.Text).FirstOrDefault();
-    }
-
-    static void BootToMainMenu(bool firstStart)
-    {
-        MenuScene.Register();
-        Engine.LoadScene(0);
-        Engine.RunSeconds(10f);
-        MenuScene.Press(KeyCode.Return);
-        Engine.RunFrames(60);
-        if (!firstStart) return;
-        Assert.Contains(HostGui.LastFrame, r => r.Texture == "mBrightnessCompare[0]");
-        MenuScene.Press(KeyCode.Return);
-        Engine.RunFrames(60);
-    }
-
     [Fact]
     public void BootShowsLogosThenMainMenuAndMovesTheSelection()
     {
