@@ -49,6 +49,10 @@ public static class MenuScene
         menu.menuSegmentCuts.cutsCamera = menu.menuSegmentCuts.gameObject.AddComponent<Camera>();
         menu.menuSegmentCuts.cutsParent = new GameObject("cutsParent").transform;
         menu.creditsTranslationsPrefab = CreditsTranslations();
+        menu.mMiniGameView.cellTextures = new[] { (Texture2D)Asset(typeof(Texture2D), "mMiniGameView.cellTextures[0]"),
+            (Texture2D)Asset(typeof(Texture2D), "mMiniGameView.cellTextures[1]") };
+        menu.mMiniGameView.cellValues = new[] { 0, 1 };
+        menu.mMiniGameView.columns = 2;
         var mixer = menuObject.AddComponent<AudioMixerMenu>();
         mixer.masterVolume = 1f;
         mixer.menuAudio = new AudioClip[4];
@@ -56,6 +60,7 @@ public static class MenuScene
         for (int i = 0; i < 4; i++) mixer.menuAudio[i] = (AudioClip)Asset(typeof(AudioClip), "menuAudio[" + i + "]");
         new GameObject("MyInput", typeof(MyInput));
         BuildMobileHud();
+        menu.adTimeInterval = 600f;
         menuObject.SetActive(true);
         return menu;
     }
@@ -80,7 +85,7 @@ public static class MenuScene
     }
 
     // The mobile HUD (uGUI) that the menu and the game talk to through MobileManager.Instance and Hint_Menu.Instance.
-    static void BuildMobileHud()
+    public static MobileManager BuildMobileHud()
     {
         GameObject hud = new GameObject("MobileHud", typeof(RectTransform), typeof(Canvas));
         hud.SetActive(false);
@@ -88,16 +93,26 @@ public static class MenuScene
         hud.AddComponent<ChapterResultPanel>();
         hud.AddComponent<QuotePanelManager>();
         hud.AddComponent<Game_Stats_Manager>();
+        hud.AddComponent<QuotationManager>().qoutationsCount = 23;
         hud.AddComponent<Hint_Menu>().hintStatePanels = new GameObject[0];
         manager.dPadButtons = Child(hud, "DPad");
-        Child(manager.dPadButtons, "Up", typeof(Image));
-        Child(manager.dPadButtons, "Down", typeof(Image));
+        foreach (string arrow in new[] { "Up", "Down" })
+        {
+            GameObject arrowButton = Child(manager.dPadButtons, arrow, typeof(Image));
+            Child(arrowButton, "Arrow", typeof(Image));
+            Child(arrowButton, "TouchArea", typeof(Image));
+        }
         manager.fixedJoysticks = Child(hud, "FixedJoysticks");
         Child(manager.fixedJoysticks, "Joystick_Touchspace");
         manager.touchJoystick = Child(hud, "TouchJoystick", typeof(RectTransform));
         TouchJoystick joystick = manager.touchJoystick.AddComponent<TouchJoystick>();
         joystick.m_JoystickImageOrigin = Child(manager.touchJoystick, "Origin", typeof(Image)).GetComponent<Image>();
         joystick.m_JoystickImage = Child(manager.touchJoystick, "Stick", typeof(Image)).GetComponent<Image>();
+        joystick.m_JoyStickPic = joystick.m_JoystickImage.rectTransform;
+        manager.jumpButton = TouchButton(hud, "Jump");
+        manager.actionButton = TouchButton(hud, "Action");
+        manager.actionButton2 = TouchButton(hud, "Action2");
+        manager.hintImg = TouchButton(hud, "Hint");
         GameObject scramble = Child(hud, "Scramble");
         manager.scrambleButton = Child(scramble, "Button", typeof(Image)).GetComponent<Image>();
         Child(scramble, "TouchArea", typeof(Image));
@@ -110,9 +125,18 @@ public static class MenuScene
         Child(selector, "SegmentChapter", typeof(Text));
         Child(selector, "SegmentCounter", typeof(Text));
         Child(selector, "FoundQuotations", typeof(Text));
-        manager.soundOnSprite = (Sprite)Asset(typeof(Sprite), "soundOnSprite");
-        manager.soundOffSprite = (Sprite)Asset(typeof(Sprite), "soundOffSprite");
+        foreach (FieldInfo field in typeof(MobileManager).GetFields(BindingFlags.Instance | BindingFlags.Public))
+            if (field.FieldType == typeof(Sprite)) field.SetValue(manager, Asset(typeof(Sprite), field.Name));
         hud.SetActive(true);
+        return manager;
+    }
+
+    // A HUD touch button: its image, with the touch area beside it.
+    static Image TouchButton(GameObject hud, string name)
+    {
+        GameObject holder = Child(hud, name);
+        Child(holder, "TouchArea", typeof(Image));
+        return Child(holder, "Button", typeof(Image), typeof(Animator)).GetComponent<Image>();
     }
 
     static GameObject Child(GameObject parent, string name, params Type[] components)

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the Java bridge of Android builds and Handheld. There is no Android here: every
-// call does nothing and returns the default value.
+// call does nothing and returns the default value (but runOnUiThread, which runs the game's own runnable).
 using System;
 
 namespace UnityEngine
@@ -12,7 +12,11 @@ namespace UnityEngine
 
         public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
 
-        public void Call(string methodName, params object[] args) { }
+        // An activity's runOnUiThread runs the runnable (here at once): the one call whose work is the game's own code.
+        public void Call(string methodName, params object[] args)
+        {
+            if (methodName == "runOnUiThread" && args.Length == 1 && args[0] is AndroidJavaRunnable) ((AndroidJavaRunnable)args[0])();
+        }
         public ReturnType Call<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
         public void CallStatic(string methodName, params object[] args) { }
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }

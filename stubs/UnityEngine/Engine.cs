@@ -40,6 +40,8 @@ namespace UnityStandIn
             s_PendingDestroy.Clear();
             s_Invokes.Clear();
             s_RequestedScene = null;
+            s_SceneBuilders.Clear();
+            s_SceneNames.Clear();
             s_FixedAccumulator = 0f;
             ActiveSceneIndex = 0;
             Exceptions.Clear();

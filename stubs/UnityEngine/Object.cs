@@ -66,7 +66,7 @@ namespace UnityEngine
                 if (!go.activeInHierarchy) continue;
                 if (type.IsAssignableFrom(typeof(GameObject))) found.Add(go);
                 foreach (Component c in go.m_Components)
-                    if (type.IsInstanceOfType(c) && (!(c is Behaviour) || ((Behaviour)c).enabled)) found.Add(c);
+                    if (type.IsInstanceOfType(c)) found.Add(c);
             }
             return found.ToArray();
         }
@@ -94,7 +94,7 @@ namespace UnityEngine
             if (parent != null) t.SetParent(parent, false);
             if (position.HasValue) t.position = position.Value;
             if (rotation.HasValue) t.rotation = rotation.Value;
-            copy.m_Scene = Engine.ActiveSceneIndex;
+            foreach (Object o in map.Values) if (o is GameObject) ((GameObject)o).m_Scene = Engine.ActiveSceneIndex;
             Engine.Register(copy);
             copy.AwakeHierarchy();
             return original is Component ? map[original] : copy;
@@ -103,6 +103,7 @@ namespace UnityEngine
         static GameObject CopyHierarchy(GameObject source, Dictionary<Object, Object> map)
         {
             var copy = new GameObject(source.name, true);
+            copy.m_Scene = -1; // outside the scene (no Awake) until every field is copied
             map[source] = copy;
             copy.m_ActiveSelf = source.m_ActiveSelf;
             copy.tag = source.tag;

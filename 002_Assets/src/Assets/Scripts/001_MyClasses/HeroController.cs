@@ -3028,7 +3028,7 @@ public bool LetterHit()
                             letterConfigured = true;
                         }
 
-                        if (MyInput.LiftKeyPressed() || directLiftStarted || MyInput.m_TouchJoyStick.SwipeUpRecognized() || MobileManager.Instance.upArrow)
+                        if (MyInput.LiftKeyPressed() || directLiftStarted || (MyInput.m_TouchJoyStick != null && MyInput.m_TouchJoyStick.SwipeUpRecognized()) || MobileManager.Instance.upArrow)
                         {
                             if (liftLetter)
                             {
@@ -4176,7 +4176,7 @@ public bool LetterHit()
             ResetRotation();
 
             jumpHorizontalSpeed = 0f;
-            if (((MyInput.JumpKeyDown() || MyInput.m_TouchJoyStick.OnTouchUpClick(0) && ropeGrabbed) && (!pullLetter && !throwing)) || forceJump)
+            if (((MyInput.JumpKeyDown() || (MyInput.m_TouchJoyStick != null && MyInput.m_TouchJoyStick.OnTouchUpClick(0)) && ropeGrabbed) && (!pullLetter && !throwing)) || forceJump)
             {
                 // when grabbing rope break reset physic interaction
                 if (ropeGrabbed)
@@ -5893,6 +5893,7 @@ public bool LetterHit()
 	public static void ActivateScrambleDisplayUse()
 	{
         Debug.Log("Activate Scramble Display use (sets m_touchbutton to true)");
+        m_TouchButtonDown = true;
 	}
 
 	public void TouchScrambleButton(TouchButtonWorld _button)

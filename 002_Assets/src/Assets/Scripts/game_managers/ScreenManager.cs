@@ -64,6 +64,10 @@ public class ScreenManager : MonoBehaviour {
 		Debug.Log ("Setting Resolution: " + width + " x " + height);
 	}
 
+	void Start() {
+		SetGraphicQualitySettings ();
+	}
+
 	public int GetNumberOfDisplays()
 	{
 		return UnityEngine.Display.displays.Length;

@@ -29,12 +29,12 @@ public abstract class MiniGameBase : MonoBehaviour
 
     protected abstract void ChildUpdate();
 
-    // removes every letter of the scene
+    // removes every letter of the scene (out of the word craft for good: a letter re-adds itself until destroyed)
     protected void wipeAllLetters()
     {
         foreach (LetterChilds letter in FindObjectsOfType<LetterChilds>())
         {
-            WordCraft.segmentLetters.Remove(letter.triggerLetter);
+            letter.triggerLetter.GetComponent<Letter>().RemoveFromWCForEver();
             Destroy(letter.gameObject);
         }
     }

@@ -1,0 +1,708 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandIn;
+using Xunit;
+using Xunit.Abstractions;
+
+// Issue 9: word crafting, easter eggs, golden/white-bubble words, word scrambler, hints, quotes and prologue, found-words feed.
+public class WordTests : GameTest
+{
+    readonly ITestOutputHelper output;
+    public WordTests(ITestOutputHelper output) { this.output = output; }
+
+    void AssertClean()
+    {
+        foreach (var e in Engine.Exceptions) output.WriteLine(e.ToString());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    // ---------------------------------------------------------------- job 13: word crafting
+
+    [Fact]
+    public void Crafting_AllowedWordNextToItsAsset_ActivatesItAndSavesTheWord()
+    {
+        World world = Level(new[] { "open" }, DoorPrefab(), "open", 0f);
+        Engine.RunSeconds(3f);
+        GameObject door = world.spawnWcObjects[0];
+
+        Assert.True(door.GetComponent<Animator>().GetBool("activate"));
+        Assert.True(SaveGameWrapper.getInstance().GetDictionary("FoundWords").ContainsKey("open"));
+        AssertClean();
+    }
+
+    [Theory]
+    [InlineData("nope", 0f, false, true)]   // a word, but not the one the segment allows
+    [InlineData("open", -40f, false, true)] // the allowed word, out of its asset's sonar radius
+    [InlineData("opne", 0f, false, false)]  // no word at all
+    public void Crafting_OnlyTheAllowedWordInReachActivates_OnlyWordsAreSaved(string letters, float x, bool opens, bool saved)
+    {
+        World world = Level(new[] { "open" }, DoorPrefab(), letters, x);
+        Engine.RunSeconds(2f);
+
+        Assert.Equal(opens, world.spawnWcObjects[0].GetComponent<Animator>().GetBool("activate"));
+        Assert.Equal(saved, SaveGameWrapper.getInstance().GetDictionary("FoundWords").ContainsKey(letters));
+        AssertClean();
+    }
+
+    // ---------------------------------------------------------------- job 14: easter eggs
+
+    [Fact]
+    public void EasterEgg_WorldWord_SpawnsItsEffect_BreakingTheWordRemovesIt()
+    {
+        EasterEggPrefabs();
+        World world = Level(new string[0], null, "rose", 0f);
+        Engine.RunSeconds(2f);
+        GameObject rose = GameObject.Find("easter egg 10(Clone)");
+        Assert.NotNull(rose);
+        Assert.Equal(world.spawnObjects[2].GetComponent<LetterChilds>().masterLetter, rose.transform.parent); // grows from the "s"
+        Assert.False(rose.GetComponent<Animator>().GetBool("off"));
+
+        world.spawnObjects[3].GetComponent<LetterChilds>().masterLetter.position = new Vector3(20, 0.05f, 0); // the "e" is carried away
+        Engine.RunSeconds(1f);
+        Assert.True(rose.GetComponent<Animator>().GetBool("off"));
+        AssertClean();
+    }
+
+    [Fact]
+    public void EasterEgg_HeroReactionWord_BesideTheHero_PlaysHisReaction()
+    {
+        Level(new string[0], null, "nope", -4.5f);
+        Engine.RunFrames(2);
+        World.hero.transform.FindChild("hero_sprites").SendMessage("HeroAssembled"); // the end of the hero's assembling animation
+        Engine.RunSeconds(2f);
+
+        Animator hero = World.myHeroController.animator;
+        Assert.Equal(0, hero.GetInteger("easter_egg_reaction_index")); // NOPE
+        Assert.True(hero.GetBool("easter_egg_play_first_reaction"));
+        AssertClean();
+    }
+
+    // ---------------------------------------------------------------- job 15: golden-light and white-bubble words
+
+    [Fact]
+    public void GoldenAndWhiteBubbleWords_PlaceTheirSonarsAtTheWord()
+    {
+        World world = Level(new string[0], null, "hope    shield", 0f);
+        Engine.RunSeconds(2f);
+        Vector2 hope = WordCraft.WordCenter(WordCraft.horizontalWordCrafts.IndexOf("hope"));
+        Vector2 shield = WordCraft.WordCenter(WordCraft.horizontalWordCrafts.IndexOf("shield"));
+
+        Assert.True(WordCraft.GoldenLightIntersectsWithPoint(hope));      // Fear's test
+        Assert.False(WordCraft.GoldenLightIntersectsWithPoint(shield));
+        Assert.Single(WordCraft.whiteBubbleSonarColliders, c => c.enabled && c.OverlapPoint(shield)); // the turret's and the hero's cover
+        Assert.DoesNotContain(WordCraft.whiteBubbleSonarColliders, c => c.enabled && c.OverlapPoint(hope));
+        Assert.Equal("white_bubble_sonar", WordCraft.whiteBubbleSonarColliders.Single(c => c.enabled).tag);
+        AssertClean();
+    }
+
+    // ---------------------------------------------------------------- job 16: word scrambler
+
+    [Fact]
+    public void Scrambler_ReordersTheWordBesideTheHero_AndPassesItBackIntoTheWorld()
+    {
+        World world = Level(new[] { "open" }, DoorPrefab(), "opne", -5f);
+        ScramblerScene();
+        Menu.ScramblerTutorialDone(true); // as the menu does on loading a chapter past the scrambler tutorial
+        Engine.RunFrames(2);
+        World.hero.transform.FindChild("hero_sprites").SendMessage("HeroAssembled"); // the end of the hero's assembling animation
+        Engine.RunSeconds(2f);
+        Assert.Contains("opne", WordCraft.horizontalWordCrafts);
+        Assert.False(world.spawnWcObjects[0].GetComponent<Animator>().GetBool("activate"));
+
+        HeroController.ActivateScrambleDisplayUse(); // the HUD's scramble button
+        Engine.RunSeconds(1f);
+        Assert.True(HeroController.heroIsScrambling);
+
+        Camera screen = GameObject.FindWithTag("Ws_Camera").GetComponentInChildren<Camera>();
+        Vector2 from = screen.WorldToScreenPoint(GameObject.Find("Scramble_n(Clone)").transform.position);
+        Vector2 to = screen.WorldToScreenPoint(GameObject.Find("Scramble_e(Clone)").transform.position + Vector3.right * 1.5f);
+        Drag(from, to);                     // the "n" tile dragged behind the "e"
+        Press(KeyCode.Return);              // passes the word back
+        Engine.RunSeconds(1f);
+        foreach (LetterBehaviour letter in UnityEngine.Object.FindObjectsOfType<LetterBehaviour>())
+            letter.SendMessage("PutLetterInScramblerPosition"); // the event of the letters' pass_scramble animation
+        Engine.RunSeconds(2f);
+
+        Assert.False(HeroController.heroIsScrambling);
+        Assert.Contains("open", WordCraft.horizontalWordCrafts);
+        Assert.True(world.spawnWcObjects[0].GetComponent<Animator>().GetBool("activate"));
+        AssertClean();
+    }
+
+    [Fact]
+    public void Scrambler_PassedUnchanged_IsCancelled_LettersStay()
+    {
+        World world = Level(new[] { "open" }, DoorPrefab(), "opne", -5f);
+        ScramblerScene();
+        Menu.ScramblerTutorialDone(true);
+        Engine.RunFrames(2);
+        World.hero.transform.FindChild("hero_sprites").SendMessage("HeroAssembled");
+        Engine.RunSeconds(2f);
+        Vector3 n = world.spawnObjects[2].GetComponent<LetterChilds>().masterLetter.position;
+
+        HeroController.ActivateScrambleDisplayUse();
+        Engine.RunSeconds(1f);
+        Press(KeyCode.Return);
+        Engine.RunSeconds(2f);
+
+        Assert.False(HeroController.heroIsScrambling);
+        Assert.Null(GameObject.Find("Scramble_n(Clone)"));
+        Assert.Equal(n.x, world.spawnObjects[2].GetComponent<LetterChilds>().masterLetter.position.x, 1);
+        Assert.Contains("opne", WordCraft.horizontalWordCrafts);
+        AssertClean();
+    }
+
+    static void Drag(Vector2 from, Vector2 to)
+    {
+        HostInput.SetTouches(HostInput.MakeTouch(0, from, TouchPhase.Began));
+        Engine.RunFrames(1);
+        for (int i = 1; i <= 10; i++)
+        {
+            HostInput.SetTouches(HostInput.MakeTouch(0, Vector2.Lerp(from, to, i / 10f), TouchPhase.Moved));
+            Engine.RunFrames(1);
+        }
+        HostInput.SetTouches(HostInput.MakeTouch(0, to, TouchPhase.Ended));
+        Engine.RunFrames(1);
+        HostInput.SetTouches();
+        Engine.RunSeconds(0.5f);
+    }
+
+    // ---------------------------------------------------------------- job 17: hints
+
+    [Fact]
+    public void Hints_EnteringTheArea_FirstUseShowsRiddle_SecondHighlightsSolution()
+    {
+        Level(new string[0], null, "", 0f);
+        HintAreaAt(22, new Vector3(0, -1, 0), new Vector3(10, 10, 0));
+        HintSystem hints = HintSystem.Instance;
+        Engine.RunSeconds(1f);
+        Assert.False(hints.hintButton.interactable);
+
+        World.hero.transform.position = new Vector3(5, 0.05f, 0); // walks into the area
+        Engine.RunFrames(3);
+        Assert.True(hints.hintButton.interactable);
+
+        hints.hintButton.onClick.Invoke();
+        Engine.RunFrames(2);
+        Assert.Equal(" THE CRUSHER WILL NOT REST\nASK IT TO WAIT OR TO HALT", hints.wordsOfWisdom.text);
+
+        hints.hintButton.onClick.Invoke();
+        Engine.RunSeconds(1f);
+        Assert.Contains("<color=#0dff0dff> WAIT</color>", hints.wordsOfWisdom.text); // faded towards the glow colour
+        Assert.Contains("<color=#0dff0dff> HALT</color>", hints.wordsOfWisdom.text);
+        Assert.False(hints.hintButton.interactable);
+        AssertClean();
+    }
+
+    [Fact]
+    public void Hints_RiddleWithoutSolution_TurnsTheButtonOff()
+    {
+        Level(new string[0], null, "", 0f);
+        HintAreaAt(3, new Vector3(-10, -1, 0), new Vector3(0, 10, 0)); // the hero stands in it
+        HintSystem hints = HintSystem.Instance;
+        Engine.RunSeconds(1f);
+        Assert.True(hints.hintButton.interactable);
+
+        hints.hintButton.onClick.Invoke();
+        Engine.RunFrames(2);
+        Assert.Equal(" NOTHING TO CRAFT HERE\nJUST WALK ON", hints.wordsOfWisdom.text);
+        Assert.False(hints.hintButton.interactable);
+        AssertClean();
+    }
+
+    // ---------------------------------------------------------------- job 18: quotes and the prologue
+
+    [Fact]
+    public void Quotes_HeroEntersQuoteTrigger_QuoteShownSavedAndCounted()
+    {
+        QuotePrefabs();
+        GameObject instantiator = QuoteSpot(5, new Vector3(10, 0, 0));
+        Level(new string[0], null, "", 0f);
+        Text panelText = QuotePanel();
+        Engine.RunSeconds(1f);
+        Assert.Equal(23, QuotationManager.GetQuotationsCount());
+        Assert.Equal(0, QuotationManager.getNumberOfFoundQuotes());
+        Assert.Equal(1, instantiator.transform.childCount - 1); // the trigger was placed beside the text position
+
+        World.hero.transform.position = new Vector3(10, 0.05f, 0); // walks into the trigger
+        Engine.RunSeconds(8f);
+
+        Assert.Equal(1, SaveGameWrapper.getInstance().GetInt("quotes_5"));
+        Assert.Equal(1, QuotationManager.getNumberOfFoundQuotes());
+        Assert.Equal(1, QuotationManager.GetNumberOfQuotationsFoundForChapter(1)); // quote 5 is in chapter 1 (after the prologue's 4)
+        Assert.Equal("\"The only thing we have to fear is fear itself.\"\n- Franklin D. Roosevelt", panelText.text);
+        AssertClean();
+    }
+
+    [Fact]
+    public void Prologue_TextIsTypedOut()
+    {
+        GameObject machine = HostAssets.NewPrefab("oblivion machine");
+        machine.SetActive(false);
+        World world = Level(new string[0], null, "", 0f, HostAssets.NewPrefab("ruins"), machine);
+        GameObject prologue = new GameObject("prologue text", typeof(TextMesh), typeof(MeshRenderer));
+        prologue.SetActive(false);
+        Child(Child(prologue, "line", Vector3.zero), "sprite", Vector3.zero, typeof(SpriteRenderer));
+        QuoteTextManager_Prologue typer = prologue.AddComponent<QuoteTextManager_Prologue>();
+        typer.textWriteSpeed = 1f;
+        typer.whiteLineFadeInSeconds = 0.1f;
+        typer.allFadeOutTime = 100f;
+        typer.introGroupAnimator = Make("intro group", typeof(Animator)).GetComponent<Animator>();
+        typer.introGroupAnimator.enabled = false;
+        Engine.RunFrames(2);
+        prologue.SetActive(true);
+        TextMesh text = prologue.GetComponent<TextMesh>();
+
+        Engine.RunSeconds(1f);
+        Assert.StartsWith("In a wor", text.text);
+        Engine.RunSeconds(12f);
+        Assert.Equal("In a world ruled by words, one hero is made of letters.\nHe must craft the words that change his world.", text.text);
+        Assert.False(world.spawnObjects[1].activeSelf);
+
+        Press(KeyCode.Space); // skips on into the prologue
+        Assert.True(world.spawnObjects[1].activeSelf);
+        Assert.True(typer.introGroupAnimator.enabled);
+        AssertClean();
+    }
+
+    // ---------------------------------------------------------------- job 38: found-words feed
+
+    [Fact]
+    public void FoundWordsFeed_ShowNewWord_ShowsTheWordAndTheLabel()
+    {
+        Text[] feed;
+        Text label;
+        FoundWordsFeed(out feed, out label);
+        Engine.RunFrames(2);
+
+        WordsFoundManager.ShowNewWord("door");
+        Engine.RunFrames(1);
+        WordsFoundManager.ShowNewWord("open");
+        Engine.RunFrames(10);
+
+        Assert.Equal("New word found!", label.text);
+        Assert.Equal("DOOR", feed[0].text);
+        Assert.Equal("OPEN", feed[1].text);
+        Assert.True(feed[0].transform.position.y > feed[1].transform.position.y); // the older word moved up
+        AssertClean();
+    }
+
+    // ---------------------------------------------------------------- scene building
+
+    static GameObject Child(GameObject parent, string name, Vector3 localPosition, params Type[] components)
+    {
+        GameObject go = new GameObject(name, components);
+        go.transform.SetParent(parent.transform);
+        go.transform.localPosition = localPosition;
+        return go;
+    }
+
+    static Audio SilentAudio(GameObject go)
+    {
+        Audio audio = go.GetComponent<Audio>() ?? go.AddComponent<Audio>();
+        audio.audioSources = new[] { go.AddComponent<AudioSource>() };
+        audio.audioClips = new AudioClip[] { null, null, null };
+        audio.volumes = new[] { 1f, 1f, 1f };
+        return audio;
+    }
+
+    // the HUD's found-words feed: three feed lines and the "new word found" label
+    static void FoundWordsFeed(out Text[] feed, out Text label)
+    {
+        GameObject root = new GameObject("WordsFound");
+        root.SetActive(false);
+        SilentAudio(root);
+        WordsFoundManager manager = root.AddComponent<WordsFoundManager>();
+        manager.startPosition = Child(root, "start", new Vector3(-8, 4, 0)).transform;
+        manager.startPosition_FoundWords = Child(root, "start found", new Vector3(-8, 5, 0)).transform;
+        feed = new Text[3];
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject line = Child(root, "word " + i, Vector3.zero, typeof(Animator), typeof(Text));
+            WordsFound_Text text = line.AddComponent<WordsFound_Text>();
+            text.myText = line.GetComponent<Text>();
+            if (i < 3) feed[i] = text.myText;
+            else manager.mFoundWordLabel = line;
+        }
+        label = manager.mFoundWordLabel.GetComponent<Text>();
+        root.SetActive(true);
+    }
+
+    // the HUD's hint system: the words-of-wisdom text, its shadow and the hint button
+    static HintSystem HintScene()
+    {
+        GameObject root = new GameObject("HintSystem");
+        root.SetActive(false);
+        root.tag = "hint_system";
+        SilentAudio(root);
+        HintSystem hints = root.AddComponent<HintSystem>();
+        GameObject text = Child(root, "words of wisdom", Vector3.zero, typeof(RectTransform), typeof(Animator), typeof(Text));
+        GameObject shadow = Child(root, "shadow", Vector3.zero, typeof(RectTransform), typeof(Animator), typeof(Text));
+        GameObject button = Child(root, "hint button", Vector3.zero, typeof(RectTransform), typeof(Animator), typeof(Image), typeof(Button));
+        hints.wordsOfWisdom = text.GetComponent<Text>();
+        hints.wordsOfWisdomShadow = shadow.GetComponent<Text>();
+        hints.wordsOfWisdomTransform = text.transform;
+        hints.wordsOfWisdomShadowTransform = shadow.transform;
+        hints.wordsOfWisdomRectangle = text.GetComponent<RectTransform>();
+        hints.wordsOfWisdomShadowRectangle = shadow.GetComponent<RectTransform>();
+        hints.hintButton = button.GetComponent<Button>();
+        hints.hintButton.onClick.AddListener(hints.OnHintButtonClicked);
+        hints.glowColor = Color.green;
+        hints.fadeOutColor = Color.gray;
+        root.SetActive(true);
+        return hints;
+    }
+
+    static HintArea HintAreaAt(int id, Vector3 min, Vector3 max)
+    {
+        GameObject go = new GameObject("hint area " + id);
+        go.SetActive(false);
+        Intervall intervall = go.AddComponent<Intervall>();
+        intervall.min = Child(go, "min", min).transform;
+        intervall.max = Child(go, "max", max).transform;
+        HintArea area = go.AddComponent<HintArea>();
+        area.id = id;
+        area.intervall = intervall;
+        go.SetActive(true);
+        return area;
+    }
+
+    // A level started from the menu at its segment 1, which allows <allowed> for one word-craft asset placed at
+    // x = 6 and spawns the letters of <letters> side by side from x = <x> on the ground; the World spawns the
+    // hero at x = -6.
+    World Level(string[] allowed, GameObject wcPrefab, string letters, float x, params GameObject[] otherSpawns)
+    {
+        HostApp.SetPlatform(RuntimePlatform.Android); // the mobile port
+        Menu menu = MenuScene.Build();
+        Engine.RunFrames(3);
+        World world = LevelWorld();
+        WorldTriggers segment = world.worldTriggers[1].GetComponent<WorldTriggers>();
+        segment.allowedWords = new List<string>(allowed);
+        if (wcPrefab != null)
+        {
+            segment.spawnWcPrefabs = new[] { wcPrefab };
+            segment.spawnWcPositions = new[] { Child(segment.gameObject, "wc position", new Vector3(6, 0, 0)).transform };
+            segment.wcObjectsReset = new[] { true };
+        }
+        int[] slots = Enumerable.Range(0, letters.Length).Where(i => letters[i] != ' ').ToArray(); // a space leaves a gap
+        segment.spawnPrefabs = slots.Select(i => LetterPrefab(letters[i].ToString())).ToArray();
+        segment.spawnPositions = slots.Select(i => Child(segment.gameObject, "letter position " + i, new Vector3(x + i * 1.25f, 0.05f, 0)).transform).ToArray();
+        segment.objectsReset = slots.Select(i => true).ToArray();
+        segment.spawnPrefabs = otherSpawns.Concat(segment.spawnPrefabs).ToArray();
+        segment.spawnPositions = otherSpawns.Select(o => world.startPoint).Concat(segment.spawnPositions).ToArray();
+        segment.objectsReset = otherSpawns.Select(o => true).Concat(segment.objectsReset).ToArray();
+        Menu.startSegment = 1;      // chosen in the menu's segment selection
+        menu.ActivateMenu(false);   // the menu closes as the game starts
+        world.gameObject.SetActive(true);
+        return world;
+    }
+
+    // the HUD's play buttons, each under its own holder
+    static World LevelWorld()
+    {
+        Layers.Define(9, "ground");
+        Layers.Define(10, "letter");
+        Make("input", typeof(MyInput));
+        GameObject holder = Make("camera holder");
+        GameObject cam = Make("Main Camera", typeof(Camera), typeof(AudioListener), typeof(Fisheye_C), typeof(FastBloom_C), typeof(MotionBlur), typeof(VortexEffect), typeof(NoiseEffect), typeof(MainCamera));
+        cam.transform.SetParent(holder.transform);
+        cam.tag = "MainCamera";
+        cam.GetComponent<Camera>().orthographicSize = 10;
+        cam.GetComponent<MainCamera>().letterBehaviours = new List<LetterBehaviour>();
+        Make("hint camera", typeof(Camera)).tag = "gamePad_camera";
+        HintScene();
+        HintAreaAt(1, new Vector3(40, 0, 0), new Vector3(50, 10, 0));
+        GameObject paper = new GameObject("paper overlay");
+        paper.SetActive(false);
+        paper.tag = "paper_overlay";
+        paper.transform.SetParent(cam.transform);
+        Overlay overlay = paper.AddComponent<Overlay>();
+        overlay.myCamera = cam.GetComponent<Camera>();
+        overlay.effectSpriteRenderer = paper.AddComponent<SpriteRenderer>();
+        overlay.predefinedColors = new Color[4];
+        paper.SetActive(true);
+        GameObject music = Make("base music");
+        music.tag = "base_music";
+        Audio baseMusic = SilentAudio(music);
+        GameObject mixer = new GameObject("audio mixer");
+        mixer.SetActive(false);
+        AudioMixer audioMixer = mixer.AddComponent<AudioMixer>();
+        foreach (var f in typeof(AudioMixer).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+        {
+            if (f.FieldType == typeof(AudioClip[])) f.SetValue(audioMixer, new AudioClip[20]);
+            else if (f.FieldType == typeof(float[])) f.SetValue(audioMixer, Enumerable.Repeat(1f, 20).ToArray());
+        }
+        mixer.SetActive(true);
+        GameObject ground = Make("ground", typeof(BoxCollider2D));
+        ground.layer = 9;
+        ground.tag = "ground";
+        ground.transform.position = new Vector3(0, -0.5f, 0);
+        ground.GetComponent<BoxCollider2D>().size = new Vector2(200, 1);
+        HostAssets.Register("GoldenWords/Wordcraft_Sonar_Gold", SonarPrefab("Wordcraft_Sonar_Gold", "golden_sonar"));
+        HostAssets.Register("WhiteBubbleWords/Wordcraft_Sonar_White", SonarPrefab("Wordcraft_Sonar_White", "white_bubble_sonar"));
+        GameObject worldObject = new GameObject("World");
+        worldObject.SetActive(false);
+        worldObject.tag = "world";
+        for (int i = 0; i < 3; i++) worldObject.AddComponent<AudioSource>();
+        World world = worldObject.AddComponent<World>();
+        world.chapterIndex = 1;
+        world.groundLayer = 1 << 9;
+        world.justGround = 1 << 9;
+        world.wCGround = 1 << 9;
+        world.blackFiller = new Texture2D(4, 4);
+        world.baseMusicAudio = baseMusic;
+        world.heroPrefab = HeroPrefab();
+        world.startPoint = Child(worldObject, "start point", new Vector3(-6, 0.05f, 0)).transform;
+        world.spawnParent = Child(worldObject, "spawn parent", Vector3.zero).transform;
+        Child(worldObject, "WordCraft_Sonar_Collider", Vector3.zero, typeof(CircleCollider2D)).GetComponent<CircleCollider2D>().isTrigger = true;
+        GameObject bounds = Child(worldObject, "level boundaries", Vector3.zero, typeof(Intervall), typeof(LevelBoundaries));
+        bounds.GetComponent<Intervall>().min = Child(bounds, "min", new Vector3(-100, -50, 0)).transform;
+        bounds.GetComponent<Intervall>().max = Child(bounds, "max", new Vector3(100, 50, 0)).transform;
+        bounds.GetComponent<LevelBoundaries>().area = bounds.GetComponent<Intervall>();
+        worldObject.AddComponent<WordCraft>().wordcraftSonarPrefab = SonarPrefab("Wordcraft_Sonar", "wc_sonar");
+        world.worldTriggers = new[] { Segment(world, 0), Segment(world, 1) };
+        return world;
+    }
+
+    static GameObject Segment(World world, int number)
+    {
+        GameObject segmentObject = Child(world.gameObject, "segment " + number, Vector3.zero);
+        WorldTriggers segment = segmentObject.AddComponent<WorldTriggers>();
+        segment.triggerNumber = number;
+        segment.startPoint = world.startPoint;
+        segment.newStartPoint = world.startPoint;
+        segment.spawnParent = world.spawnParent;
+        segment.zoomPointA = segment.zoomPointB = world.startPoint;
+        segment.zoomA = segment.zoomB = segment.cameraStartZoom = 10;
+        segment.allowedWords = new List<string>();
+        segment.spawnPrefabs = new GameObject[0];
+        segment.spawnPositions = new Transform[0];
+        segment.objectsReset = new bool[0];
+        segment.spawnWcPrefabs = new GameObject[0];
+        segment.spawnWcPositions = new Transform[0];
+        segment.wcObjectsReset = new bool[0];
+        segment.objectsBeforeTriggerPrefabs = new GameObject[0];
+        segment.objectsBeforeTriggerPrefabsPositions = new Transform[0];
+        segment.wordsAlreadyCraftedinScene = new string[0];
+        return segmentObject;
+    }
+
+    static GameObject SonarPrefab(string name, string tag)
+    {
+        GameObject sonar = HostAssets.NewPrefab(name);
+        sonar.AddComponent<Sonar>();
+        sonar.AddComponent<Animator>();
+        SilentAudio(sonar);
+        GameObject light = new GameObject("light", typeof(CircleCollider2D));
+        light.tag = tag;
+        light.GetComponent<CircleCollider2D>().isTrigger = true;
+        light.GetComponent<CircleCollider2D>().radius = 4;
+        light.GetComponent<CircleCollider2D>().enabled = false; // lit when its word is crafted
+        light.transform.SetParent(sonar.transform);
+        return sonar;
+    }
+
+    // a letter prefab: the root (LetterChilds), the master letter with its body and the word-craft trigger beside it
+    static GameObject LetterPrefab(string letter)
+    {
+        GameObject root = HostAssets.NewPrefab("letter_" + letter);
+        root.tag = "letter_parent";
+        root.AddComponent<InstantiationValuesManager>();
+        LetterChilds childs = root.AddComponent<LetterChilds>();
+        GameObject master = new GameObject("01_master_" + letter);
+        master.transform.SetParent(root.transform);
+        master.layer = 10;
+        master.tag = "letter";
+        master.AddComponent<Rigidbody2D>().gravityScale = 3;
+        master.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 1.5f);
+        master.GetComponent<BoxCollider2D>().offset = new Vector2(0, 0.75f);
+        master.AddComponent<Animator>();
+        OriginalValues values = master.AddComponent<OriginalValues>();
+        values.letterGravityScale = 3;
+        master.AddComponent<LetterBehaviour>();
+        Child(master, "letter_sprite", Vector3.zero, typeof(SpriteRenderer));
+        GameObject trigger = new GameObject("02_letterTrigger");
+        trigger.transform.SetParent(root.transform);
+        trigger.AddComponent<BoxCollider2D>().isTrigger = true;
+        trigger.GetComponent<BoxCollider2D>().size = new Vector2(1.2f, 1.5f);
+        trigger.GetComponent<BoxCollider2D>().offset = new Vector2(0, 0.75f);
+        Letter l = trigger.AddComponent<Letter>();
+        l.thisLetter = letter;
+        l.addLetterToWc = true;
+        childs.masterLetter = master.transform;
+        childs.triggerLetter = trigger.transform;
+        return root;
+    }
+
+    // a door asset of type "simple": its animator's "activate" opens it
+    static GameObject DoorPrefab()
+    {
+        GameObject door = HostAssets.NewPrefab("door");
+        door.AddComponent<Animator>();
+        SilentAudio(door);
+        Assets asset = door.AddComponent<Assets>();
+        asset.assetType = "simple";
+        asset.myAnimator = door.GetComponent<Animator>();
+        asset.triggerObjects = new GameObject[0];
+        asset.activateTriggerObjectsJustOnce = new bool[0];
+        asset.childAssets = new Assets[0];
+        return door;
+    }
+
+    // the word scrambler's camera and screen (canvas, out-of-bounds arrows, full alert), the button prompts, and
+    // Resources/Prefabs/Scramble_Letters: one scramble tile per letter
+    static void ScramblerScene()
+    {
+        foreach (char c in "abcdefghijklmnopqrstuvwxyz")
+        {
+            GameObject tile = HostAssets.NewPrefab("Scramble_" + c);
+            tile.AddComponent<BoxCollider2D>();
+            tile.AddComponent<WsLetter>();
+            Child(tile, "sprite", Vector3.zero, typeof(SpriteRenderer), typeof(Animator));
+            HostAssets.Register("Prefabs/Scramble_Letters/Scramble_" + c, tile);
+        }
+        GameObject canvasRoot = Make("Ws_Canvas");
+        canvasRoot.tag = "Ws_Canvas";
+        GameObject canvas = Child(canvasRoot, "canvas", Vector3.zero);
+        NoInputImages(canvas.AddComponent<InputImageSwitcher>());
+        Child(canvas, "animated", Vector3.zero, typeof(Animator));
+        for (int i = 1; i < 6; i++) Child(canvas, "element " + i, Vector3.zero);
+        GameObject arrows = Child(canvasRoot, "out of bounds arrows", Vector3.zero);
+        for (int i = 0; i < 2; i++) Child(Child(arrows, "arrow " + i, Vector3.zero), "image", Vector3.zero, typeof(Animator));
+        Child(Child(canvasRoot, "full alert", Vector3.zero), "image", Vector3.zero, typeof(Animator));
+        GameObject wsCamera = Make("Ws_Camera", typeof(WordScramblerUI));
+        wsCamera.tag = "Ws_Camera";
+        wsCamera.GetComponent<WordScramblerUI>().adjustedElements = new RectTransform[0];
+        Child(wsCamera, "camera", Vector3.zero, typeof(Camera));
+        GameObject buttonX = Make("button x");
+        buttonX.tag = "button_x";
+        NoInputImages(Child(buttonX, "image", Vector3.zero, typeof(Animator)).AddComponent<InputImageSwitcher>());
+        foreach (string b in new[] { "a", "b" })
+        {
+            GameObject button = Make("instruction " + b);
+            button.tag = "button_instruction_" + b;
+            Child(button, "image", Vector3.zero, typeof(Animator));
+        }
+        GameObject scrambler = new GameObject("scramble camera");
+        scrambler.SetActive(false);
+        scrambler.AddComponent<Camera>();
+        SilentAudio(scrambler);
+        Child(scrambler, "white background", Vector3.zero, typeof(SpriteRenderer));
+        WordScrambler ws = scrambler.AddComponent<WordScrambler>();
+        ws.letterSpawnPointObject = Child(scrambler, "letter spawn", new Vector3(0, 4, 0));
+        ws.remainingLetterSpawnPointObject = Child(scrambler, "remaining spawn", new Vector3(0, 0, 0));
+        scrambler.SetActive(true);
+    }
+
+    static void NoInputImages(InputImageSwitcher switcher)
+    {
+        switcher.spriteRenderers = new SpriteRenderer[0];
+        switcher.canvasImages = new Image[0];
+        switcher.joyStickSprites = switcher.keyboardSprites = switcher.ps4Sprites = switcher.ps4JPSprites = new Sprite[0];
+        switcher.enabledJoystickObjects = switcher.enabledKeyboardObjects = switcher.enabledPS4Objects = new GameObject[0];
+    }
+
+    // Resources/EasterEggs/EasterEggPrefabs: the effects of the world's easter eggs, in WorldEasterEggs' index order
+    static void EasterEggPrefabs()
+    {
+        for (int i = 0; i < 26; i++)
+        {
+            GameObject egg = HostAssets.NewPrefab("easter egg " + i);
+            egg.AddComponent<Animator>();
+            HostAssets.Register("EasterEggs/EasterEggPrefabs/egg_" + i.ToString("00"), egg);
+        }
+    }
+
+    // the HUD's quote panel
+    static Text QuotePanel()
+    {
+        QuotePanelManager panel = UnityEngine.Object.FindObjectOfType<QuotePanelManager>();
+        panel.quotePanel = Child(panel.gameObject, "QuotePanel", Vector3.zero);
+        panel.quotePanel.SetActive(false);
+        panel.quoteText = Child(panel.quotePanel, "QuoteText", Vector3.zero, typeof(Text)).GetComponent<Text>();
+        panel.textWriteSpeed = 10f;
+        return panel.quoteText;
+    }
+
+    // Resources/Quotes: the trigger a QuoteInstantiator places and the quote text prefab
+    static void QuotePrefabs()
+    {
+        GameObject trigger = HostAssets.NewPrefab("Quote_Trigger");
+        trigger.AddComponent<BoxCollider2D>().isTrigger = true;
+        trigger.GetComponent<BoxCollider2D>().size = new Vector2(2, 4);
+        trigger.AddComponent<QuotationTrigger>();
+        Child(trigger, "feather", Vector3.zero, typeof(Animator));
+        HostAssets.Register("Quotes/Quote_Trigger", trigger);
+        GameObject quote = HostAssets.NewPrefab("Quote_Prefab");
+        quote.AddComponent<TextMesh>();
+        quote.AddComponent<MeshRenderer>();
+        quote.AddComponent<QuoteTextManager>().textWriteSpeed = 1f;
+        Child(Child(quote, "line", Vector3.zero), "sprite", Vector3.zero, typeof(SpriteRenderer));
+        HostAssets.Register("Quotes/Quote_Prefab", quote);
+    }
+
+    // a level's quotation manager and the spot where quote <index> lies
+    static GameObject QuoteSpot(int index, Vector3 position)
+    {
+        QuotationManager manager = Make("QuotationManager").AddComponent<QuotationManager>();
+        manager.qoutationsCount = 23;
+        QuotationManager.staticQoutationsCount = 23;
+        GameObject spot = new GameObject("quote " + index);
+        spot.SetActive(false);
+        spot.transform.position = position;
+        Child(spot, "text position", new Vector3(0, 3, 0));
+        QuoteInstantiator instantiator = spot.AddComponent<QuoteInstantiator>();
+        instantiator.quoteIndex = index;
+        instantiator.layerNames = new[] { "Default" };
+        spot.SetActive(true);
+        return spot;
+    }
+
+    // the hero prefab, which the World instantiates at its start point
+    static GameObject HeroPrefab()
+    {
+        GameObject hero = HostAssets.NewPrefab("hero");
+        hero.tag = "Player";
+        for (int i = 0; i < 3; i++) hero.AddComponent<AudioSource>();
+        hero.AddComponent<Rigidbody2D>();
+        var feet0 = hero.AddComponent<CircleCollider2D>(); feet0.radius = 0.3f; feet0.offset = new Vector2(0, 0.3f);
+        var feet1 = hero.AddComponent<CircleCollider2D>(); feet1.radius = 0.3f; feet1.offset = new Vector2(0, 0.3f);
+        var body = hero.AddComponent<BoxCollider2D>(); body.size = new Vector2(0.8f, 1.6f); body.offset = new Vector2(0, 1f);
+        HeroController hc = hero.AddComponent<HeroController>();
+        GameObject sprites = Child(hero, "hero_sprites", Vector3.zero, typeof(Animator), typeof(HeroEvents));
+        hc.heroSprites = sprites.transform;
+        hc.heroEvents = sprites.GetComponent<HeroEvents>();
+        hc.heroTop = Child(hero, "top", new Vector3(0, 2, 0)).transform;
+        hc.heroBottom = Child(hero, "bottom", Vector3.zero).transform;
+        hc.heroHead = Child(hero, "head", new Vector3(0, 1.7f, 0), typeof(CircleCollider2D)).transform;
+        hc.heroBody = Child(hero, "body", new Vector3(0, 1f, 0)).transform;
+        hc.headSprite = Child(sprites, "head sprite", new Vector3(0, 1.7f, 0)).transform;
+        hc.headRayOrigin = Child(hero, "head ray", new Vector3(0, 1.7f, 0)).transform;
+        hc.heroTorso = Child(hero, "torso", new Vector3(0, 1f, 0)).transform;
+        hc.feetPosition = Child(hero, "feet", Vector3.zero).transform;
+        hc.heroArm = Child(sprites, "arm", new Vector3(0, 1.2f, 0)).transform;
+        hc.armSprites = new[] { Child(sprites, "arm0", Vector3.zero, typeof(SpriteRenderer)).transform, Child(sprites, "arm1", Vector3.zero, typeof(SpriteRenderer)).transform, Child(sprites, "arm2", Vector3.zero, typeof(SpriteRenderer)).transform };
+        GameObject distance = Child(hero, "distance trigger", new Vector3(0, 1, 0), typeof(BoxCollider2D));
+        distance.GetComponent<BoxCollider2D>().isTrigger = true;
+        hc.distanceTrigger = distance.GetComponent<BoxCollider2D>();
+        hc.allGroundChecks = new[] { Child(hero, "ground0", Vector3.zero).transform, Child(hero, "ground1", Vector3.zero).transform, Child(hero, "ground2", Vector3.zero).transform };
+        hc.liftedLetterpositions = new[] { Child(hero, "lift0", new Vector3(0, 2.5f, 0)).transform, Child(hero, "lift1", new Vector3(0, 2.5f, 0)).transform };
+        GameObject buttonX = Child(hero, "button x", new Vector3(0, 2.5f, 0), typeof(Animator));
+        Child(buttonX, "sprite", Vector3.zero, typeof(SpriteRenderer));
+        hc.buttonXTransform = buttonX.transform;
+        hc.buttonXAnimator = buttonX.GetComponent<Animator>();
+        hc.footprintsLeft = Child(hero, "footprints left", Vector3.zero, typeof(ParticleSystem));
+        hc.footprintsRight = Child(hero, "footprints right", Vector3.zero, typeof(ParticleSystem));
+        hc.footprintsLeftPos = Child(hero, "footprints left pos", Vector3.zero).transform;
+        hc.footprintsRightPos = Child(hero, "footprints right pos", Vector3.zero).transform;
+        hc.environmentLayer = 1 << 9;
+        hc.letterLayer = 1 << 10;
+        hero.AddComponent<HeroEasterEggs>().myHeroController = hc;
+        hero.GetComponent<HeroEasterEggs>().justWordsPrefabs = new GameObject[0];
+        HostAssets.Register("Prefabs/Hero", hero);
+        return hero;
+    }
+}
