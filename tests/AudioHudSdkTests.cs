@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
+using static LevelScene;
 
 // Issue 13: audio (jobs.md 32), mobile HUD and pause (34), publisher SDK (35), achievements (36), mini-games (37).
 public class AudioHudSdkTests : GameTest
@@ -687,13 +688,6 @@ public class AudioHudSdkTests : GameTest
         return hud.mainMenu.transform.Find("MainMenuButtons/Sound").GetComponent<Button>();
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        var child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
-
     // a HUD button: its image, and beside it (under the same holder) the touch area that takes the touches
     static UnityEngine.UI.Image PlayButton(GameObject parent, string name)
     {
@@ -736,7 +730,7 @@ public class AudioHudSdkTests : GameTest
         mainCamera.AddComponent<MainCamera>();
         MakeMixer(1f);
         Add<MyInput>(Make("input"));
-        foreach (char letter in Alphabet) HostAssets.Register("Prefabs/Scramble_Letters/Scramble_" + letter, ScrambleLetterPrefab(letter.ToString()));
+        foreach (char letter in Alphabet) HostAssets.Register("Prefabs/Scramble_Letters/Scramble_" + letter, ScrambleLetterPrefab(letter.ToString(), Blank()));
         LevelWorld();
         Layers.Define(8, "ground");
         GameObject ground = Make("ground");
@@ -754,8 +748,7 @@ public class AudioHudSdkTests : GameTest
     // a level's World (tagged "world") with its word craft; the world's own segment loop is not what these jobs run
     static World LevelWorld()
     {
-        HostAssets.Register("GoldenWords/Wordcraft_Sonar_Gold", SonarPrefab("Wordcraft_Sonar_Gold"));
-        HostAssets.Register("WhiteBubbleWords/Wordcraft_Sonar_White", SonarPrefab("Wordcraft_Sonar_White"));
+        RegisterSonars();
         GameObject world = Make("World");
         world.SetActive(false);
         world.tag = "world";
@@ -821,49 +814,9 @@ public class AudioHudSdkTests : GameTest
         display.gamePadAnimator = Child(machineObject, "gamepad_display").AddComponent<Animator>();
         display.platePrefabs = new[] { HostAssets.NewPrefab("plate_allowed"), HostAssets.NewPrefab("plate_queue"), HostAssets.NewPrefab("plate_check") };
         foreach (GameObject plate in display.platePrefabs) plate.AddComponent<SpriteRenderer>().sprite = Blank();
-        display.mCommitCheckPrefab = ScrambleLetterPrefab("commit");
+        display.mCommitCheckPrefab = ScrambleLetterPrefab("commit", Blank());
         game.mUsemachine = machine;
         return root;
-    }
-
-    // the scramble letter a display shows: the letter (animator, sprite) over its plate holder
-    static GameObject ScrambleLetterPrefab(string letter)
-    {
-        GameObject root = HostAssets.NewPrefab("Scramble_" + letter);
-        root.AddComponent<WsLetter>();
-        GameObject animated = Child(root, "letter_animation");
-        animated.AddComponent<Animator>();
-        GameObject sprite = Child(animated, "letter_sprite");
-        sprite.AddComponent<SpriteRenderer>().sprite = Blank();
-        Child(sprite, "plate_holder");
-        return root;
-    }
-
-    static GameObject SonarPrefab(string name)
-    {
-        GameObject sonar = HostAssets.NewPrefab(name);
-        sonar.AddComponent<Animator>();
-        sonar.AddComponent<Sonar>();
-        Child(sonar, "sonar_collider").AddComponent<CircleCollider2D>().isTrigger = true;
-        return sonar;
-    }
-
-    // the camera that films a display: backgrounds, button hints (child 5) and the timer (child 7), by child index
-    static void DisplayCameraRig()
-    {
-        GameObject cam = Make("display_camera");
-        cam.SetActive(false);
-        cam.transform.position = new Vector3(500f, 500f, -10f);
-        for (int i = 0; i < 8; i++) Child(cam, "child_" + i);
-        cam.transform.GetChild(0).gameObject.AddComponent<SpriteRenderer>();
-        cam.transform.GetChild(1).gameObject.AddComponent<SpriteRenderer>();
-        GameObject timer = cam.transform.GetChild(7).gameObject;
-        Child(timer, "timer_animation").AddComponent<Animator>();
-        GameObject digits = Child(timer, "digits");
-        Child(digits, "digit_0"); Child(digits, "digit_1");
-        cam.AddComponent<Camera>().enabled = false;
-        cam.AddComponent<DisplayCamera>();
-        cam.SetActive(true);
     }
 
     // the word scrambler (its camera and canvas), which holds the scramble letters every display shows

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
+using static LevelScene;
 
 // Jobs 29 (the Fenrir boss fight and its word tubes) and 30 (cinematics and chapter end).
 public class FenrirCinematicTests : GameTest
@@ -114,47 +115,10 @@ public class FenrirCinematicTests : GameTest
         HostAssets.Register("Prefabs/Letters/letter_" + letter, root);
 
         // the display's letter plate (word-scrambler letter) and the sign's Georgia letter
-        GameObject scramble = HostAssets.NewPrefab("Scramble_" + letter);
-        scramble.AddComponent<WsLetter>();
-        Child(Child(Part<Animator>(scramble.transform, "letter_animation").gameObject, "letter_sprite", typeof(SpriteRenderer)).gameObject, "plate_holder");
-        HostAssets.Register("Prefabs/Scramble_Letters/Scramble_" + letter, scramble);
+        HostAssets.Register("Prefabs/Scramble_Letters/Scramble_" + letter, ScrambleLetterPrefab(letter.ToString()));
         Sprite georgia = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
         georgia.name = "letterset_Georgia_" + letter;
         HostAssets.Register("Sprites/letterset", georgia);
-    }
-
-    // The word scrambler's camera and canvas, which hold the display letters' prefabs.
-    static void WordScramblerRig()
-    {
-        Func<string, Transform, string, Transform> make = (name, parent, tag) =>
-        {
-            Transform t = new GameObject(name).transform;
-            if (parent != null) t.SetParent(parent, false);
-            if (tag != null) t.gameObject.tag = tag;
-            return t;
-        };
-        make("button_x_animation", make("button_x", null, "button_x"), null).gameObject.AddComponent<Animator>();
-        foreach (string tag in new[] { "button_instruction_a", "button_instruction_b" })
-            make("animation", make(tag, null, tag), null).gameObject.AddComponent<Animator>();
-        Transform canvasRoot = make("ws_canvas_root", null, "Ws_Canvas");
-        Transform canvas = make("ws_canvas", canvasRoot, null);
-        for (int i = 0; i < 6; i++) make("element_" + i, canvas, null);
-        canvas.GetChild(0).gameObject.AddComponent<Animator>();
-        Transform arrows = make("out_of_bounds_arrows", canvasRoot, null);
-        for (int i = 0; i < 2; i++) make("animation", make("arrow_" + i, arrows, null), null).gameObject.AddComponent<Animator>();
-        make("scrambler_full_alert", canvasRoot, null);
-        WordScramblerUI ui = make("ws_camera", null, "Ws_Camera").gameObject.AddComponent<WordScramblerUI>();
-        ui.adjustedElements = new RectTransform[0];
-        ui.positions2to1 = new Vector2[0];
-        ui.positions16to9 = new Vector2[0];
-        GameObject scrambler = new GameObject("word_scrambler", typeof(Camera), typeof(Touch_Wii), typeof(Audio));
-        scrambler.SetActive(false);
-        make("white_background", scrambler.transform, null).gameObject.AddComponent<SpriteRenderer>();
-        WordScrambler ws = scrambler.AddComponent<WordScrambler>();
-        ws.letterSpawnPointObject = make("letter_spawn", scrambler.transform, null).gameObject;
-        ws.remainingLetterSpawnPointObject = make("remaining_spawn", scrambler.transform, null).gameObject;
-        scrambler.GetComponent<Camera>().enabled = false;
-        scrambler.SetActive(true);
     }
 
     const int GroundLayer = 8;
@@ -163,14 +127,7 @@ public class FenrirCinematicTests : GameTest
     // the audio mixer, the input reader and the ground under the tubes.
     static void LevelWorld(params GameObject[] spawnObjects)
     {
-        foreach (string sonar in new[] { "GoldenWords/Wordcraft_Sonar_Gold", "WhiteBubbleWords/Wordcraft_Sonar_White" })
-        {
-            GameObject prefab = HostAssets.NewPrefab(sonar.Substring(sonar.IndexOf('/') + 1));
-            prefab.AddComponent<Animator>();
-            prefab.AddComponent<Sonar>();
-            Child(prefab, "sonar_collider", typeof(CircleCollider2D)).GetComponent<CircleCollider2D>().isTrigger = true;
-            HostAssets.Register(sonar, prefab);
-        }
+        RegisterSonars();
         LevelAudioMixer();
         Make("input", typeof(MyInput));
         Layers.Define(GroundLayer, "ground");

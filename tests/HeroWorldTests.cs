@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
+using static LevelScene;
 
 public class HeroWorldTests : GameTest
 {
@@ -509,6 +510,63 @@ public class HeroWorldTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
+    [Fact]
+    public void Camera_TheCameraTriggerHandsTheViewFromTheCinematicCameraToTheMainCamera()
+    {
+        Camera main = null, cinematic = null;
+        Transform rig = null, overlay = null;
+        StartGame(() =>
+        {
+            main = Camera.main;
+            rig = RigWithThePaperOverlayBesideTheHolder(main);
+            GameObject cinematicObject = Make("Cinematic Camera", typeof(Camera));
+            cinematicObject.transform.position = new Vector3(0f, 20f, -10f);
+            cinematic = cinematicObject.GetComponent<Camera>();
+            cinematic.orthographic = true;
+            cinematic.orthographicSize = 8f;
+            PaperOverlay(cinematicObject);
+            overlay = cinematicObject.transform.Find("paper overlay");
+            overlay.localPosition = new Vector3(2f, 1f, 10f);
+            GameObject zone = Make("Camera trigger", typeof(BoxCollider2D));
+            zone.transform.position = new Vector3(13f, 1f, 0f);
+            zone.GetComponent<BoxCollider2D>().isTrigger = true;
+            CameraTrigger trigger = zone.AddComponent<CameraTrigger>();
+            trigger.cinematicCamera = cinematic;
+            trigger.backgroundOverlay = overlay;
+        });
+        Assert.Null(rig.Find("paper_overlay"));
+        Assert.False(main.enabled);
+        Assert.True(cinematic.enabled);
+
+        Hold(KeyCode.RightArrow, 1f);
+        Engine.RunSeconds(0.5f);
+        HostInput.ReleaseAll();
+        Assert.True(main.enabled);
+        Assert.False(cinematic.enabled);
+        Assert.Equal(1f, main.depth);
+        Assert.Same(main, Camera.main);
+        Assert.Same(World.hero.transform, CameraFollow.hero);
+        Assert.Same(main.transform, BackgroundParallax.mainCamera);
+        Assert.Same(main.transform, overlay.parent);
+        Assert.Same(main, overlay.GetComponent<Overlay>().myCamera);
+        Engine.RunSeconds(1.2f);
+        Assert.False(overlay.GetComponent<Overlay>().lerpToCero);
+        Assert.Equal(0f, overlay.localPosition.x);
+        Assert.Equal(0f, overlay.localPosition.y);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    // The main camera's rig as CameraManager reads it: the camera under its holder, the paper overlay beside the holder.
+    static Transform RigWithThePaperOverlayBesideTheHolder(Camera main)
+    {
+        Transform rig = new GameObject("Camera rig").transform;
+        main.transform.parent.SetParent(rig, false);
+        GameObject paper = GameObject.FindGameObjectWithTag("paper_overlay");
+        paper.name = "paper_overlay";
+        paper.transform.SetParent(rig, false);
+        return rig;
+    }
+
     // ---------- the game scene: the menu kept from scene 0, then a chapter scene ----------
 
     const int GroundLayer = 9, LetterLayer = 10, HeroTriggerLayer = 12, IgnoreCollisionsLayer = 13;
@@ -824,12 +882,5 @@ public class HeroWorldTests : GameTest
     }
 
     static AudioClip Clip() { return (AudioClip)Activator.CreateInstance(typeof(AudioClip), true); }
-
-    static GameObject Child(GameObject parent, string name, params Type[] components)
-    {
-        var child = new GameObject(name, components);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
 }
 

@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
+using static LevelScene;
 
 // Level objects: letter dispensers, teleporters, levers, triggers, hazards and background (jobs 19-23 and 33).
 public class LevelObjectTests : GameTest
@@ -349,6 +350,177 @@ public class LevelObjectTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
+    [Fact]
+    public void ElevatorTriggerStartsTheElevatorUnderTheHero()
+    {
+        Level();
+        WorldWith();
+        HeroController hero = RealHero(0f);
+        GameObject zone = TriggerZone("elevator", 5f);
+        zone.layer = GroundLayer;
+        zone.AddComponent<Animator>();
+        zone.AddComponent<Elevator>();
+        Trigger trigger = zone.AddComponent<Trigger>();
+        trigger.triggerType = "elevator_down";
+        trigger.triggerObjects = new GameObject[0];
+        trigger.wordCraftLetters = new Letter[0];
+        Engine.RunFrames(2);
+
+        hero.transform.position = new Vector3(5f, 0f, 0f);
+        Engine.RunFrames(2);
+        Assert.True(zone.GetComponent<Animator>().GetBool("activate"));
+        Assert.True(hero.blockJump);                                                   // the hero rides it down
+        Assert.Equal(0, zone.layer);
+        Assert.False(trigger.triggerActive);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ControllTriggerBlocksTheHeroOrTheHead(bool justHead)
+    {
+        Level();
+        WorldWith();
+        GameObject zone = TriggerZone("controll_trigger", 5f);
+        zone.AddComponent<ControllTrigger>().blockMovement = true;
+        GameObject visitor;
+        if (justHead)
+        {
+            visitor = new GameObject("hero_head", typeof(Rigidbody2D), typeof(CircleCollider2D));
+            visitor.tag = "Player";
+            visitor.GetComponent<Rigidbody2D>().isKinematic = true;
+            visitor.AddComponent<JustHead>();
+            MobileHud();
+        }
+        else visitor = RealHero(0f).gameObject;
+        Engine.RunFrames(2);
+
+        visitor.transform.position = new Vector3(5f, 0f, 0f);
+        Engine.RunFrames(2);
+        Assert.True(justHead ? visitor.GetComponent<JustHead>().blockMovement : visitor.GetComponent<HeroController>().blockMovent);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void OehFusionGivesTheHeroItsFeetAndSetsItDownOnThem()
+    {
+        Level();
+        WorldWith();
+        HeroController hero = RealHero(0f);
+        HeroEvents events = hero.transform.Find("hero_sprites").gameObject.AddComponent<HeroEvents>();
+        GameObject feet = TriggerZone("oeh_feet", 5f);
+        feet.transform.position = new Vector3(5f, 0.5f, 0f);
+        new GameObject("foot_left", typeof(SpriteRenderer)).transform.parent = feet.transform;
+        new GameObject("foot_right", typeof(SpriteRenderer)).transform.parent = feet.transform;
+        feet.AddComponent<oehFusion>();
+        feet.layer = 12;
+        hero.heroHead.gameObject.layer = 11;
+        Physics2D.IgnoreLayerCollision(11, 12);                                        // the layer matrix: only the body takes the feet
+        Engine.RunFrames(2);
+
+        hero.transform.position = new Vector3(5f, 0f, 0f);
+        Engine.RunFrames(2);
+        Assert.True(hero.blockMovent);                                                 // the feet are fused on
+        Assert.True(World.headBodyAndFeet);
+        Assert.True(hero.animator.GetBool("hbf_fusion"));
+        Assert.True(hero.thisRigidBody.isKinematic);
+        events.heightAdjustmentIndex = 0.5f;                                           // its fusion animation lifts the hero
+        Engine.RunFrames(1);
+        Assert.Equal(0.25f, hero.transform.position.y, 3);
+        events.heightAdjustmentIndex = 1f;
+        Engine.RunFrames(1);
+        Assert.Equal(feet.transform.position, hero.transform.position);                // set down on the feet, free again
+        Assert.False(hero.thisRigidBody.isKinematic);
+        Engine.RunSeconds(0.2f);
+        Assert.True(feet == null);                                                     // the outside feet are gone
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void GoTriggerCraftsGoAndHandsTheHeadItsControls()
+    {
+        Level();
+        Ground(0f, 60f);
+        GameWorld();
+        HeroController hero = RealHero(-20f);
+        hero.thisRigidBody.isKinematic = false;
+        hero.thisRigidBody.gravityScale = 0f;
+        hero.thisRigidBody.velocity = new Vector2(3f, 0f);
+        Letter g = LetterAt("g", 4f).transform.parent.GetComponentInChildren<Letter>();
+        GameObject head = new GameObject("01_letter_o", typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(BoxCollider2D), typeof(Animator), typeof(SpriteRenderer));
+        head.tag = "Player";
+        head.GetComponent<Rigidbody2D>().gravityScale = 0f;
+        head.GetComponent<BoxCollider2D>().isTrigger = true;                          // its word-craft trigger
+        head.GetComponent<Animator>().enabled = false;
+        head.transform.position = new Vector3(0f, 0.5f, 0f);
+        new GameObject("head_sprite", typeof(SpriteRenderer)).transform.parent = head.transform;
+        new GameObject("head_light", typeof(Light)).transform.parent = head.transform;
+        JustHead justHead = head.AddComponent<JustHead>();
+        justHead.fallingOfDump = true;
+        MobileHud();
+        Letter o = head.AddComponent<Letter>();
+        o.thisLetter = "o";
+        o.masterTransform = head.transform;
+        GameObject zone = TriggerZone("go_trigger", 5f);
+        zone.AddComponent<Animator>();
+        Trigger trigger = zone.AddComponent<Trigger>();
+        trigger.triggerType = "go";
+        trigger.triggerObjects = new GameObject[0];
+        trigger.wordCraftLetters = new[] { g, null };                                  // the G waits for its O
+        Engine.RunSeconds(0.5f);
+
+        head.transform.position = new Vector3(5f, 0.5f, 0f);                           // the head rolls in
+        Engine.RunSeconds(0.2f);
+        Assert.Same(o, trigger.wordCraftLetters[1]);
+        Assert.True(g.animator.GetBool("activate") && o.animator.GetBool("activate"));  // "go" lights up, letter by letter
+        Assert.Equal(5, o.horizontalWCIndex);
+        Assert.True(hero.thisRigidBody.isKinematic);                                   // the hero is held
+        Assert.Equal(Vector2.zero, hero.thisRigidBody.velocity);
+        Assert.True(Menu.playingMusic);
+        Engine.RunSeconds(2.2f);
+        Assert.False(o.animator.enabled);                                              // then the head is the player's
+        Assert.False(justHead.fallingOfDump);
+        Assert.False(head.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled);
+        Assert.Equal(0f, head.transform.GetChild(1).GetComponent<Light>().intensity);
+        Assert.Equal(Color.white, head.GetComponent<SpriteRenderer>().color);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void BendTriggerHoldsTheBOnTheHingeThenBendsAndLightsTheBeam()
+    {
+        Level();
+        Ground(0f, 60f);
+        GameWorld();
+        RealHero(-20f);
+        Letter[] end = new[] { "e", "n", "d" }.Select((l, i) => LetterAt(l, 20f + 1.2f * i).transform.parent.GetComponentInChildren<Letter>()).ToArray();
+        GameObject beam = new GameObject("beam", typeof(BoxCollider2D));
+        beam.GetComponent<BoxCollider2D>().enabled = false;
+        new GameObject("letter_b_sprite", typeof(SpriteRenderer)).transform.parent = beam.transform;
+        beam.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
+        GameObject hinge = TriggerZone("bend_hinge", 10f);
+        hinge.AddComponent<Animator>();
+        Trigger trigger = hinge.AddComponent<Trigger>();
+        trigger.triggerType = "bend";
+        trigger.triggerObjects = new[] { beam };
+        trigger.wordCraftLetters = new[] { null, end[0], end[1], end[2] };           // "_end" waits for its B
+        Engine.RunSeconds(0.5f);
+
+        LetterBehaviour b = LetterAt("b", 10f);                                        // the B lands on the hinge
+        Engine.RunSeconds(0.5f);
+        Assert.Same(b.transform.parent.GetComponentInChildren<Letter>(), trigger.wordCraftLetters[0]);
+        Assert.True(b.GetComponent<Rigidbody2D>().isKinematic);
+        Assert.Equal(3f, b.GetComponent<BoxCollider2D>().size.x, 3);                  // widened to grab the hinge
+        Assert.All(trigger.wordCraftLetters, l => Assert.True(l.animator.GetBool("activate")));
+        Assert.False(trigger.triggerActive);
+        Engine.RunSeconds(1.5f);
+        Assert.True(hinge.GetComponent<Animator>().GetBool("activate"));               // it bends
+        Assert.True(beam.GetComponent<BoxCollider2D>().enabled);                       // and the beam shines
+        Assert.True(beam.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled);
+        Assert.Empty(Engine.Exceptions);
+    }
+
     // ---- job 23: hazards and set pieces ----
 
     [Fact]
@@ -512,6 +684,53 @@ public class LevelObjectTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
+    [Fact]
+    public void ShootMachineDrivesOffOnItsWordStopsAtItsMarkerAndFires()
+    {
+        Level();
+        WorldWith().SendMessage("GetLayerIndexs");                                      // the layer table World's Start makes
+        RealHero(-20f);
+        GameObject machine = new GameObject("shoot_machine", typeof(Animator), typeof(Rigidbody2D), typeof(BoxCollider2D));
+        machine.tag = "shoot_machine";
+        machine.GetComponent<Rigidbody2D>().isKinematic = true;
+        Assets asset = machine.AddComponent<Assets>();
+        asset.assetType = "shoot_machine";
+        asset.triggerObjects = new GameObject[0];
+        asset.activateTriggerObjectsJustOnce = new bool[0];
+        GameObject audio = new GameObject("machine_audio");
+        audio.transform.parent = machine.transform;
+        Audio sound = audio.AddComponent<Audio>();
+        sound.audioSources = new[] { audio.AddComponent<AudioSource>(), audio.AddComponent<AudioSource>() };
+        sound.audioClips = Enumerable.Range(0, 3).Select(i => AudioClip.Create("machine_" + i, 0, 1, 44100, false)).ToArray();
+        sound.volumes = new[] { 1f, 1f, 1f };
+        GameObject bullet = new GameObject("bullet", typeof(Rigidbody2D), typeof(BoxCollider2D));
+        bullet.transform.parent = machine.transform;
+        new GameObject("bullet_sprite", typeof(SpriteRenderer)).transform.parent = bullet.transform;
+        bullet.AddComponent<Bullet>().velocity = 10f;
+        machine.AddComponent<Munition>();
+        machine.AddComponent<ShootMachine>();
+        GameObject stop = TriggerZone("shoot_machine_stop", 4f);
+        var stopper = stop.AddComponent<ShootMachineConfigurator>();
+        stopper.smReactions = ShootMachineConfigurator.SootMachineReactions.StopMachine;
+        stopper.smPositionMarker = Point("stop_marker", 4.5f, 0f);
+        Engine.RunFrames(2);
+
+        asset.ActivateAsset(true, "move", null);                                        // WordCraft on "move"
+        Engine.RunSeconds(1f);
+        Assert.InRange(machine.transform.position.x, 0.5f, 1.5f);                        // speeding up, 2 a second per second
+        Assert.True(machine.GetComponent<Animator>().GetBool("move"));
+        Assert.True(sound.audioSources[0].isPlaying);
+        Engine.RunSeconds(1.5f);
+        Assert.Equal(4.5f, machine.transform.position.x, 3);                             // stopped on its marker
+        Assert.Equal(1f, machine.GetComponent<Animator>().GetFloat("move_blend_index"));
+        machine.SendMessage("Shoot");                                                    // its shooting animation's event
+        Engine.RunSeconds(0.7f);
+        Assert.True(bullet.activeSelf);
+        Assert.True(bullet.GetComponent<Bullet>().shoot);
+        Assert.True(bullet.transform.localPosition.y > 1f);                              // fired upwards
+        Assert.Empty(Engine.Exceptions);
+    }
+
     // ---- job 33: background and decoration ----
 
     [Fact]
@@ -657,8 +876,7 @@ public class LevelObjectTests : GameTest
     // The World of a level with its word craft running (the letters' checks wait for its first pass).
     static World GameWorld(params GameObject[] spawnObjects)
     {
-        HostAssets.Register("GoldenWords/Wordcraft_Sonar_Gold", SonarPrefab("Wordcraft_Sonar_Gold"));
-        HostAssets.Register("WhiteBubbleWords/Wordcraft_Sonar_White", SonarPrefab("Wordcraft_Sonar_White"));
+        RegisterSonars();
         GameObject go = new GameObject("World");
         go.SetActive(false);
         go.tag = "world";
@@ -681,17 +899,6 @@ public class LevelObjectTests : GameTest
         go.AddComponent<WordCraft>();
         go.SetActive(true);
         return world;
-    }
-
-    static GameObject SonarPrefab(string name)
-    {
-        GameObject sonar = HostAssets.NewPrefab(name);
-        sonar.AddComponent<Animator>();
-        sonar.AddComponent<Sonar>();
-        GameObject sonarCollider = new GameObject("sonar_collider", typeof(CircleCollider2D));
-        sonarCollider.GetComponent<CircleCollider2D>().isTrigger = true;
-        sonarCollider.transform.parent = sonar.transform;
-        return sonar;
     }
 
     // A letter as its prefab is built: the master letter (body, animator, behaviour) and its word-craft trigger.
@@ -723,19 +930,6 @@ public class LevelObjectTests : GameTest
     {
         GameObject spawn = UnityEngine.Object.Instantiate(LetterPrefab(letter), new Vector3(x, 0.8f, 0f), Quaternion.identity);
         return spawn.GetComponent<LetterChilds>().masterLetter.GetComponent<LetterBehaviour>();
-    }
-
-    // The scramble letter a display shows: letter (animator, word-scrambler letter) over its plate holder.
-    static GameObject ScrambleLetterPrefab(string letter)
-    {
-        GameObject root = HostAssets.NewPrefab("Scramble_" + letter);
-        root.AddComponent<WsLetter>();
-        Transform animated = new GameObject("letter_animation", typeof(Animator)).transform;
-        animated.parent = root.transform;
-        Transform sprite = new GameObject("letter_sprite", typeof(SpriteRenderer)).transform;
-        sprite.parent = animated;
-        new GameObject("plate_holder").transform.parent = sprite;
-        return root;
     }
 
     // A chapter scene with a letter dispenser: the machine (touch area, queue plates, sign, display), its
@@ -804,57 +998,6 @@ public class LevelObjectTests : GameTest
         GameWorld(machineObject, trigger);
         RealHero(-10f);
         return machine;
-    }
-
-    // The word scrambler's camera and canvas, whose scramble letters the display shows.
-    static void WordScramblerRig()
-    {
-        Func<string, Transform, string, Transform> make = (name, parent, tag) =>
-        {
-            Transform t = new GameObject(name).transform;
-            if (parent != null) t.parent = parent;
-            if (tag != null) t.gameObject.tag = tag;
-            return t;
-        };
-        Transform buttonX = make("button_x", null, "button_x");
-        make("button_x_animation", buttonX, null).gameObject.AddComponent<Animator>();
-        foreach (string tag in new[] { "button_instruction_a", "button_instruction_b" })
-            make("animation", make(tag, null, tag), null).gameObject.AddComponent<Animator>();
-        Transform canvasRoot = make("ws_canvas_root", null, "Ws_Canvas");
-        Transform canvas = make("ws_canvas", canvasRoot, null);
-        for (int i = 0; i < 6; i++) make("element_" + i, canvas, null);
-        canvas.GetChild(0).gameObject.AddComponent<Animator>();
-        Transform arrows = make("out_of_bounds_arrows", canvasRoot, null);
-        for (int i = 0; i < 2; i++) make("animation", make("arrow_" + i, arrows, null), null).gameObject.AddComponent<Animator>();
-        make("scrambler_full_alert", canvasRoot, null);
-        WordScramblerUI ui = make("ws_camera", null, "Ws_Camera").gameObject.AddComponent<WordScramblerUI>();
-        ui.adjustedElements = new RectTransform[0]; ui.positions2to1 = new Vector2[0]; ui.positions16to9 = new Vector2[0];
-        GameObject scrambler = new GameObject("word_scrambler", typeof(Camera), typeof(Touch_Wii), typeof(Audio));
-        scrambler.SetActive(false);
-        make("white_background", scrambler.transform, null).gameObject.AddComponent<SpriteRenderer>();
-        WordScrambler ws = scrambler.AddComponent<WordScrambler>();
-        ws.letterSpawnPointObject = make("letter_spawn", scrambler.transform, null).gameObject;
-        ws.remainingLetterSpawnPointObject = make("remaining_spawn", scrambler.transform, null).gameObject;
-        scrambler.GetComponent<Camera>().enabled = false;
-        scrambler.SetActive(true);
-    }
-
-    // The camera that films the dispenser's display: its backgrounds, button hints and timer, by child index.
-    static void DisplayCameraRig()
-    {
-        GameObject cam = new GameObject("display_camera");
-        cam.SetActive(false);
-        cam.transform.position = new Vector3(500f, 500f, -10f);
-        for (int i = 0; i < 8; i++) new GameObject("child_" + i).transform.parent = cam.transform;
-        cam.transform.GetChild(0).gameObject.AddComponent<SpriteRenderer>();
-        cam.transform.GetChild(1).gameObject.AddComponent<SpriteRenderer>();
-        Transform timer = cam.transform.GetChild(7);
-        new GameObject("timer_animation", typeof(Animator)).transform.parent = timer;
-        Transform digits = new GameObject("digits").transform; digits.parent = timer;
-        new GameObject("digit_0").transform.parent = digits; new GameObject("digit_1").transform.parent = digits;
-        cam.AddComponent<Camera>().enabled = false;
-        cam.AddComponent<DisplayCamera>();
-        cam.SetActive(true);
     }
 
     static Transform Point(string name, float x, float y)

@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
+using static LevelScene;
 
 // Issue 11: the monsters Fear, Hate, Lie, Doom and Propaganda (jobs.md 24-28), in a level started from the menu.
 public class MonsterTests : GameTest
@@ -47,7 +48,7 @@ public class MonsterTests : GameTest
     public void GoldenLightDrivesTheFearBack()
     {
         string word = "love";
-        Level(-10, word.Select(c => LetterPrefab(c.ToString())).ToArray(), word.Select((c, i) => new Vector3(4 + i * 1.1f, 0.05f, 0)).ToArray());
+        Level(-10, word.Select(c => LetterPrefab(c.ToString(), 1f)).ToArray(), word.Select((c, i) => new Vector3(4 + i * 1.1f, 0.05f, 0)).ToArray());
         Engine.RunSeconds(2f);
         Assert.True(WordCraft.GoldenLightIntersectsWithPoint(new Vector2(5.6f, 1)));   // the golden word's light is placed
         Fear fear = FearMonster(new Vector3(14, 1, 0));
@@ -503,7 +504,7 @@ public class MonsterTests : GameTest
     [InlineData("door", null)]
     public void LieTurnsACraftedWordIntoItsAntonym(string word, string antonym)
     {
-        GameObject[] letters = word.Select(c => LetterPrefab(c.ToString())).ToArray();
+        GameObject[] letters = word.Select(c => LetterPrefab(c.ToString(), 1f)).ToArray();
         Level(-10, letters, word.Select((c, i) => new Vector3(4 + i * 1.1f, 0.05f, 0)).ToArray(), "evilgodr");
         Engine.RunSeconds(2f);
         Assert.Contains(word, WordCraft.horizontalWordCrafts);             // the word is crafted
@@ -553,38 +554,6 @@ public class MonsterTests : GameTest
             .Select(c => c.triggerLetter.GetComponent<Letter>().thisLetter));
         Assert.Equal("love", spawned);
         Assert.Empty(Engine.Exceptions);
-    }
-
-    // a letter prefab (Resources "Prefabs/Letters/letter_<c>"): the root (LetterChilds), the master letter with its body
-    // and the word-craft trigger beside it
-    static GameObject LetterPrefab(string letter)
-    {
-        GameObject root = HostAssets.NewPrefab("letter_" + letter);
-        root.tag = "letter_parent";
-        root.AddComponent<InstantiationValuesManager>();
-        LetterChilds childs = root.AddComponent<LetterChilds>();
-        GameObject master = new GameObject("01_master_" + letter);
-        master.transform.SetParent(root.transform);
-        master.layer = 10;
-        master.tag = "letter";
-        master.AddComponent<Rigidbody2D>().gravityScale = 3;
-        master.AddComponent<BoxCollider2D>().size = new Vector2(1f, 1.5f);
-        master.GetComponent<BoxCollider2D>().offset = new Vector2(0, 0.75f);
-        master.AddComponent<Animator>();
-        master.AddComponent<OriginalValues>().letterGravityScale = 3;
-        master.AddComponent<LetterBehaviour>();
-        Child(master, "letter_sprite", Vector3.zero, typeof(SpriteRenderer));
-        GameObject trigger = new GameObject("02_letterTrigger");
-        trigger.transform.SetParent(root.transform);
-        trigger.AddComponent<BoxCollider2D>().isTrigger = true;
-        trigger.GetComponent<BoxCollider2D>().size = new Vector2(1f, 1.5f);
-        trigger.GetComponent<BoxCollider2D>().offset = new Vector2(0, 0.75f);
-        Letter l = trigger.AddComponent<Letter>();
-        l.thisLetter = letter;
-        l.addLetterToWc = true;
-        childs.masterLetter = master.transform;
-        childs.triggerLetter = trigger.transform;
-        return root;
     }
 
     // the Fear prefab: body (child 0: sprites with the animator and the animation events), its tail with sting, rope and zones
@@ -642,20 +611,12 @@ public class MonsterTests : GameTest
 
     // --- scene building: what the level scene and the hero prefab hold ---
 
-    static GameObject Child(GameObject parent, string name, Vector3 localPosition, params Type[] components)
-    {
-        GameObject go = new GameObject(name, components);
-        go.transform.SetParent(parent.transform);
-        go.transform.localPosition = localPosition;
-        return go;
-    }
-
     // A level started from the menu: the menu scene (kept on load) loads chapter 1's scene, which holds its input, its
     // mobile HUD and the World; the game starts at segment 1, whose spawns are given; the World spawns the hero at
     // x = heroX on the ground. The letter prefabs the menu loads are registered for <letterPrefabs>.
     static HeroController Level(float heroX, GameObject[] spawnPrefabs = null, Vector3[] spawnPositions = null, string letterPrefabs = "")
     {
-        foreach (char c in letterPrefabs.Distinct()) HostAssets.Register("Prefabs/Letters/letter_" + c, LetterPrefab(c.ToString()));
+        foreach (char c in letterPrefabs.Distinct()) HostAssets.Register("Prefabs/Letters/letter_" + c, LetterPrefab(c.ToString(), 1f));
         HostApp.SetPlatform(RuntimePlatform.Android);              // the mobile port
         Menu menu = MenuScene.Build();
         Engine.RunFrames(3);
@@ -729,159 +690,16 @@ public class MonsterTests : GameTest
 
     static World LevelWorld(float heroX)
     {
-        Layers.Define(9, "ground");
-        Layers.Define(10, "letter");
-        GameObject holder = Make("camera holder");
-        GameObject cam = Make("Main Camera", typeof(Camera), typeof(AudioListener), typeof(Fisheye_C), typeof(FastBloom_C), typeof(MotionBlur), typeof(VortexEffect), typeof(NoiseEffect), typeof(MainCamera));
-        cam.transform.SetParent(holder.transform);
-        cam.tag = "MainCamera";
-        cam.GetComponent<Camera>().orthographicSize = 10;
-        cam.GetComponent<MainCamera>().letterBehaviours = new List<LetterBehaviour>();
-        Make("hint camera", typeof(Camera)).tag = "gamePad_camera";
-        GameObject paper = new GameObject("paper overlay");
-        paper.SetActive(false);
-        paper.tag = "paper_overlay";
-        paper.transform.SetParent(cam.transform);
-        Overlay overlay = paper.AddComponent<Overlay>();
-        overlay.myCamera = cam.GetComponent<Camera>();
-        overlay.effectSpriteRenderer = paper.AddComponent<SpriteRenderer>();
-        overlay.predefinedColors = new Color[4];
-        paper.SetActive(true);
-        GameObject music = Make("base music");
-        music.tag = "base_music";
-        Audio baseMusic = SilentAudio(music);
-        GameObject mixer = new GameObject("audio mixer");
-        mixer.SetActive(false);
-        AudioMixer audioMixer = mixer.AddComponent<AudioMixer>();
-        foreach (var f in typeof(AudioMixer).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
-        {
-            if (f.FieldType == typeof(AudioClip[])) f.SetValue(audioMixer, new AudioClip[12]);
-            else if (f.FieldType == typeof(float[])) f.SetValue(audioMixer, Enumerable.Repeat(1f, 12).ToArray());
-        }
-        mixer.SetActive(true);
-        GameObject ground = Make("ground", typeof(BoxCollider2D));
-        ground.layer = 9;
-        ground.tag = "ground";
-        ground.transform.position = new Vector3(0, -0.5f, 0);
-        ground.GetComponent<BoxCollider2D>().size = new Vector2(200, 1);
-        HostAssets.Register("GoldenWords/Wordcraft_Sonar_Gold", SonarPrefab("Wordcraft_Sonar_Gold", "golden_sonar"));
-        HostAssets.Register("WhiteBubbleWords/Wordcraft_Sonar_White", SonarPrefab("Wordcraft_Sonar_White", "white_bubble_sonar"));
-        GameObject worldObject = new GameObject("World");
-        worldObject.SetActive(false);
-        worldObject.tag = "world";
-        for (int i = 0; i < 3; i++) worldObject.AddComponent<AudioSource>();
-        World world = worldObject.AddComponent<World>();
-        world.chapterIndex = 1;
-        world.groundLayer = 1 << 9;
-        world.justGround = 1 << 9;
-        world.wCGround = 1 << 9;
+        ChapterLayers();
+        PaperOverlay(ChapterCamera());
+        Audio baseMusic = BaseMusic();
+        ChapterMixer(12);
+        ChapterGround();
+        World world = ChapterWorld(baseMusic, HeroPrefab(4, 0.3f, 29), heroX, new Vector3(-1000, -1000, 0), new Vector3(1000, 1000, 0), true);
         world.lieCheckAssets = 1 << 0;                              // the letters' word-craft triggers, the monsters
-        world.blackFiller = new Texture2D(4, 4);
-        world.baseMusicAudio = baseMusic;
-        world.heroPrefab = HeroPrefab();
-        world.startPoint = Child(worldObject, "start point", new Vector3(heroX, 0.05f, 0)).transform;
-        world.spawnParent = Child(worldObject, "spawn parent", Vector3.zero).transform;
-        GameObject sonarCollider = Child(worldObject, "WordCraft_Sonar_Collider", Vector3.zero, typeof(CircleCollider2D));
-        sonarCollider.GetComponent<CircleCollider2D>().isTrigger = true;
-        sonarCollider.layer = 2;                                    // Ignore Raycast
-        GameObject bounds = Child(worldObject, "level boundaries", Vector3.zero, typeof(Intervall), typeof(LevelBoundaries));
-        bounds.GetComponent<Intervall>().min = Child(bounds, "min", new Vector3(-1000, -1000, 0)).transform;
-        bounds.GetComponent<Intervall>().max = Child(bounds, "max", new Vector3(1000, 1000, 0)).transform;
-        bounds.GetComponent<LevelBoundaries>().area = bounds.GetComponent<Intervall>();
-        worldObject.AddComponent<WordCraft>().wordcraftSonarPrefab = SonarPrefab("Wordcraft_Sonar", "wc_sonar");
-        worldObject.AddComponent<SpecialPrefabs>().specialPrefabs = new[] { LiePrefab() };
-        world.worldTriggers = new[] { Segment(world, 0), Segment(world, 1) };
+        world.transform.Find("WordCraft_Sonar_Collider").gameObject.layer = 2;    // Ignore Raycast
+        world.gameObject.AddComponent<SpecialPrefabs>().specialPrefabs = new[] { LiePrefab() };
         return world;
     }
 
-    static GameObject Segment(World world, int number)
-    {
-        GameObject segmentObject = Child(world.gameObject, "segment " + number, Vector3.zero);
-        WorldTriggers segment = segmentObject.AddComponent<WorldTriggers>();
-        segment.triggerNumber = number;
-        segment.startPoint = world.startPoint;
-        segment.newStartPoint = world.startPoint;
-        segment.spawnParent = world.spawnParent;
-        segment.zoomPointA = segment.zoomPointB = world.startPoint;
-        segment.zoomA = segment.zoomB = segment.cameraStartZoom = 10;
-        segment.allowedWords = new List<string>();
-        segment.spawnPrefabs = new GameObject[0];
-        segment.spawnPositions = new Transform[0];
-        segment.objectsReset = new bool[0];
-        segment.spawnWcPrefabs = new GameObject[0];
-        segment.spawnWcPositions = new Transform[0];
-        segment.wcObjectsReset = new bool[0];
-        segment.objectsBeforeTriggerPrefabs = new GameObject[0];
-        segment.objectsBeforeTriggerPrefabsPositions = new Transform[0];
-        segment.wordsAlreadyCraftedinScene = new string[0];
-        return segmentObject;
-    }
-
-    static Audio SilentAudio(GameObject go)
-    {
-        Audio audio = go.GetComponent<Audio>() ?? go.AddComponent<Audio>();
-        audio.audioSources = new[] { go.AddComponent<AudioSource>() };
-        audio.audioClips = new AudioClip[] { null, null, null };
-        audio.volumes = new[] { 1f, 1f, 1f };
-        return audio;
-    }
-
-    static GameObject SonarPrefab(string name, string tag)
-    {
-        GameObject sonar = HostAssets.NewPrefab(name);
-        sonar.AddComponent<Sonar>();
-        sonar.AddComponent<Animator>();
-        SilentAudio(sonar);
-        GameObject light = new GameObject("light", typeof(CircleCollider2D));
-        light.tag = tag;
-        light.GetComponent<CircleCollider2D>().isTrigger = true;
-        light.GetComponent<CircleCollider2D>().radius = 4;
-        light.transform.SetParent(sonar.transform);
-        return sonar;
-    }
-
-    // the hero prefab, which the World instantiates at its start point
-    static GameObject HeroPrefab()
-    {
-        GameObject hero = HostAssets.NewPrefab("hero");
-        hero.tag = "Player";
-        hero.AddComponent<Rigidbody2D>();
-        for (int i = 0; i < 4; i++) hero.AddComponent<AudioSource>();
-        var feet0 = hero.AddComponent<CircleCollider2D>(); feet0.radius = 0.3f; feet0.offset = new Vector2(0, 0.3f);
-        var feet1 = hero.AddComponent<CircleCollider2D>(); feet1.radius = 0.3f; feet1.offset = new Vector2(0, 0.3f);
-        var body = hero.AddComponent<BoxCollider2D>(); body.size = new Vector2(0.8f, 1.6f); body.offset = new Vector2(0, 1f);
-        HeroController hc = hero.AddComponent<HeroController>();
-        GameObject sprites = Child(hero, "hero_sprites", Vector3.zero, typeof(Animator), typeof(HeroEvents));
-        hc.heroSprites = sprites.transform;
-        hc.heroEvents = sprites.GetComponent<HeroEvents>();
-        hc.heroTop = Child(hero, "top", new Vector3(0, 2, 0)).transform;
-        hc.heroBottom = Child(hero, "bottom", Vector3.zero).transform;
-        hc.heroHead = Child(hero, "head", new Vector3(0, 1.7f, 0), typeof(CircleCollider2D)).transform;
-        hc.heroBody = Child(hero, "body", new Vector3(0, 1f, 0)).transform;
-        hc.headSprite = Child(sprites, "head sprite", new Vector3(0, 1.7f, 0)).transform;
-        hc.headRayOrigin = Child(hero, "head ray", new Vector3(0, 1.7f, 0)).transform;
-        hc.heroTorso = Child(hero, "torso", new Vector3(0, 1f, 0)).transform;
-        hc.feetPosition = Child(hero, "feet", Vector3.zero).transform;
-        hc.heroArm = Child(sprites, "arm", new Vector3(0, 1.2f, 0)).transform;
-        hc.armSprites = new[] { Child(sprites, "arm0", Vector3.zero, typeof(SpriteRenderer)).transform, Child(sprites, "arm1", Vector3.zero, typeof(SpriteRenderer)).transform, Child(sprites, "arm2", Vector3.zero, typeof(SpriteRenderer)).transform };
-        GameObject distance = Child(hero, "distance trigger", new Vector3(0, 1, 0), typeof(BoxCollider2D));
-        distance.layer = 29;
-        distance.GetComponent<BoxCollider2D>().isTrigger = true;
-        hc.distanceTrigger = distance.GetComponent<BoxCollider2D>();
-        hc.allGroundChecks = new[] { Child(hero, "ground0", new Vector3(0, 0.3f, 0)).transform, Child(hero, "ground1", new Vector3(0, 0.3f, 0)).transform, Child(hero, "ground2", new Vector3(0, 0.3f, 0)).transform };
-        hc.liftedLetterpositions = new[] { Child(hero, "lift0", new Vector3(0, 2.5f, 0)).transform, Child(hero, "lift1", new Vector3(0, 2.5f, 0)).transform };
-        GameObject buttonX = Child(hero, "button x", new Vector3(0, 2.5f, 0), typeof(Animator));
-        Child(buttonX, "sprite", Vector3.zero, typeof(SpriteRenderer));
-        hc.buttonXTransform = buttonX.transform;
-        hc.buttonXAnimator = buttonX.GetComponent<Animator>();
-        hc.footprintsLeft = Child(hero, "footprints left", Vector3.zero, typeof(ParticleSystem));
-        hc.footprintsRight = Child(hero, "footprints right", Vector3.zero, typeof(ParticleSystem));
-        hc.footprintsLeftPos = Child(hero, "footprints left pos", Vector3.zero).transform;
-        hc.footprintsRightPos = Child(hero, "footprints right pos", Vector3.zero).transform;
-        hc.environmentLayer = 1 << 9;
-        hc.letterLayer = 1 << 10;
-        hero.AddComponent<HeroEasterEggs>().myHeroController = hc;
-        hero.GetComponent<HeroEasterEggs>().justWordsPrefabs = new GameObject[0];
-        return hero;
-    }
 }

@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
 using Xunit.Abstractions;
+using static LevelScene;
 
 // Issue 9: word crafting, easter eggs, golden/white-bubble words, word scrambler, hints, quotes and prologue, found-words feed.
 public class WordTests : GameTest
@@ -155,6 +156,82 @@ public class WordTests : GameTest
         AssertClean();
     }
 
+    [Fact]
+    public void Scrambler_ALetterDraggedOutOfTheWord_GoesBackBesideIt_InALevelNoneIsDeleted()
+    {
+        World world = Level(new[] { "open" }, DoorPrefab(), "opens", -5f);
+        ScramblerScene();
+        Menu.ScramblerTutorialDone(true);
+        Engine.RunFrames(2);
+        World.hero.transform.FindChild("hero_sprites").SendMessage("HeroAssembled");
+        Engine.RunSeconds(2f);
+        Assert.Contains("opens", WordCraft.horizontalWordCrafts);
+        LetterBehaviour s = world.spawnObjects[4].GetComponent<LetterChilds>().masterLetter.GetComponent<LetterBehaviour>();
+
+        HeroController.ActivateScrambleDisplayUse();
+        Engine.RunSeconds(1f);
+        Camera screen = GameObject.FindWithTag("Ws_Camera").GetComponentInChildren<Camera>();
+        Vector3 tile = GameObject.Find("Scramble_s(Clone)").transform.position;
+        Drag(screen.WorldToScreenPoint(tile), screen.WorldToScreenPoint(tile + Vector3.down * 4f)); // down into the row below the word
+        Press(KeyCode.Return);
+        Engine.RunSeconds(1f);
+        foreach (LetterBehaviour letter in UnityEngine.Object.FindObjectsOfType<LetterBehaviour>())
+            letter.SendMessage("PutLetterInScramblerPosition");
+        Engine.RunSeconds(2f);
+
+        Assert.Contains("open", WordCraft.horizontalWordCrafts);
+        Assert.DoesNotContain("opens", WordCraft.horizontalWordCrafts);
+        Assert.True(world.spawnWcObjects[0].GetComponent<Animator>().GetBool("activate"));
+        Assert.False(s.letterDestroyed);
+        Assert.True(s.transform.position.x > world.spawnObjects[3].GetComponent<LetterChilds>().masterLetter.position.x + 2f); // set aside right of the word
+        AssertClean();
+    }
+
+    [Fact]
+    public void Scrambler_ConfirmingTheTutorialPanel_SetsTheTutorialFlag()
+    {
+        Level(new string[0], null, "", 0f);
+        MobileManager hud = MobileManager.Instance;
+        hud.gameObject.AddComponent<Animator>(); // the HUD's animator and its tutorial panel's two screens
+        hud.firstWsTutorialText = Make("first tutorial text");
+        hud.secondWsTutorialText = Make("second tutorial text");
+        hud.secondWsTutorialText.SetActive(false);
+        BoxCollider2D focusTrigger = Make("Trigger_5_ChangeCameraFocusToHero_ActivateLater", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>();
+        focusTrigger.enabled = false;
+        Engine.RunSeconds(1f);
+
+        hud.ConfirmWSTutorial(); // the tutorial panel's OK button: first screen
+        Assert.True(hud.secondWsTutorialText.activeSelf);
+        Assert.False(Menu.wordScramblerTutButtonTextShownDone);
+        hud.ConfirmWSTutorial(); // second screen
+        Assert.True(Menu.wordScramblerTutButtonTextShownDone);
+        Assert.True(hud.wsTutorialDone);
+        Assert.True(focusTrigger.enabled); // the hero's camera focus comes back
+        AssertClean();
+    }
+
+    // Nothing writes the tutorial flag into the save: on loading a level the menu reads it back from the saved
+    // chapter and segment (the tutorial is segment 5 of chapter 0).
+    [Theory]
+    [InlineData(0, 5, false)] // saved in the tutorial's segment: it is played again
+    [InlineData(0, 6, true)]  // saved past it
+    [InlineData(1, 2, true)]  // a later chapter
+    public void Scrambler_TheTutorialFlag_ComesBackFromTheSavedProgressOnLoadingALevel(int chapter, int segment, bool done)
+    {
+        SaveGameWrapper.getInstance().SetInt("chapter", chapter);
+        SaveGameWrapper.getInstance().SetInt("segment", segment);
+        SaveGameWrapper.getInstance().SetInt("achievedSegments", 20);
+        NewRun(saveFolder); // a restart: the save is all that is kept
+        Menu menu = MenuScene.Build();
+        Engine.RunFrames(3);
+        Assert.False(Menu.wordScramblerTutButtonTextShownDone);
+
+        menu.TouchMiddleButtonClicked(); // the menu's play button
+        Engine.RunFrames(5);
+        Assert.Equal(done, Menu.wordScramblerTutButtonTextShownDone);
+        AssertClean();
+    }
+
     static void Drag(Vector2 from, Vector2 to)
     {
         HostInput.SetTouches(HostInput.MakeTouch(0, from, TouchPhase.Began));
@@ -292,23 +369,6 @@ public class WordTests : GameTest
 
     // ---------------------------------------------------------------- scene building
 
-    static GameObject Child(GameObject parent, string name, Vector3 localPosition, params Type[] components)
-    {
-        GameObject go = new GameObject(name, components);
-        go.transform.SetParent(parent.transform);
-        go.transform.localPosition = localPosition;
-        return go;
-    }
-
-    static Audio SilentAudio(GameObject go)
-    {
-        Audio audio = go.GetComponent<Audio>() ?? go.AddComponent<Audio>();
-        audio.audioSources = new[] { go.AddComponent<AudioSource>() };
-        audio.audioClips = new AudioClip[] { null, null, null };
-        audio.volumes = new[] { 1f, 1f, 1f };
-        return audio;
-    }
-
     // the HUD's found-words feed: three feed lines and the "new word found" label
     static void FoundWordsFeed(out Text[] feed, out Text label)
     {
@@ -388,7 +448,7 @@ public class WordTests : GameTest
             segment.wcObjectsReset = new[] { true };
         }
         int[] slots = Enumerable.Range(0, letters.Length).Where(i => letters[i] != ' ').ToArray(); // a space leaves a gap
-        segment.spawnPrefabs = slots.Select(i => LetterPrefab(letters[i].ToString())).ToArray();
+        segment.spawnPrefabs = slots.Select(i => LetterPrefab(letters[i].ToString(), 1.2f)).ToArray();
         segment.spawnPositions = slots.Select(i => Child(segment.gameObject, "letter position " + i, new Vector3(x + i * 1.25f, 0.05f, 0)).transform).ToArray();
         segment.objectsReset = slots.Select(i => true).ToArray();
         segment.spawnPrefabs = otherSpawns.Concat(segment.spawnPrefabs).ToArray();
@@ -403,138 +463,18 @@ public class WordTests : GameTest
     // the HUD's play buttons, each under its own holder
     static World LevelWorld()
     {
-        Layers.Define(9, "ground");
-        Layers.Define(10, "letter");
+        ChapterLayers();
         Make("input", typeof(MyInput));
-        GameObject holder = Make("camera holder");
-        GameObject cam = Make("Main Camera", typeof(Camera), typeof(AudioListener), typeof(Fisheye_C), typeof(FastBloom_C), typeof(MotionBlur), typeof(VortexEffect), typeof(NoiseEffect), typeof(MainCamera));
-        cam.transform.SetParent(holder.transform);
-        cam.tag = "MainCamera";
-        cam.GetComponent<Camera>().orthographicSize = 10;
-        cam.GetComponent<MainCamera>().letterBehaviours = new List<LetterBehaviour>();
-        Make("hint camera", typeof(Camera)).tag = "gamePad_camera";
+        GameObject cam = ChapterCamera();
         HintScene();
         HintAreaAt(1, new Vector3(40, 0, 0), new Vector3(50, 10, 0));
-        GameObject paper = new GameObject("paper overlay");
-        paper.SetActive(false);
-        paper.tag = "paper_overlay";
-        paper.transform.SetParent(cam.transform);
-        Overlay overlay = paper.AddComponent<Overlay>();
-        overlay.myCamera = cam.GetComponent<Camera>();
-        overlay.effectSpriteRenderer = paper.AddComponent<SpriteRenderer>();
-        overlay.predefinedColors = new Color[4];
-        paper.SetActive(true);
-        GameObject music = Make("base music");
-        music.tag = "base_music";
-        Audio baseMusic = SilentAudio(music);
-        GameObject mixer = new GameObject("audio mixer");
-        mixer.SetActive(false);
-        AudioMixer audioMixer = mixer.AddComponent<AudioMixer>();
-        foreach (var f in typeof(AudioMixer).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
-        {
-            if (f.FieldType == typeof(AudioClip[])) f.SetValue(audioMixer, new AudioClip[20]);
-            else if (f.FieldType == typeof(float[])) f.SetValue(audioMixer, Enumerable.Repeat(1f, 20).ToArray());
-        }
-        mixer.SetActive(true);
-        GameObject ground = Make("ground", typeof(BoxCollider2D));
-        ground.layer = 9;
-        ground.tag = "ground";
-        ground.transform.position = new Vector3(0, -0.5f, 0);
-        ground.GetComponent<BoxCollider2D>().size = new Vector2(200, 1);
-        HostAssets.Register("GoldenWords/Wordcraft_Sonar_Gold", SonarPrefab("Wordcraft_Sonar_Gold", "golden_sonar"));
-        HostAssets.Register("WhiteBubbleWords/Wordcraft_Sonar_White", SonarPrefab("Wordcraft_Sonar_White", "white_bubble_sonar"));
-        GameObject worldObject = new GameObject("World");
-        worldObject.SetActive(false);
-        worldObject.tag = "world";
-        for (int i = 0; i < 3; i++) worldObject.AddComponent<AudioSource>();
-        World world = worldObject.AddComponent<World>();
-        world.chapterIndex = 1;
-        world.groundLayer = 1 << 9;
-        world.justGround = 1 << 9;
-        world.wCGround = 1 << 9;
-        world.blackFiller = new Texture2D(4, 4);
-        world.baseMusicAudio = baseMusic;
-        world.heroPrefab = HeroPrefab();
-        world.startPoint = Child(worldObject, "start point", new Vector3(-6, 0.05f, 0)).transform;
-        world.spawnParent = Child(worldObject, "spawn parent", Vector3.zero).transform;
-        Child(worldObject, "WordCraft_Sonar_Collider", Vector3.zero, typeof(CircleCollider2D)).GetComponent<CircleCollider2D>().isTrigger = true;
-        GameObject bounds = Child(worldObject, "level boundaries", Vector3.zero, typeof(Intervall), typeof(LevelBoundaries));
-        bounds.GetComponent<Intervall>().min = Child(bounds, "min", new Vector3(-100, -50, 0)).transform;
-        bounds.GetComponent<Intervall>().max = Child(bounds, "max", new Vector3(100, 50, 0)).transform;
-        bounds.GetComponent<LevelBoundaries>().area = bounds.GetComponent<Intervall>();
-        worldObject.AddComponent<WordCraft>().wordcraftSonarPrefab = SonarPrefab("Wordcraft_Sonar", "wc_sonar");
-        world.worldTriggers = new[] { Segment(world, 0), Segment(world, 1) };
-        return world;
-    }
-
-    static GameObject Segment(World world, int number)
-    {
-        GameObject segmentObject = Child(world.gameObject, "segment " + number, Vector3.zero);
-        WorldTriggers segment = segmentObject.AddComponent<WorldTriggers>();
-        segment.triggerNumber = number;
-        segment.startPoint = world.startPoint;
-        segment.newStartPoint = world.startPoint;
-        segment.spawnParent = world.spawnParent;
-        segment.zoomPointA = segment.zoomPointB = world.startPoint;
-        segment.zoomA = segment.zoomB = segment.cameraStartZoom = 10;
-        segment.allowedWords = new List<string>();
-        segment.spawnPrefabs = new GameObject[0];
-        segment.spawnPositions = new Transform[0];
-        segment.objectsReset = new bool[0];
-        segment.spawnWcPrefabs = new GameObject[0];
-        segment.spawnWcPositions = new Transform[0];
-        segment.wcObjectsReset = new bool[0];
-        segment.objectsBeforeTriggerPrefabs = new GameObject[0];
-        segment.objectsBeforeTriggerPrefabsPositions = new Transform[0];
-        segment.wordsAlreadyCraftedinScene = new string[0];
-        return segmentObject;
-    }
-
-    static GameObject SonarPrefab(string name, string tag)
-    {
-        GameObject sonar = HostAssets.NewPrefab(name);
-        sonar.AddComponent<Sonar>();
-        sonar.AddComponent<Animator>();
-        SilentAudio(sonar);
-        GameObject light = new GameObject("light", typeof(CircleCollider2D));
-        light.tag = tag;
-        light.GetComponent<CircleCollider2D>().isTrigger = true;
-        light.GetComponent<CircleCollider2D>().radius = 4;
-        light.GetComponent<CircleCollider2D>().enabled = false; // lit when its word is crafted
-        light.transform.SetParent(sonar.transform);
-        return sonar;
-    }
-
-    // a letter prefab: the root (LetterChilds), the master letter with its body and the word-craft trigger beside it
-    static GameObject LetterPrefab(string letter)
-    {
-        GameObject root = HostAssets.NewPrefab("letter_" + letter);
-        root.tag = "letter_parent";
-        root.AddComponent<InstantiationValuesManager>();
-        LetterChilds childs = root.AddComponent<LetterChilds>();
-        GameObject master = new GameObject("01_master_" + letter);
-        master.transform.SetParent(root.transform);
-        master.layer = 10;
-        master.tag = "letter";
-        master.AddComponent<Rigidbody2D>().gravityScale = 3;
-        master.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 1.5f);
-        master.GetComponent<BoxCollider2D>().offset = new Vector2(0, 0.75f);
-        master.AddComponent<Animator>();
-        OriginalValues values = master.AddComponent<OriginalValues>();
-        values.letterGravityScale = 3;
-        master.AddComponent<LetterBehaviour>();
-        Child(master, "letter_sprite", Vector3.zero, typeof(SpriteRenderer));
-        GameObject trigger = new GameObject("02_letterTrigger");
-        trigger.transform.SetParent(root.transform);
-        trigger.AddComponent<BoxCollider2D>().isTrigger = true;
-        trigger.GetComponent<BoxCollider2D>().size = new Vector2(1.2f, 1.5f);
-        trigger.GetComponent<BoxCollider2D>().offset = new Vector2(0, 0.75f);
-        Letter l = trigger.AddComponent<Letter>();
-        l.thisLetter = letter;
-        l.addLetterToWc = true;
-        childs.masterLetter = master.transform;
-        childs.triggerLetter = trigger.transform;
-        return root;
+        PaperOverlay(cam);
+        Audio baseMusic = BaseMusic();
+        ChapterMixer(20);
+        ChapterGround();
+        GameObject hero = HeroPrefab(3, 0f, 0);
+        HostAssets.Register("Prefabs/Hero", hero);
+        return ChapterWorld(baseMusic, hero, -6, new Vector3(-100, -50, 0), new Vector3(100, 50, 0), false);
     }
 
     // a door asset of type "simple": its animator's "activate" opens it
@@ -661,48 +601,4 @@ public class WordTests : GameTest
         return spot;
     }
 
-    // the hero prefab, which the World instantiates at its start point
-    static GameObject HeroPrefab()
-    {
-        GameObject hero = HostAssets.NewPrefab("hero");
-        hero.tag = "Player";
-        for (int i = 0; i < 3; i++) hero.AddComponent<AudioSource>();
-        hero.AddComponent<Rigidbody2D>();
-        var feet0 = hero.AddComponent<CircleCollider2D>(); feet0.radius = 0.3f; feet0.offset = new Vector2(0, 0.3f);
-        var feet1 = hero.AddComponent<CircleCollider2D>(); feet1.radius = 0.3f; feet1.offset = new Vector2(0, 0.3f);
-        var body = hero.AddComponent<BoxCollider2D>(); body.size = new Vector2(0.8f, 1.6f); body.offset = new Vector2(0, 1f);
-        HeroController hc = hero.AddComponent<HeroController>();
-        GameObject sprites = Child(hero, "hero_sprites", Vector3.zero, typeof(Animator), typeof(HeroEvents));
-        hc.heroSprites = sprites.transform;
-        hc.heroEvents = sprites.GetComponent<HeroEvents>();
-        hc.heroTop = Child(hero, "top", new Vector3(0, 2, 0)).transform;
-        hc.heroBottom = Child(hero, "bottom", Vector3.zero).transform;
-        hc.heroHead = Child(hero, "head", new Vector3(0, 1.7f, 0), typeof(CircleCollider2D)).transform;
-        hc.heroBody = Child(hero, "body", new Vector3(0, 1f, 0)).transform;
-        hc.headSprite = Child(sprites, "head sprite", new Vector3(0, 1.7f, 0)).transform;
-        hc.headRayOrigin = Child(hero, "head ray", new Vector3(0, 1.7f, 0)).transform;
-        hc.heroTorso = Child(hero, "torso", new Vector3(0, 1f, 0)).transform;
-        hc.feetPosition = Child(hero, "feet", Vector3.zero).transform;
-        hc.heroArm = Child(sprites, "arm", new Vector3(0, 1.2f, 0)).transform;
-        hc.armSprites = new[] { Child(sprites, "arm0", Vector3.zero, typeof(SpriteRenderer)).transform, Child(sprites, "arm1", Vector3.zero, typeof(SpriteRenderer)).transform, Child(sprites, "arm2", Vector3.zero, typeof(SpriteRenderer)).transform };
-        GameObject distance = Child(hero, "distance trigger", new Vector3(0, 1, 0), typeof(BoxCollider2D));
-        distance.GetComponent<BoxCollider2D>().isTrigger = true;
-        hc.distanceTrigger = distance.GetComponent<BoxCollider2D>();
-        hc.allGroundChecks = new[] { Child(hero, "ground0", Vector3.zero).transform, Child(hero, "ground1", Vector3.zero).transform, Child(hero, "ground2", Vector3.zero).transform };
-        hc.liftedLetterpositions = new[] { Child(hero, "lift0", new Vector3(0, 2.5f, 0)).transform, Child(hero, "lift1", new Vector3(0, 2.5f, 0)).transform };
-        GameObject buttonX = Child(hero, "button x", new Vector3(0, 2.5f, 0), typeof(Animator));
-        Child(buttonX, "sprite", Vector3.zero, typeof(SpriteRenderer));
-        hc.buttonXTransform = buttonX.transform;
-        hc.buttonXAnimator = buttonX.GetComponent<Animator>();
-        hc.footprintsLeft = Child(hero, "footprints left", Vector3.zero, typeof(ParticleSystem));
-        hc.footprintsRight = Child(hero, "footprints right", Vector3.zero, typeof(ParticleSystem));
-        hc.footprintsLeftPos = Child(hero, "footprints left pos", Vector3.zero).transform;
-        hc.footprintsRightPos = Child(hero, "footprints right pos", Vector3.zero).transform;
-        hc.environmentLayer = 1 << 9;
-        hc.letterLayer = 1 << 10;
-        hero.AddComponent<HeroEasterEggs>().myHeroController = hc;
-        hero.GetComponent<HeroEasterEggs>().justWordsPrefabs = new GameObject[0];
-        HostAssets.Register("Prefabs/Hero", hero);
-        return hero;
-    }
 }

@@ -42,6 +42,7 @@ namespace UnityStandIn
             s_RequestedScene = null;
             s_SceneBuilders.Clear();
             s_SceneNames.Clear();
+            SceneCount = 1;
             s_FixedAccumulator = 0f;
             ActiveSceneIndex = 0;
             Exceptions.Clear();
