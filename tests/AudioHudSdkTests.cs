@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -119,6 +120,117 @@ public class AudioHudSdkTests : GameTest
         Assert.Equal("ambient_audio", world.ambientAudio.tag);
         Assert.Same(prefab, world.ambientAudioPrefab);
         Assert.Empty(Engine.Exceptions);
+    }
+
+    // The ambience loops its first clips from their start volumes; a trigger fades the second loop in, and sets the
+    // third to come in once the first has played past its mark: it starts and fades in to its volume.
+    [Fact]
+    public void AmbienceLoopsFadeInOnTheTriggerAndAfterTheFirstClipsMark()
+    {
+        MakeMixer(1f);
+        GameObject go = Make("ambient audio");
+        go.tag = "ambient_audio";
+        for (int i = 0; i < 3; i++) go.AddComponent<AudioSource>();
+        AudioVolumes ambience = Add<AudioVolumes>(go, v =>
+        {
+            v.audioClips = new[] { "wind", "drone", "choir" }.Select(n => AudioClip.Create(n, 88200, 1, 44100, false)).ToArray(); // 2 s each
+            v.startAudioVolumes = new[] { 0.5f, 0f, 0f };
+            v.audioVolumes = new[] { 0.5f, 0.8f, 0.6f };
+            v.volumeClipsCount = 2;
+            v.selectiveFade = true;
+            v.fadeVolumeIn = new[] { true, false, false };
+            v.fadeInTimeInSeconds = new[] { 1f, 1f, 1f };
+            v.fadeOutTimeInSeconds = new[] { 1f, 1f, 1f };
+        });
+        GameObject trigger = Add<AmbientAudioTrigger>(Make("ambient trigger"), t =>
+        {
+            t.changeVolumeFades = true;
+            t.volumeFades = new[] { true, true, false };
+            t.fadeInAfterClip = true;
+            t.firstClipIndex = 0;
+            t.secondClipIndex = 2;
+            t.passedTimeToFadeIn = 1.5f;
+        }).gameObject;
+        Add<BoxCollider2D>(trigger, c => { c.isTrigger = true; c.size = new Vector2(2, 2); });
+        Engine.RunFrames(2);
+        AudioSource[] loops = go.GetComponents<AudioSource>();
+        Assert.True(loops[0].isPlaying && loops[0].loop && loops[1].isPlaying && loops[1].loop);
+        Assert.Equal(0.5f, loops[0].volume);
+        Assert.Equal(0f, loops[1].volume);
+        Assert.False(loops[2].isPlaying);
+
+        MakeWalker(Vector3.zero);
+        Engine.RunSeconds(0.5f);
+        Assert.InRange(loops[1].volume, 0.3f, 0.6f);     // fading in at its fade-in time
+        Engine.RunSeconds(0.7f);
+        Assert.Equal(0.8f, loops[1].volume, 3);
+        Assert.False(loops[2].isPlaying);                // the wind has not passed its mark yet
+        Engine.RunSeconds(1.5f);
+        Assert.True(loops[2].isPlaying);
+        Assert.InRange(loops[2].volume, 0.2f, 0.6f);
+        Assert.True(loops[0].isPlaying);                 // the wind loops past its length
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    // Each segment switches the level's reverb zones to its own: the level starts in segment 1's, walking into
+    // segment 2 switches to the next.
+    [Fact]
+    public void EnteringASegmentSwitchesTheReverbZone()
+    {
+        ReverbZonesManager reverb = null;
+        World world = StartLevel(w =>
+        {
+            reverb = Add<ReverbZonesManager>(Make("reverb zones"), r =>
+                r.reverbZones = new[] { Make("reverb cave"), Make("reverb hall"), Make("reverb sewer") });
+            WorldTriggers first = w.worldTriggers[1].GetComponent<WorldTriggers>();
+            first.myReverbZoneManager = reverb;
+            first.activeReverbZoneIndex = 2;
+            GameObject next = Segment(w, 2);
+            next.transform.position = new Vector3(4, 0, 0);
+            Add<BoxCollider2D>(next, c => { c.isTrigger = true; c.size = new Vector2(1, 10); });
+            next.GetComponent<WorldTriggers>().myReverbZoneManager = reverb;
+            next.GetComponent<WorldTriggers>().activeReverbZoneIndex = 1;
+            w.worldTriggers = new[] { w.worldTriggers[0], w.worldTriggers[1], next };
+        });
+        Assert.Equal(new[] { false, false, true }, reverb.reverbZones.Select(z => z.activeSelf).ToArray());
+
+        World.hero.transform.position = new Vector3(4, 0.05f, 0);
+        Engine.RunFrames(3);
+
+        Assert.Equal("segment 2", world.triggerName);
+        Assert.Equal(new[] { false, true, false }, reverb.reverbZones.Select(z => z.activeSelf).ToArray());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    // A chapter level started from the menu at segment 1: the menu scene (with its mobile HUD), then the level's
+    // camera, overlay, music, mixer, ground and World, which spawns the hero; <build> adds to the World before it wakes.
+    static World StartLevel(Action<World> build = null)
+    {
+        HostApp.SetPlatform(RuntimePlatform.Android);
+        Menu menu = MenuScene.Build();
+        Engine.RunFrames(3);
+        ChapterLayers();
+        GameObject cam = ChapterCamera();
+        GameObject holder = cam.transform.parent.gameObject;
+        Add<CameraFollow>(holder, f =>
+        {
+            f.startZoomPositionA = Child(holder, "zoom A").transform;
+            f.startZoomPositionB = Child(holder, "zoom B").transform;
+        });
+        PaperOverlay(cam);
+        Audio baseMusic = BaseMusic();
+        ChapterMixer(20);
+        ChapterGround();
+        World world = ChapterWorld(baseMusic, HeroPrefab(3, 0f, 0), -6, new Vector3(-100, -50, 0), new Vector3(100, 50, 0), false);
+        world.startPoint.tag = "start_point";
+        if (build != null) build(world);
+        Menu.startSegment = 1;                           // chosen in the menu's segment selection
+        menu.ActivateMenu(false);                        // the menu closes as the game starts
+        world.gameObject.SetActive(true);
+        Engine.RunFrames(2);
+        World.myHeroController.heroSprites.SendMessage("HeroAssembled");   // the hero's assembling clip ends
+        Engine.RunFrames(2);
+        return world;
     }
 
     // ---------------------------------------------------------------- job 34: mobile HUD and pause
@@ -298,6 +410,49 @@ public class AudioHudSdkTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
+    // The SDK's answer to a restore request: a restored purchase is saved and shown; a failed one goes back to the ad
+    // time screen. Restored from the menu, where there is no hint menu, the purchase is saved all the same.
+    [Theory]
+    [InlineData(true, true, Hint_Menu.HintState.restoreSuccess, 1)]
+    [InlineData(false, true, Hint_Menu.HintState.adTimeScreen, 0)]
+    [InlineData(true, false, null, 1)]
+    public void RestoreAnswerIsSavedAndShown(bool restored, bool inLevel, Hint_Menu.HintState? panel, int purchased)
+    {
+        if (inLevel) BuildMobileGame();
+        else BuildMenu();
+        sdkDelegateHandler sdk = Add<sdkDelegateHandler>(Make("SDKDelegateHandler"));
+        Engine.RunFrames(2);
+
+        sdk.getRestoreSDKResult(restored, new System.Collections.Generic.List<string> { "typoman" });   // the SDK's callback
+        Engine.RunFrames(1);
+
+        Assert.Equal(purchased, SaveGameWrapper.getInstance().GetInt("purchased"));
+        if (panel != null) Assert.True(HintPanel(panel.Value).activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    // The SDK's init and login answers, sent to the handler's object: a success logs the player in, a failure does not.
+    [Theory]
+    [InlineData("getInitSDKResult", true, true)]
+    [InlineData("getInitSDKResult", false, false)]
+    [InlineData("getLoginSDKResult", true, true)]
+    [InlineData("getLoginSDKResult", false, false)]
+    [InlineData("getLoginSDKSuccessResult", null, true)]
+    public void InitAndLoginAnswersLogThePlayerIn(string callback, bool? result, bool loggedIn)
+    {
+        Menu menu = BuildMenu();
+        GameObject sdk = Make("SDKDelegateHandler");
+        Add<sdkDelegateHandler>(sdk);
+        Engine.RunFrames(2);
+
+        if (result == null) sdk.SendMessage(callback);
+        else sdk.SendMessage(callback, result.Value);
+
+        Assert.Equal(loggedIn, menu.isLoggedIn);
+        Assert.Empty(HostLog.Errors);
+        Assert.Empty(Engine.Exceptions);
+    }
+
     // ---------------------------------------------------------------- job 36: achievements and leaderboards
 
     [Fact]
@@ -360,6 +515,68 @@ public class AudioHudSdkTests : GameTest
         Assert.True(PlatformAchievements.IsUnlocked("ACH_PROLOGUE"));
         Assert.Equal(0, SaveGameWrapper.getInstance().GetInt("achievedSegments"));
         Assert.Empty(Engine.Exceptions);
+    }
+
+    // A falling stone kills the hero: the death is counted on the platform's stat.
+    [Fact]
+    public void HerosDeathIsCountedOnThePlatform()
+    {
+        PlatformAchievements.SetStat("STAT_DEATHS", 4);
+        StartLevel();
+        GameObject stone = Make("stone");
+        stone.tag = "stone_death";
+        stone.transform.position = World.hero.transform.position + new Vector3(0, 1, 0);
+        Add<BoxCollider2D>(stone, c => { c.isTrigger = true; c.size = new Vector2(2, 2); });
+        Engine.RunFrames(3);
+
+        Assert.True(HeroController.heroDied);
+        Assert.Equal(5, PlatformAchievements.GetStat("STAT_DEATHS"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    // A puzzle that takes two words: solving it with one is recorded, solving it again with the other unlocks the
+    // platform's achievement for a puzzle solved with two different words.
+    [Fact]
+    public void PuzzleSolvedWithTwoWordsUnlocksItsAchievement()
+    {
+        World world = StartLevel(w =>
+        {
+            WorldTriggers segment = w.worldTriggers[1].GetComponent<WorldTriggers>();
+            segment.allowedWords = new System.Collections.Generic.List<string> { "open-nope" };
+            segment.spawnWcPrefabs = new[] { DoorPrefab() };
+            segment.spawnWcPositions = new[] { Child(segment.gameObject, "door position", new Vector3(6, 0, 0)).transform };
+            segment.wcObjectsReset = new[] { true };
+            segment.spawnPrefabs = "open".Select(c => LevelScene.LetterPrefab(c.ToString(), 1.2f)).ToArray();
+            segment.spawnPositions = Enumerable.Range(0, 4).Select(i => Child(segment.gameObject, "letter " + i, new Vector3(i * 1.25f, 0.05f, 0)).transform).ToArray();
+            segment.objectsReset = new[] { true, true, true, true };
+        });
+        Engine.RunSeconds(2f);
+        Assert.True(world.spawnWcObjects[0].GetComponent<Animator>().GetBool("activate"));
+        Assert.False(PlatformAchievements.IsUnlocked("ACH_VERSATILE"));
+
+        Transform[] letters = world.spawnObjects.Select(o => o.GetComponent<LetterChilds>().masterLetter).ToArray();
+        for (int i = 0; i < 4; i++) letters[i].position = new Vector3(-30 + i * 3f, 0.05f, 0);   // the word taken apart
+        Engine.RunSeconds(1f);
+        int[] nope = { 3, 0, 1, 2 };                                                              // n, o, p, e
+        for (int i = 0; i < 4; i++) letters[nope[i]].position = new Vector3(i * 1.25f, 0.05f, 0);
+        Engine.RunSeconds(2f);
+
+        Assert.True(PlatformAchievements.IsUnlocked("ACH_VERSATILE"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    // a door asset of type "simple": its animator's "activate" opens it
+    static GameObject DoorPrefab()
+    {
+        GameObject door = HostAssets.NewPrefab("door");
+        door.AddComponent<Animator>();
+        SilentAudio(door);
+        Add<Assets>(door, a =>
+        {
+            a.assetType = "simple";
+            a.myAnimator = door.GetComponent<Animator>();
+        });
+        return door;
     }
 
     // ---------------------------------------------------------------- job 37: mini-games

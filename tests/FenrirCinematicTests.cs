@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
@@ -505,6 +506,31 @@ public class FenrirCinematicTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
+    // A wrong word sends Garmr in: he throws a bad word's letters along his spawnsor's curves into the tubes, where
+    // it is judged bad once Fenrir opens the tubes.
+    [Fact]
+    public void WrongWordMakesGarmrThrowABadWordIntoTheTubes()
+    {
+        Arena a = BeginFight();
+        UseMachine garmrSpawnsor = GameObject.FindWithTag("boss_fight_spawnsor_garmr").GetComponent<UseMachine>();
+        for (int i = 0; i < 4; i++) // the scene's curves from Garmr over each tube
+            garmrSpawnsor.teleportPositions[i].gameObject.AddComponent<CurvePositions>().curvePositions =
+                new[] { new Vector2(20, 12), new Vector2(i * 3 + 0.4f, 3) };
+        DropIntoTubes(a, "vole");
+        Engine.RunSeconds(1.5f);
+        a.events.SendMessage("GoToLetterAnimation");
+        Engine.RunSeconds(3.1f);
+        Assert.True(a.garmr.GetBool("throw_letters"));
+        Engine.RunSeconds(3f);
+
+        Assert.Equal(FenrirFight.activeSpawnsorTypes.GARMR, a.fight.activeSpawnsorType);
+        a.events.SendMessage("OpenTubes");
+        Engine.RunFrames(1);
+        Assert.Equal(FenrirFight.WordType.BAD, a.fight.CurrentCraftedTeleportWord.type);
+        Assert.Contains(a.fight.CurrentCraftedTeleportWord.text, WordCraft.badWords);
+        Assert.Empty(Engine.Exceptions);
+    }
+
     // After the lightning the chain hands on to the smash: Fenrir strikes where the hero stands, or shocks the tunnel.
     [Theory]
     [InlineData(-8f, 0f, "attackLeft", 2f)]
@@ -549,6 +575,126 @@ public class FenrirCinematicTests : GameTest
         Engine.RunSeconds(0.3f);
         Assert.True(a.fenrir.GetBool("attackLeft"));
         Assert.False(a.fenrir.GetBool("agroAttack"));
+        Engine.RunSeconds(0.5f);
+        Assert.True(a.fenrir.GetBool("agroAttack"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    // The older letter rain, marked first in a chain: a golden word's four letters, shuffled, fall one in each of its
+    // spans and stay where they land; then it hands on.
+    [Fact]
+    public void LettersFallDropsAGoldenWordsLettersAndHandsOn()
+    {
+        Arena a = BeginFight();
+        var rain = new GameObject("letters_fall");
+        rain.SetActive(false);
+        LettersFall fall = rain.AddComponent<LettersFall>();
+        fall.fenrirFight = a.fight;
+        Intervall[] spans = new Intervall[4];
+        for (int i = 0; i < 4; i++) spans[i] = Span(rain.transform, "span_" + i, i * 3, i * 3 + 1, 8, 9);
+        fall.letter1FallIntervall = spans[0];
+        fall.letter2FallIntervall = spans[1];
+        fall.letter3FallIntervall = spans[2];
+        fall.letter4FallIntervall = spans[3];
+        fall.shuffleParameters = new[] { new Vector2(0, 3), new Vector2(1, 2) };
+        fall.first = true;
+        fall.initialDelay = 0.2f;
+        fall.successor = a.fight.fenrirAgroAttack;
+        fall.delay = 0.5f;
+        rain.SetActive(true);
+
+        Engine.RunSeconds(0.3f);
+        List<GameObject> letters = fall.LetterObjects;
+        Assert.Equal(4, letters.Count);
+        string word = "";
+        for (int i = 0; i < 4; i++)
+        {
+            Transform master = letters[i].GetComponent<LetterChilds>().masterLetter;
+            Assert.InRange(master.position.x, i * 3f, i * 3f + 1f);
+            Assert.True(master.GetComponent<LetterBehaviour>().doNotRespawn);
+            word += letters[i].GetComponent<LetterChilds>().triggerLetter.GetComponent<Letter>().thisLetter;
+        }
+        Assert.Contains(WordCraft.goldenWords, g => string.Concat(g.OrderBy(c => c)) == string.Concat(word.OrderBy(c => c)));
+        Assert.False(a.fenrir.GetBool("agroAttack"));
+        Engine.RunSeconds(0.5f);
+        Assert.True(a.fenrir.GetBool("agroAttack"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    // A monster prefab as its build-up spawns it: the Hate (body, sprites' animator, reaction triggers).
+    static GameObject HatePrefab()
+    {
+        GameObject hate = HostAssets.NewPrefab("Hate");
+        hate.tag = "monster";
+        hate.AddComponent<Rigidbody2D>();
+        hate.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 2);
+        hate.AddComponent<HateMonster>();
+        Child(hate, "sprites", typeof(Animator), typeof(HateMonsterEvents)).GetComponent<HateMonsterEvents>().hateMonsterScript = hate.GetComponent<HateMonster>();
+        Child(hate, "animation hero");
+        Child(Child(hate, "Reaction_Triggers").gameObject, "crush", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().isTrigger = true;
+        return hate;
+    }
+
+    // The older monster summoning, marked first in a chain: Garmr summons a monster, its name shown in letters; the
+    // build-up's animation event brings the monster, which the nearest tubes absorb; enough monsters power Fenrir up
+    // and hand on.
+    [Fact]
+    public void SpawnMonstersBossFightSummonsAMonsterTheTubesAbsorb()
+    {
+        foreach (char letter in "hatedoomfr".Distinct())
+        {
+            Sprite sprite = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
+            sprite.name = "letter_" + letter;
+            HostAssets.Register("Sprites/letterset", sprite);
+        }
+        Arena a = BeginFight();
+        var go = new GameObject("spawn_monsters");
+        go.SetActive(false);
+        SpawnMonstersBossFight spawner = go.AddComponent<SpawnMonstersBossFight>();
+        spawner.fenrirFight = a.fight;
+        GameObject[] buildups = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            buildups[i] = HostAssets.NewPrefab("buildup_" + i);
+            SimpleAnimationEvents events = Child(buildups[i], "buildup_animation", typeof(Animator)).gameObject.AddComponent<SimpleAnimationEvents>();
+            events.instantiationPrefab = HatePrefab();
+            events.instantiationPosition = Child(buildups[i], "monster_position");
+        }
+        spawner.hateBuildup = buildups[0];
+        spawner.doomBuildup = buildups[1];
+        spawner.fearBuildup = buildups[2];
+        spawner.hateEnabled = true; // what the fight's phase enabled
+        spawner.firstMonsterLetter = Make("l1", typeof(SpriteRenderer));
+        spawner.secondMonsterLetter = Make("l2", typeof(SpriteRenderer));
+        spawner.thirdMonsterLetter = Make("l3", typeof(SpriteRenderer));
+        spawner.forthMonsterLetter = Make("l4", typeof(SpriteRenderer));
+        spawner.spawnPositionRight = Child(go, "spawn_right");
+        spawner.spawnPositionRight.position = new Vector3(4.5f, 0, 0);
+        spawner.timeBetweenSpawns = 10;
+        spawner.numberOfMonstersRequiredForAttack = 1;
+        spawner.first = true;
+        spawner.initialDelay = 0.1f;
+        spawner.successor = a.fight.fenrirAgroAttack;
+        spawner.delay = 0.5f;
+        go.SetActive(true);
+
+        Engine.RunSeconds(0.2f);
+        Assert.False(a.gates.GetBool("open"));
+        Assert.True(a.garmr.GetBool("summonMonster"));
+        Assert.True(spawner.firstMonsterLetter.activeSelf);
+        Assert.Equal("letter_h", spawner.firstMonsterLetter.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("letter_e", spawner.forthMonsterLetter.GetComponent<SpriteRenderer>().sprite.name);
+        spawner.SendMessage("TriggerMonsterCreation"); // Garmr's summoning animation event
+        Engine.RunFrames(3);
+        GameObject buildup = World.destroyOnDeathAdditionalGameObjects.Find(o => o != null && o.name.StartsWith("buildup_0"));
+        Assert.Equal(new Vector3(4.5f, 0, 0), buildup.transform.position);
+        buildup.GetComponentInChildren<SimpleAnimationEvents>().SendMessage("InstantiateNewObject"); // the build-up's end
+        Engine.RunFrames(3);
+        Assert.Equal(FenrirFight.WordType.MONSTER, a.fight.CurrentCraftedTeleportWord.type);
+        Engine.RunSeconds(1.1f);
+
+        Assert.Equal(1, a.fenrir.GetInteger("fenrirPower"));
+        Assert.False(spawner.firstMonsterLetter.activeSelf);
         Engine.RunSeconds(0.5f);
         Assert.True(a.fenrir.GetBool("agroAttack"));
         Assert.Empty(Engine.Exceptions);
