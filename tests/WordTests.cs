@@ -187,6 +187,43 @@ public class WordTests : GameTest
         AssertClean();
     }
 
+    // In a mini-game the scrambler has a third row, below the word's and the remaining letters' rows: a letter moved
+    // down into it is deleted when the word is passed. Only the keys reach it (a phone's scrambler drags between the
+    // two upper rows), so this run is on a PC.
+    [Fact]
+    public void Scrambler_InAMiniGame_ALetterMovedIntoTheDeleteRow_IsDeleted_TheRestGoBackInOrder()
+    {
+        World world = MiniGameLevel(new[] { "open" }, DoorPrefab(), "opeln", -4f);
+        ScramblerScene();
+        Engine.RunFrames(2);
+        World.hero.transform.FindChild("hero_sprites").SendMessage("HeroAssembled");
+        Engine.RunSeconds(2f);
+        Assert.Contains("opeln", WordCraft.horizontalWordCrafts);
+        Transform l = world.spawnObjects[3].GetComponent<LetterChilds>().masterLetter;
+
+        HeroController.ActivateScrambleDisplayUse();
+        Engine.RunSeconds(1f);
+        for (int i = 0; i < 3; i++) { Press(KeyCode.RightArrow); Engine.RunSeconds(0.5f); } // the "l" selected
+        HostInput.SetKey(KeyCode.Space, true);                                            // and grabbed
+        Engine.RunFrames(1);
+        Press(KeyCode.DownArrow);                                                         // into the remaining row
+        Engine.RunSeconds(0.5f);
+        Press(KeyCode.DownArrow);                                                         // into the delete row
+        Engine.RunSeconds(0.5f);
+        HostInput.SetKey(KeyCode.Space, false);
+        Press(KeyCode.Return);                                                            // passes the word back
+        Engine.RunSeconds(1f);
+        foreach (LetterBehaviour letter in UnityEngine.Object.FindObjectsOfType<LetterBehaviour>())
+            letter.SendMessage("PutLetterInScramblerPosition");
+        Engine.RunSeconds(2f);
+
+        Assert.True(l == null); // destroyed (a new "l" falls at its spawn point, as after any letter's death)
+        Assert.Equal("open", string.Concat(WordCraft.segmentLetters.OrderBy(t => t.position.x).Select(t => t.GetComponent<Letter>().thisLetter)));
+        Assert.Contains("open", WordCraft.horizontalWordCrafts);
+        Assert.True(world.spawnWcObjects[0].GetComponent<Animator>().GetBool("activate"));
+        AssertClean();
+    }
+
     [Fact]
     public void Scrambler_ConfirmingTheTutorialPanel_SetsTheTutorialFlag()
     {
@@ -438,6 +475,30 @@ public class WordTests : GameTest
         HostApp.SetPlatform(RuntimePlatform.Android); // the mobile port
         Menu menu = MenuScene.Build();
         Engine.RunFrames(3);
+        return Level(menu, allowed, wcPrefab, letters, x, otherSpawns);
+    }
+
+    // The Antonymizer, the first of the menu's mini-games, chosen on a PC: the menu loads the mini-games scene (and the
+    // letter prefabs), which holds a level as above.
+    World MiniGameLevel(string[] allowed, GameObject wcPrefab, string letters, float x)
+    {
+        foreach (char c in letters.Distinct()) HostAssets.Register("Prefabs/Letters/letter_" + c, LetterPrefab(c.ToString(), 1.2f));
+        HostApp.SetPlatform(RuntimePlatform.WindowsPlayer);
+        Menu menu = MenuScene.Build();
+        Engine.RunFrames(3);
+        Menu.mMiniGame = true;            // what the menu's mini-game list sets
+        Menu.mMiniGameSceneIndex = 0;
+        Engine.RegisterScene(7, "MiniGames", () => { });
+        menu.LoadSceneFromEmptyManager(); // what the empty scene's manager calls
+        Engine.RunFrames(5);
+        MenuScene.BuildMobileHud();       // the scene's HUD
+        World world = Level(menu, allowed, wcPrefab, letters, x);
+        world.baseMusicAudio.audioClips[0] = AudioClip.Create("mini-game music", 0, 1, 44100, false);
+        return world;
+    }
+
+    World Level(Menu menu, string[] allowed, GameObject wcPrefab, string letters, float x, params GameObject[] otherSpawns)
+    {
         World world = LevelWorld();
         WorldTriggers segment = world.worldTriggers[1].GetComponent<WorldTriggers>();
         segment.allowedWords = new List<string>(allowed);
@@ -512,7 +573,8 @@ public class WordTests : GameTest
         for (int i = 1; i < 6; i++) Child(canvas, "element " + i, Vector3.zero);
         GameObject arrows = Child(canvasRoot, "out of bounds arrows", Vector3.zero);
         for (int i = 0; i < 2; i++) Child(Child(arrows, "arrow " + i, Vector3.zero), "image", Vector3.zero, typeof(Animator));
-        Child(Child(canvasRoot, "full alert", Vector3.zero), "image", Vector3.zero, typeof(Animator));
+        GameObject alert = Child(canvasRoot, "full alert", Vector3.zero); // in a mini-game: the delete row's out-of-bounds arrows
+        for (int i = 0; i < 2; i++) Child(Child(alert, "arrow " + i, Vector3.zero), "image", Vector3.zero, typeof(Animator));
         GameObject wsCamera = Make("Ws_Camera", typeof(WordScramblerUI));
         wsCamera.tag = "Ws_Camera";
         wsCamera.GetComponent<WordScramblerUI>().adjustedElements = new RectTransform[0];

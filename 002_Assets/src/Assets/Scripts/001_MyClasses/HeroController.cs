@@ -3193,7 +3193,7 @@ public bool LetterHit()
 				}
 				else
 				{
-					MyInput.m_TouchJoyStick.ActionConditionMet();
+					if (MyInput.m_TouchJoyStick != null) MyInput.m_TouchJoyStick.ActionConditionMet();
 					if (MobileManager.Instance.actionButtonfaded && MobileManager.Instance.actionButtonfadeAllowed)
 					{
 						MobileManager.Instance.FadetoggleActionButton();
