@@ -409,6 +409,8 @@ public class LevelObjectTests : GameTest
         WorldWith();
         HeroController hero = RealHero(0f);
         HeroEvents events = hero.transform.Find("hero_sprites").gameObject.AddComponent<HeroEvents>();
+        hero.thisRigidBody.isKinematic = false;                                        // standing free (no gravity here)
+        hero.thisRigidBody.gravityScale = 0f;
         GameObject feet = TriggerZone("oeh_feet", 5f);
         feet.transform.position = new Vector3(5f, 0.5f, 0f);
         new GameObject("foot_left", typeof(SpriteRenderer)).transform.parent = feet.transform;
@@ -453,6 +455,7 @@ public class LevelObjectTests : GameTest
         head.GetComponent<Rigidbody2D>().gravityScale = 0f;
         head.GetComponent<BoxCollider2D>().isTrigger = true;                          // its word-craft trigger
         head.GetComponent<Animator>().enabled = false;
+        head.GetComponent<SpriteRenderer>().color = Color.clear;                       // its on-screen head, hidden in the intro
         head.transform.position = new Vector3(0f, 0.5f, 0f);
         new GameObject("head_sprite", typeof(SpriteRenderer)).transform.parent = head.transform;
         new GameObject("head_light", typeof(Light)).transform.parent = head.transform;
@@ -521,6 +524,111 @@ public class LevelObjectTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
+    [Fact]
+    public void DrainTriggerTakesTheDFromItsRopeAndStopsTheRainForAWhile()
+    {
+        Level();
+        Ground(0f, 60f);
+        SoundedGameWorld();
+        RealHero(-20f);
+        Letter[] rain = new[] { "r", "a", "i", "n" }.Select((l, i) => LetterAt(l, 12f + 1.2f * i).transform.parent.GetComponentInChildren<Letter>()).ToArray();
+        GameObject clouds = new GameObject("grey_clouds", typeof(Animator));
+        GameObject shower = new GameObject("rain", typeof(Animator), typeof(ParticleSystem), typeof(ParticleSystemRenderer));
+        Assets water = new GameObject("drain_water", typeof(Animator), typeof(AudioSource)).AddComponent<Assets>();   // with the rain's sound
+        water.assetType = "drain";
+        water.triggerObjects = new GameObject[0];
+        water.activateTriggerObjectsJustOnce = new bool[0];
+        Lightning lightning = new GameObject("lightning").AddComponent<Lightning>();
+        GameObject splashes = new GameObject("rain_splashes");
+        for (int i = 0; i < 2; i++) Child(splashes, "splash_" + i, typeof(Animator)).GetComponent<Animator>().SetBool("activate", true);
+        GameObject zone = TriggerZone("drain_trigger", 10f);
+        zone.transform.position = new Vector3(10f, 1.5f, 0f);
+        zone.AddComponent<Rigidbody2D>().isKinematic = true;                           // the drain senses letters' word-craft
+        zone.layer = 12;                                                               // triggers only (the layer matrix)
+        Physics2D.IgnoreLayerCollision(12, 0);
+        zone.AddComponent<Animator>();
+        SilentAudio(zone);
+        Trigger trigger = zone.AddComponent<Trigger>();
+        trigger.triggerType = "drain";
+        trigger.triggerObjects = new[] { clouds, shower, water.gameObject, lightning.gameObject, splashes };
+        trigger.wordCraftLetters = new[] { null, rain[0], rain[1], rain[2], rain[3] };  // "_rain" waits for its D
+        GameObject hanging = new GameObject("rope_letter");                             // the D hangs on a rope
+        GameObject rope = Child(hanging, "rope", typeof(LineRenderer));
+        for (int i = 0; i < 3; i++) Child(rope, "joint_" + i, new Vector3(4f, 6f - i, 0f), typeof(CircleCollider2D));
+        rope.AddComponent<Rope>().doNotUseLimits = true;
+        GameObject d = Child(hanging, "letter_d");
+        GameObject master = Child(d, "01_letter", new Vector3(4f, 3f, 0f), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Animator));
+        master.GetComponent<Rigidbody2D>().isKinematic = true;
+        GameObject dTrigger = Child(d, "02_letterTrigger", typeof(BoxCollider2D));
+        dTrigger.GetComponent<BoxCollider2D>().isTrigger = true;
+        dTrigger.layer = 11;
+        Letter dLetter = dTrigger.AddComponent<Letter>();
+        dLetter.thisLetter = "d";
+        dLetter.masterTransform = master.transform;
+        Engine.RunSeconds(1f);
+        Assert.All(rain, l => Assert.True(l.animator.GetBool("activate")));             // "rain" is lit from the start
+
+        master.transform.position = new Vector3(10f, 1.5f, 0f);                         // swung onto the drain
+        Engine.RunSeconds(1f);
+        Assert.Same(dLetter, trigger.wordCraftLetters[0]);
+        Assert.All(trigger.wordCraftLetters, l => Assert.True(l.animator.GetBool("activate")));   // "drain"
+        Assert.True(SaveGameWrapper.getInstance().GetDictionary("FoundWords").ContainsKey("DRAIN"));
+        Assert.True(water.myAnimator.GetBool("activate"));                              // the water drains,
+        Assert.False(World.raining);
+        Assert.True(shower.GetComponent<Animator>().GetBool("stopRain"));                // the rain stops,
+        Assert.False(clouds.GetComponent<Animator>().enabled);
+        Assert.False(lightning.lightningActive);
+        Assert.All(splashes.GetComponentsInChildren<Animator>(), a => Assert.False(a.GetBool("activate")));
+        Assert.False(master.GetComponent<BoxCollider2D>().enabled);                     // the D is held still
+        Assert.All(rope.GetComponentsInChildren<CircleCollider2D>(), c => Assert.False(c.enabled));
+        Engine.RunSeconds(7.5f);
+        Assert.False(shower.GetComponent<Animator>().GetBool("stopRain"));               // eight seconds on, it rains again
+        Assert.True(master.GetComponent<BoxCollider2D>().enabled);
+        Assert.False(master.GetComponent<Rigidbody2D>().isKinematic);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void GaspTriggerTakesInThePThenBlowsItOut()
+    {
+        Level();
+        Ground(0f, 60f);
+        SoundedGameWorld();
+        HeroController hero = RealHero(-20f);
+        Letter[] gas = new[] { "g", "a", "s" }.Select((l, i) => LetterAt(l, 20f + 1.2f * i).transform.parent.GetComponentInChildren<Letter>()).ToArray();
+        GameObject bubble = new GameObject("gas_bubble", typeof(Animator));
+        Child(bubble, "gas", new Vector3(10f, 4f, 0f));
+        GameObject zone = TriggerZone("gasp_trigger", 10f);
+        zone.transform.position = new Vector3(10f, 2.5f, 0f);                           // from above the ground up to the mouth
+        zone.GetComponent<BoxCollider2D>().size = new Vector2(2f, 4f);
+        zone.AddComponent<Rigidbody2D>().isKinematic = true;                           // the bubble's mouth senses letters' word-craft
+        zone.layer = 12;                                                               // triggers only (the layer matrix)
+        Physics2D.IgnoreLayerCollision(12, 0);
+        zone.AddComponent<Animator>();
+        Trigger trigger = zone.AddComponent<Trigger>();
+        trigger.triggerType = "gasp";
+        trigger.triggerObjects = new[] { bubble };
+        trigger.wordCraftLetters = new[] { gas[0], gas[1], gas[2], null };             // "gas_" waits for its P
+        trigger.lerpPosition = Point("gasp_mouth", 10f, 3f);
+        Engine.RunSeconds(1f);
+        Assert.All(gas, l => Assert.True(l.animator.GetBool("activate")));              // "gas" is lit from the start
+
+        LetterBehaviour p = LetterAt("p", 10f);                                         // a P dropped into the mouth
+        p.transform.parent.Find("02_letterTrigger").gameObject.layer = 11;             // its word-craft trigger's layer
+        Engine.RunSeconds(0.5f);
+        Assert.Same(p.letterScript, trigger.wordCraftLetters[3]);
+        Assert.All(trigger.wordCraftLetters, l => Assert.True(l.animator.GetBool("activate")));   // "gasp"
+        Assert.True(SaveGameWrapper.getInstance().GetDictionary("FoundWords").ContainsKey("GASP"));
+        Assert.True(bubble.GetComponent<Animator>().GetBool("activate"));              // the bubble gasps,
+        Assert.True(hero.gasp);                                                         // and so does the hero
+        Assert.True(p.thisRigisbody2D.isKinematic);
+        Assert.True(p.transform.position.y > 1.5f);                                     // the P is drawn up to the mouth
+        Engine.RunSeconds(2.2f);
+        Assert.False(bubble.GetComponent<Animator>().GetBool("activate"));             // then blown out
+        Assert.True(Vector3.Distance(p.transform.position, trigger.lerpPosition.position) > 2f);
+        Assert.Empty(Engine.Exceptions);
+    }
+
     // ---- job 23: hazards and set pieces ----
 
     [Fact]
@@ -579,6 +687,60 @@ public class LevelObjectTests : GameTest
 
         Assert.True(letter.letterDestroyed);
         Assert.True(letter.doNotRespawn);                                             // pressed letters are gone for good
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void HeavyReadsItsFirstEmptyRowAndCensorsFullRowsWithoutItsWords()
+    {
+        Level();
+        Ground(0f, 60f);
+        GameObject padA = Pad("teleporter_a", 30f), padB = Pad("teleporter_b", 34f);   // the level's steel teleporters
+        GameObject steel = TriggerZone("teleporter_steel_configuration", 50f);
+        steel.tag = "teleporter_steel";
+        var activation = steel.AddComponent<ActivationTrigger>();
+        activation.assetType = ActivationTrigger.AssetType.LetterTeleporter;
+        activation.justConfiguration = true;
+        activation.multipleConfiguration = true;
+        activation.objectsCount = 2;
+        activation.spawnArrayIndex = 2;
+        steel.AddComponent<TeleporterConfigurator>().teleportPositions = new[] { Point("target_b", 43f, 5f), Point("target_a", 40f, 5f) };
+        GameWorld(padA, padB, steel);
+        RealHero(-20f);
+        GameObject press = new GameObject("heavy_press");
+        press.tag = "heavy_press";
+        press.AddComponent<SolidWalls>().pressWalls = new GameObject[0];
+        Child(press, "press_animation", typeof(Animator)).AddComponent<SolidWallsAnimationEvents>();
+        float[] rows = { 0f, 1.57f, 3.13f, 4.72f };                                       // four shelves of letters
+        foreach (float y in rows.Skip(1))
+        {
+            GameObject shelf = new GameObject("shelf", typeof(BoxCollider2D));
+            shelf.layer = GroundLayer;
+            shelf.GetComponent<BoxCollider2D>().size = new Vector2(3f, 0.2f);
+            shelf.transform.position = new Vector3(10f, y - 0.1f, 0f);
+        }
+        GameObject heavyObject = new GameObject("heavy", typeof(Animator));
+        heavyObject.transform.position = new Vector3(10f, 0f, 0f);
+        BoxCollider2D wordTrigger = Child(heavyObject, "word_trigger", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>();
+        wordTrigger.isTrigger = true;
+        wordTrigger.size = new Vector2(6f, 1.5f);
+        GameObject lightning = new GameObject("censor_lightning", typeof(Animator));
+        Heavy heavy = heavyObject.AddComponent<Heavy>();
+        heavy.heavyWords = new[] { "heavy", "heavier" };
+        heavy.lightninCensorAnimator = lightning.GetComponent<Animator>();
+        heavy.lightningAnimationEvents = lightning.AddComponent<LightningAnimationEvents>();
+        heavy.movingGround = Point("moving_ground", 10f, 0f);
+        heavy.rayPositions = rows.Select((y, i) => Point("row_" + i, 7.5f, y + 0.5f)).ToArray();
+        Layers.Define(10, "letter");
+        Func<float, GameObject> letterOn = y => UnityEngine.Object.Instantiate(LevelScene.LetterPrefab("x", 1.2f), new Vector3(10f, y + 0.05f, 0f), Quaternion.identity);
+        for (int i = 0; i < 3; i++) letterOn(rows[i]);
+        Engine.RunSeconds(1.5f);
+
+        Assert.Equal(4.88f, wordTrigger.offset.y, 3);                                   // three rows full: it reads the fourth
+        Assert.False(lightning.GetComponent<Animator>().GetBool("activate"));
+        letterOn(rows[3]);
+        Engine.RunSeconds(2.5f);                                                        // read once a second, censored a second later
+        Assert.True(lightning.GetComponent<Animator>().GetBool("activate"));            // all full, no heavy word: censored
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -728,6 +890,87 @@ public class LevelObjectTests : GameTest
         Assert.True(bullet.activeSelf);
         Assert.True(bullet.GetComponent<Bullet>().shoot);
         Assert.True(bullet.transform.localPosition.y > 1f);                              // fired upwards
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void RainCloudRisesAndLetsTheRainFallNearTheHero()
+    {
+        Level();
+        WorldWith();
+        HeroController hero = RealHero(-15f);
+        GameObject rain = HostAssets.NewPrefab("full_screen_rain");
+        new GameObject("rain_particles").transform.parent = rain.transform;
+        rain.transform.GetChild(0).gameObject.AddComponent<ParticlePlayground.PlaygroundParticlesC>().particleCount = 1000;
+        GameObject cloud = new GameObject("rain_cloud");
+        cloud.AddComponent<RainCloud>().fullScreenRainPrefab = rain;
+        Engine.RunSeconds(1.5f);
+
+        var particles = World.additionalGameObjects.Single().GetComponentInChildren<ParticlePlayground.PlaygroundParticlesC>();
+        Assert.Equal(new Vector3(-230f, 200f, 0f), particles.transform.parent.position);
+        Assert.InRange(particles.particleMask, 1, 999);                                // the rain fades in
+        Engine.RunSeconds(5f);
+        Assert.Equal(0, particles.particleMask);                                       // all of it falls by the hero
+        float top = cloud.transform.position.y;
+        Assert.InRange(top, 13f, 15f);                                                 // up 7, then braking as fast
+        Engine.RunSeconds(0.5f);
+        Assert.Equal(top, cloud.transform.position.y);
+        hero.transform.position = new Vector3(100f, 0f, 0f);                           // far away: no rain
+        Engine.RunFrames(2);
+        Assert.Equal(1000, particles.particleMask);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void EscapeReleasesTheHingeBridgeAndItCollapses()
+    {
+        Level();
+        WorldWith();
+        RealHero(-20f);
+        Func<string, string, Assets> asset = (name, type) =>
+        {
+            Assets a = new GameObject(name, typeof(Animator)).AddComponent<Assets>();
+            a.assetType = type;
+            a.triggerObjects = new GameObject[0];
+            a.activateTriggerObjectsJustOnce = new bool[0];
+            return a;
+        };
+        Assets escape = asset("escape_bridge", "escape");
+        GameObject bridge = new GameObject("bridge");
+        bridge.transform.parent = escape.transform;
+        Transform dust = new GameObject("x_particlePositions").transform;
+        dust.parent = bridge.transform;
+        Point("dust_0", 2f, 3f).parent = dust; Point("dust_1", 6f, 3f).parent = dust;
+        GameObject log = new GameObject("log", typeof(BoxCollider2D));                  // a log lying loose on the bridge
+        log.transform.parent = bridge.transform;
+        log.transform.position = new Vector3(4f, 3f, 0f);
+        GameObject cart = new GameObject("cart", typeof(Rigidbody2D));                  // a cart on its hinged wheel
+        cart.transform.parent = bridge.transform;
+        cart.GetComponent<Rigidbody2D>().isKinematic = true;
+        GameObject wheel = new GameObject("wheel", typeof(Rigidbody2D), typeof(HingeJoint2D));
+        wheel.transform.parent = cart.transform;
+        wheel.GetComponent<Rigidbody2D>().isKinematic = true;
+        wheel.AddComponent<HingeJointPhysics>().hingeJointType = "vehicle";
+        bridge.AddComponent<HingeJointRelease>();
+        InfinityRoomManager room = new GameObject("infinity_room_manager").AddComponent<InfinityRoomManager>();
+        room.infinityRoom = asset("infinity_room", "simple");
+        room.gates = new[] { asset("infinity_gate", "simple") };
+        Engine.RunFrames(2);
+        room.infinityRoom.ActivateAsset(true, "infinity", null);
+        room.gates[0].myAnimator.SetBool("activate", true);
+        Engine.RunFrames(1);
+
+        escape.ActivateAsset(true, "escape", null);                                     // WordCraft on "escape"
+        Engine.RunFrames(1);
+        Assert.True(escape.myAnimator.GetBool("activate"));
+        Assert.False(room.infinityRoom.myAnimator.GetBool("activate"));                 // the room and its gates give way
+        Assert.False(room.gates[0].myAnimator.GetBool("activate"));
+        Assert.Equal(4, UnityEngine.Object.FindObjectsOfType<ParticlePlayground.PlaygroundParticlesC>().Length);  // two kinds of dust at each point
+        Assert.True(log.GetComponent<Rigidbody2D>().isKinematic);                       // held a moment
+        Engine.RunSeconds(2f);                                                          // each released within 1.5 s
+        Assert.False(cart.GetComponent<Rigidbody2D>().isKinematic);                     // then everything falls
+        Assert.False(log.GetComponent<Rigidbody2D>().isKinematic);
+        Assert.True(log.transform.position.y < 2f);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -898,6 +1141,15 @@ public class LevelObjectTests : GameTest
         bounds.AddComponent<LevelBoundaries>().area = area;
         go.AddComponent<WordCraft>();
         go.SetActive(true);
+        return world;
+    }
+
+    // GameWorld with the World's audio sources, set up as its Start does (word-craft sounds play on them).
+    static World SoundedGameWorld()
+    {
+        World world = GameWorld();
+        world.gameObject.AddComponent<AudioSource>(); world.gameObject.AddComponent<AudioSource>();
+        world.SendMessage("ConfigoreAudioSources");
         return world;
     }
 
