@@ -668,18 +668,7 @@ public class LevelObjectTests : GameTest
     {
         Level();
         Ground(0f, 60f);
-        foreach (float x in new[] { 18.95f, 21.05f })
-        {
-            GameObject wall = new GameObject("press_wall", typeof(BoxCollider2D));
-            wall.tag = "wall_press";
-            wall.layer = GroundLayer;
-            wall.GetComponent<BoxCollider2D>().size = new Vector2(1f, 3f);
-            wall.transform.position = new Vector3(x, 1.5f, 0f);
-        }
-        GameObject press = TriggerZone("press_walls", 20f);
-        press.GetComponent<BoxCollider2D>().size = new Vector2(3f, 3f);
-        press.AddComponent<Animator>();
-        press.AddComponent<SolidWalls>().pressWalls = new GameObject[0];
+        PressWalls(18.95f, 21.05f);
         GameWorld();
         RealHero(-20f);
         LetterBehaviour letter = LetterAt("o", 20f);
@@ -687,6 +676,49 @@ public class LevelObjectTests : GameTest
 
         Assert.True(letter.letterDestroyed);
         Assert.True(letter.doNotRespawn);                                             // pressed letters are gone for good
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void PressWallsKillTheHeroBetweenThem()
+    {
+        HostApp.SetPlatform(RuntimePlatform.Android);
+        MobileHud();
+        Level();
+        Ground(0f, 60f);
+        PressWalls(18.8f, 21.2f);
+        GameWorld();
+        HeroController hero = RealHero(-20f);
+        hero.gameObject.AddComponent<PressWallsCheck>().assetType = PressWallsCheck.AssetType.hero;   // on the hero prefab
+        Engine.RunFrames(2);
+
+        hero.transform.position = new Vector3(20f, 0f, 0f);                                            // he walks in
+        Engine.RunFrames(3);
+        Assert.True(HeroController.heroDied);
+        Assert.False(hero.GetComponent<PressWallsCheck>().transformIsInWallPress);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Theory]
+    [InlineData("solid", false)]   // the word the press allows, crafted: its letters hold the walls apart
+    [InlineData("sloid", true)]    // no word: the letters pass the walls' push on and are pressed
+    public void PressWallsSpareTheLettersOfACraftedSolidWord(string letters, bool pressed)
+    {
+        HostApp.SetPlatform(RuntimePlatform.Android);
+        Menu menu = MenuScene.Build();
+        Engine.RunFrames(3);
+        World world = PressLevel(menu, letters);
+        Engine.RunSeconds(2f);                                                           // word craft has run
+        GameObject press = world.spawnWcObjects[0];
+        LetterBehaviour[] between = press.GetComponent<SolidWalls>().letterBehaviourScripts.ToArray();
+        Assert.Equal(letters.Length, between.Length);
+        Assert.All(between, l => Assert.Equal(!pressed, l.pressWallsCheckScript.solidWordCrafted));   // "Solid" sent with the word
+        Transform left = press.transform.Find("press_wall_left"), right = press.transform.Find("press_wall_right");
+        left.localPosition += Vector3.right; right.localPosition += Vector3.left;        // the press closes in
+        Engine.RunSeconds(1f);
+
+        Assert.Equal(pressed, between.Any(l => l.letterDestroyed));
+        if (!pressed) Assert.All(between, l => Assert.Equal("wall_press", l.transform.parent.tag));   // the word is held by a wall
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -1093,6 +1125,80 @@ public class LevelObjectTests : GameTest
     static IEnumerable<TouchButtonWorld> Buttons(string handler)
     {
         return UnityEngine.Object.FindObjectsOfType<TouchButtonWorld>().Where(b => b.m_ClickDelegate != null && b.m_ClickDelegate.Method.Name == handler);
+    }
+
+    // Press walls around x = 20: two walls tagged wall_press on the ground layer, centred at <left> and <right>, and
+    // the press's trigger between them.
+    static void PressWalls(float left, float right)
+    {
+        foreach (float x in new[] { left, right })
+        {
+            GameObject wall = new GameObject("press_wall", typeof(BoxCollider2D));
+            wall.tag = "wall_press";
+            wall.layer = GroundLayer;
+            wall.GetComponent<BoxCollider2D>().size = new Vector2(1f, 3f);
+            wall.transform.position = new Vector3(x, 1.5f, 0f);
+        }
+        GameObject press = TriggerZone("press_walls", 20f);
+        press.GetComponent<BoxCollider2D>().size = new Vector2(3f, 3f);
+        press.AddComponent<Animator>();
+        press.AddComponent<SolidWalls>().pressWalls = new GameObject[0];
+    }
+
+    // A chapter level started from the menu at its segment 1, which allows "solid" for its press (spawned at x = 20;
+    // its Assets "solid_wall", its trigger and two walls tagged wall_press on the ground layer, open one unit wider on
+    // each side than where they reach the letters) and spawns the letters of <letters> side by side between the walls,
+    // on the letter layer; the World's ground layer, which the walls' rays see, holds ground and letters.
+    static World PressLevel(Menu menu, string letters)
+    {
+        ChapterLayers();
+        new GameObject("input", typeof(MyInput));
+        PaperOverlay(ChapterCamera());
+        Audio baseMusic = BaseMusic();
+        ChapterMixer(20);
+        ChapterGround();
+        GameObject heroPrefab = HeroPrefab(3, 0f, 0);
+        HostAssets.Register("Prefabs/Hero", heroPrefab);
+        World world = ChapterWorld(baseMusic, heroPrefab, -6, new Vector3(-100, -50, 0), new Vector3(100, 50, 0), false);
+        world.groundLayer = (1 << 9) | (1 << 10);
+        const float spacing = 1.05f;
+        float half = letters.Length * spacing / 2f;
+        GameObject press = HostAssets.NewPrefab("press_walls");
+        press.AddComponent<Animator>();
+        press.AddComponent<BoxCollider2D>().isTrigger = true;
+        press.GetComponent<BoxCollider2D>().size = new Vector2(2f * half + 2f, 3f);
+        press.GetComponent<BoxCollider2D>().offset = new Vector2(0f, 1.5f);
+        Assets asset = press.AddComponent<Assets>();
+        asset.assetType = "solid_wall";
+        asset.myAnimator = press.GetComponent<Animator>();
+        asset.triggerObjects = new GameObject[0];
+        asset.activateTriggerObjectsJustOnce = new bool[0];
+        asset.childAssets = new Assets[0];
+        GameObject[] walls = new[] { -1f, 1f }.Select(side => Child(press, side < 0 ? "press_wall_left" : "press_wall_right", new Vector3(side * (half + 1.5f - 0.025f), 1.5f, 0f), typeof(BoxCollider2D))).ToArray();
+        foreach (GameObject wall in walls)
+        {
+            wall.tag = "wall_press";
+            wall.layer = 9;
+            wall.GetComponent<BoxCollider2D>().size = new Vector2(1f, 3f);
+        }
+        press.AddComponent<SolidWalls>().pressWalls = walls;
+        WorldTriggers segment = world.worldTriggers[1].GetComponent<WorldTriggers>();
+        segment.allowedWords = new List<string> { "solid" };
+        segment.spawnWcPrefabs = new[] { press };
+        segment.spawnWcPositions = new[] { Child(segment.gameObject, "press position", new Vector3(20f, 0f, 0f)).transform };
+        segment.wcObjectsReset = new[] { true };
+        segment.spawnPrefabs = letters.Select(c =>
+        {
+            GameObject letter = LetterPrefab(c.ToString());
+            letter.GetComponent<LetterChilds>().masterLetter.gameObject.layer = 10;
+            return letter;
+        }).ToArray();
+        segment.spawnPositions = letters.Select((c, i) => Child(segment.gameObject, "letter position " + i, new Vector3(20f - half + spacing / 2f + i * spacing, 0.8f, 0f)).transform).ToArray();
+        segment.objectsReset = letters.Select(c => true).ToArray();
+        Menu.startSegment = 1;      // chosen in the menu's segment selection
+        menu.ActivateMenu(false);   // the menu closes as the game starts
+        world.gameObject.SetActive(true);
+        return world;
     }
 
     // What every level scene holds: the main camera on its rig, the audio mixer and the input reader.

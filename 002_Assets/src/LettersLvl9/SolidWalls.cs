@@ -8,7 +8,7 @@ public class SolidWalls : MonoBehaviour
     public GameObject[] pressWalls;
 
     //Letters between the press walls
-    public List<LetterBehaviour> letterBehaviourScripts;
+    public List<LetterBehaviour> letterBehaviourScripts = new List<LetterBehaviour>();
 
     Animator myAnimator;
     bool solid;
@@ -16,7 +16,6 @@ public class SolidWalls : MonoBehaviour
     void Start()
     {
         myClasses.AnimationManager.GetMainAnimator(transform, ref myAnimator);
-        letterBehaviourScripts = new List<LetterBehaviour>();
         solid = false;
     }
 
