@@ -91,8 +91,12 @@ namespace UnityStandIn
             Time.time += Time.deltaTime;
             Input.BeginFrame();
 
-            foreach (MonoBehaviour b in Live())
-                if (!b.m_Started && b.m_Live) { b.m_Started = true; SendEngineMessage(b, "Start"); }
+            for (bool started = true; started; )
+            {
+                started = false;
+                foreach (MonoBehaviour b in Live())
+                    if (!b.m_Started && b.m_Live) { b.m_Started = started = true; SendEngineMessage(b, "Start"); }
+            }
 
             s_FixedAccumulator += Time.deltaTime;
             while (Time.fixedDeltaTime > 0f && s_FixedAccumulator >= Time.fixedDeltaTime)
