@@ -197,8 +197,8 @@ public class MenuScreensTests : GameTest
     {
         HostApp.SetLanguage(SystemLanguage.German);
         BootToMainMenu(true);
-        Choose("Help");
-        Assert.Contains(HostGui.LastFrame, r => r.Text == "Help");
+        Choose("Hilfe");
+        Assert.Contains(HostGui.LastFrame, r => r.Text == "Hilfe");
         Assert.True(Menu.Instance.mHelpView.activeSelf);
         Assert.Empty(Engine.Exceptions);
     }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -76,11 +77,26 @@ public class MenuTests : GameTest
         Assert.True(HostApp.QuitRequested);
     }
 
+    // A process started in German: the German file, English where it has no text, "NA" where neither has;
+    // the text components pick German on Start.
     [Fact]
-    public void TextFallsBackToEnglishAndAMissingKeyReadsNA()
+    public void SystemLanguagePicksItsTranslationsWithEnglishFallback()
     {
         HostApp.SetLanguage(SystemLanguage.German);
-        Assert.Equal("Settings", LanguageManager.TRANS("menu.settings"));
+        myClasses.Localization.language = (myClasses.Localization.Language)typeof(myClasses.Localization)
+            .GetMethod("GetLanguageFromSystem", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null); // its static constructor's pick
+        Assert.Equal("Einstellungen", LanguageManager.TRANS("menu.settings"));
+        Assert.StartsWith("\"In the beginning was the Word.\"", LanguageManager.TRANS("quote_0"));
         Assert.Equal("NA", LanguageManager.TRANS("menu.no_such_key"));
+
+        GameObject label = Make("label", typeof(TextMesh), typeof(TranslatableString));
+        TranslatableString text = label.GetComponent<TranslatableString>();
+        text.english = "Chapter";
+        text.german = "Kapitel";
+        TranslatableTextMesh mesh = label.AddComponent<TranslatableTextMesh>();
+        mesh.text = text;
+        mesh.wrappedTextMesh = label.GetComponent<TextMesh>();
+        Engine.RunFrames(1);
+        Assert.Equal("Kapitel", mesh.wrappedTextMesh.text);
     }
 }
