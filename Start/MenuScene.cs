@@ -34,6 +34,14 @@ public static class MenuScene
 
     public static Menu Build()
     {
+        Menu menu = BuildMenu();
+        BuildMobileHud();
+        return menu;
+    }
+
+    // The Menu object and what it reads beside it (music mixer, input manager), without the HUD.
+    public static Menu BuildMenu()
+    {
         GameObject menuObject = new GameObject("Menu");
         menuObject.tag = "menu";
         menuObject.SetActive(false);
@@ -59,7 +67,6 @@ public static class MenuScene
         mixer.menuVolumes = new[] { 1f, 1f, 1f, 1f };
         for (int i = 0; i < 4; i++) mixer.menuAudio[i] = (AudioClip)Asset(typeof(AudioClip), "menuAudio[" + i + "]");
         new GameObject("MyInput", typeof(MyInput));
-        BuildMobileHud();
         menu.adTimeInterval = 600f;
         menuObject.SetActive(true);
         return menu;

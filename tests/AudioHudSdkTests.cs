@@ -767,71 +767,14 @@ public class AudioHudSdkTests : GameTest
         return hero;
     }
 
-    // the menu scene's Menu (kept over the level scenes), with the inspector fields menu.cs reads
+    // the menu scene's Menu as the start builds it, without its HUD (these tests build a level's HUD)
     static Menu BuildMenu(float adTimeInterval = 300f)
     {
-        Add<MyInput>(Make("MyInput"));
-        Add<AudioMixerMenu>(Make("AudioMixerMenu"), m =>
-        {
-            m.masterVolume = 1f;
-            m.menuAudio = Clips("menu_music", "menu_move", "menu_select", "menu_start");
-            m.menuVolumes = new[] { 0.5f, 0.5f, 0.5f, 0.5f };
-        });
-        GameObject menuObject = new GameObject("Menu");
-        menuObject.tag = "menu";
-        menuObject.SetActive(false);
-        Menu menu = menuObject.AddComponent<Menu>();
-        for (int i = 0; i < 4; i++) menuObject.AddComponent<AudioSource>().playOnAwake = false;
-        foreach (FieldInfo field in typeof(Menu).GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            Type type = field.FieldType;
-            object value = null;
-            if (type == typeof(Texture2D) || type == typeof(Font) || type == typeof(Material))
-                value = Activator.CreateInstance(type, true);
-            else if (type == typeof(Texture2D[]))
-            {
-                var textures = new Texture2D[22];
-                for (int i = 0; i < textures.Length; i++) textures[i] = (Texture2D)Activator.CreateInstance(typeof(Texture2D), true);
-                value = textures;
-            }
-            else if (type == typeof(GUISkin)) value = new GUISkin();
-            else if (type == typeof(MenuSelection) || type == typeof(TableSelectionView)) value = Activator.CreateInstance(type);
-            else if (type == typeof(GameObject) && !field.Name.EndsWith("Prefab"))
-            {
-                var child = new GameObject(field.Name);
-                child.transform.SetParent(menuObject.transform, false);
-                value = child;
-            }
-            else if (typeof(MonoBehaviour).IsAssignableFrom(type) && type != typeof(World))
-            {
-                var child = new GameObject(field.Name);
-                child.transform.SetParent(menuObject.transform, false);
-                value = child.AddComponent(type);
-            }
-            if (value != null) field.SetValue(menu, value);
-        }
-        menu.controlsRect = new Rect[2];
-        menu.m_RestartMessageLabel = menu.m_RestartMessage.AddComponent<UnityEngine.UI.Text>();
-        menu.menuSegmentCuts.cutsCamera = menu.menuSegmentCuts.gameObject.AddComponent<Camera>();
-        menu.menuSegmentCuts.cutsParent = new GameObject("cutsParent").transform;
+        Menu menu = MenuScene.BuildMenu();
         menu.adTimeInterval = adTimeInterval;
-        menu.creditsTranslationsPrefab = HostAssets.NewPrefab("credits translations");
-        string[] credits = { "a game by", "executive producer", "written and directed by", "art director", "technical director",
-            "project management", "game design", "programming", "environment artists", "character design", "technical artist",
-            "level design", "animation", "visual effects", "assistant artist", "music & sound design", "music", "sound",
-            "published by", "managing director", "executive producer", "pr & marketing", "sales and distribution", "development",
-            "office administration", "special thanks to" };
-        for (int i = 0; i < credits.Length; i++)
-        {
-            var line = new GameObject(i + " " + credits[i]);
-            line.transform.SetParent(menu.creditsTranslationsPrefab.transform, false);
-            line.AddComponent<TranslatableString>().english = credits[i];
-        }
-        menuObject.SetActive(true);
         return menu;
     }
 
-    // the mobile HUD canvas: MobileManager with the panels, buttons and touch controls its Start finds
     static MobileManager BuildHud()
     {
         GameObject canvas = Make("Canvas");
