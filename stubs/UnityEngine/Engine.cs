@@ -105,24 +105,30 @@ namespace UnityStandIn
                 Time.fixedTime += Time.fixedDeltaTime;
                 float dt = Time.deltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
-                foreach (MonoBehaviour b in Live()) if (b.m_Started && b.m_Live) SendEngineMessage(b, "FixedUpdate");
+                SendToStarted("FixedUpdate");
                 Physics2D.Simulate(Time.fixedDeltaTime);
                 Coroutine.Resume("Fixed");
                 Time.deltaTime = dt;
             }
 
-            foreach (MonoBehaviour b in Live()) if (b.m_Started && b.m_Live) SendEngineMessage(b, "Update");
+            SendToStarted("Update");
             Coroutine.Resume("Update");
             RunInvokes();
-            foreach (MonoBehaviour b in Live()) if (b.m_Started && b.m_Live) SendEngineMessage(b, "LateUpdate");
+            SendToStarted("LateUpdate");
 
             GUI.BeginPass();
-            foreach (MonoBehaviour b in Live()) if (b.m_Started && b.m_Live) SendEngineMessage(b, "OnGUI");
+            SendToStarted("OnGUI");
             GUI.EndPass();
             Coroutine.Resume("EndOfFrame");
 
             foreach (var pending in s_PendingDestroy.ToArray())
                 if (pending.Value <= Time.time) { s_PendingDestroy.Remove(pending); DestroyNow(pending.Key); }
+        }
+
+        // Sends a per-frame message to every live script that has started.
+        static void SendToStarted(string message)
+        {
+            foreach (MonoBehaviour b in Live()) if (b.m_Started && b.m_Live) SendEngineMessage(b, message);
         }
 
         static List<MonoBehaviour> Live()
