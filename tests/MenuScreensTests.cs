@@ -6,7 +6,7 @@ using UnityStandIn;
 using Xunit;
 
 // The menu's other screens, reached from the start's menu scene with typed keys: continue and chapter selection with
-// saved progress, the settings (brightness, graphics, vsync, display, word scrambler), credits, scrapbook, stats,
+// saved progress, the settings (brightness, graphics, vsync, display, word scrambler, controls), credits, scrapbook, stats,
 // help, mini-games and reset progress.
 public class MenuScreensTests : GameTest
 {
@@ -150,6 +150,27 @@ public class MenuScreensTests : GameTest
         NewRun(saveFolder);
         BootToMainMenu(false);
         Assert.False(Menu.IsWorldScramblerIcon());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void AlternativeKeyboardIsSwitchedOnTheControlsScreenSavedAndSwitchesTheKeysOfANewRun()
+    {
+        BootToMainMenu(true);
+        Choose("Settings");
+        Choose("Controls");
+        MenuScene.Press(KeyCode.Return);
+        MenuScene.Press(KeyCode.JoystickButton1);
+        Assert.Equal(1, SaveGameWrapper.getInstance().GetInt("altKeyboard"));
+
+        NewRun(saveFolder);
+        BootToMainMenu(false);
+        HostInput.SetKey(KeyCode.RightShift, true);
+        HostInput.SetKey(KeyCode.Space, true);
+        Engine.RunFrames(1);
+        Assert.True(MyInput.ActionKeyDown());
+        Assert.True(MyInput.JumpKeyDown());
+        Assert.False(MyInput.ThrowKeyDown());
         Assert.Empty(Engine.Exceptions);
     }
 

@@ -1315,6 +1315,8 @@ public class MyInput : MonoBehaviour
 
     public void ToogleAlternativeKeyboardMapping()
 	{
+		SaveGameWrapper.getInstance().SetInt("altKeyboard", mAlternativeKeyboardMapping ? 0 : 1);
+		DefinePCKeys();
 	}
 	
 	//all allocations are called once in the start function by using DefinePCKeys()
@@ -1328,7 +1330,6 @@ public class MyInput : MonoBehaviour
 				if (SaveGameWrapper.getInstance().GetInt("altKeyboard") != 0)
 				{ mAlternativeKeyboardMapping = true; }
 			}
-			mAlternativeKeyboardMapping = false;
 		}
 		
 		int _controllerAllocater = 0;
