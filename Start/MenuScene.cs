@@ -7,7 +7,8 @@ using UnityStandIn;
 
 // What the menu scene (scene 0) holds: the Menu component with its inspector fields. Textures and fonts are blank
 // placeholders named after their field and index, so that what is printed says which item is drawn; arrays are
-// sized as menu.cs indexes them. Every other scene loads empty (scenes are not written).
+// sized as menu.cs indexes them. Scene 6 holds the empty-scene manager; every other scene loads empty (scenes are not
+// written).
 public static class MenuScene
 {
     static readonly Dictionary<string, int> s_ArraySizes = new Dictionary<string, int>
@@ -22,12 +23,19 @@ public static class MenuScene
     public static void Register()
     {
         Engine.RegisterScene(0, "Menu", () => Build());
+        RegisterEmptyScene();
     }
 
-    public static void Press(KeyCode key)
+    // Scene 6 holds only the manager that hands the game on (scene 2 would in the demo; here it is chapter 1's scene).
+    public static void RegisterEmptyScene()
+    {
+        Engine.RegisterScene(6, "EmptySceneManager", () => new GameObject("EmptySceneManager", typeof(EmptySceneManager)));
+    }
+
+    public static void Press(KeyCode key, int frames = 1)
     {
         HostInput.SetKey(key, true);
-        Engine.RunFrames(1);
+        Engine.RunFrames(frames);
         HostInput.SetKey(key, false);
         Engine.RunFrames(1);
     }

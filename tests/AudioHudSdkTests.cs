@@ -614,10 +614,7 @@ public class AudioHudSdkTests : GameTest
         Press(KeyCode.Return);
         Press(KeyCode.RightArrow);                       // the second cell: Word Hunter
         Press(KeyCode.Return);
-        Engine.RunFrames(5);
-        Assert.Equal(6, Engine.ActiveSceneIndex);
-        Menu.Instance.LoadSceneFromEmptyManager();       // what the empty scene's manager calls
-        Engine.RunFrames(5);
+        Engine.RunFrames(10);                            // scene 6, whose manager loads the mini-games scene
         MiniGame02 game = UnityEngine.Object.FindObjectOfType<MiniGame02>();
         Assert.NotNull(game);
 
@@ -645,8 +642,9 @@ public class AudioHudSdkTests : GameTest
         Engine.RunFrames(3);
         Menu.mMiniGame = true;
         Menu.mMiniGameSceneIndex = 1;
-        menu.LoadSceneFromEmptyManager();                // what the empty scene's manager calls
-        Engine.RunFrames(5);
+        MenuScene.RegisterEmptyScene();
+        menu.LoadEmptyScene();                           // scene 6, whose manager loads the mini-games scene
+        Engine.RunFrames(10);
         Assert.Equal(7, Engine.ActiveSceneIndex);
         MiniGame02 game = UnityEngine.Object.FindObjectOfType<MiniGame02>();
         Assert.NotNull(game);

@@ -366,10 +366,9 @@ public class FenrirCinematicTests : GameTest
     // The menu's start loads the empty-scene manager, which loads the chapter's scene (chapter + 1) through the menu.
     static void LoadChapterThroughMenu(Menu menu)
     {
+        MenuScene.RegisterEmptyScene();
         menu.LoadEmptyScene();
-        Engine.RunFrames(3);
-        menu.LoadSceneFromEmptyManager();
-        Engine.RunFrames(5);
+        Engine.RunFrames(8);
     }
 
     // The boss fight's chapter, reached from a saved game in chapter 3.

@@ -27,10 +27,9 @@ public class LevelObjectTests : GameTest
         HostApp.SetPlatform(RuntimePlatform.Android);
         Menu menu = MenuWithMobileHud();
         Engine.RunFrames(3);
-        menu.LoadEmptyScene();                       // the menu's start item
-        Engine.RunFrames(3);
-        menu.LoadSceneFromEmptyManager();            // what the empty scene's manager calls
-        Engine.RunFrames(5);                         // configured by its trigger; the display learns the allowed letters
+        MenuScene.RegisterEmptyScene();
+        menu.LoadEmptyScene();                       // the menu's start item: scene 6, whose manager loads the chapter
+        Engine.RunFrames(8);                         // configured by its trigger; the display learns the allowed letters
 
         World.hero.transform.position = machine.display.transform.position;
         Engine.RunFrames(2);

@@ -15,10 +15,7 @@ public class MenuScreensTests : GameTest
     {
         BootWithSavedProgress(2, 3, 23);
         Choose("Resume");
-        Engine.RunSeconds(1f);
-        Assert.Equal(6, Engine.ActiveSceneIndex);
-        Menu.Instance.LoadSceneFromEmptyManager();
-        Engine.RunSeconds(1f);
+        Engine.RunSeconds(2f);                           // scene 6, whose manager goes on to the chapter's scene
         Assert.Equal(3, Engine.ActiveSceneIndex);
         Assert.Equal(3, Menu.segmentNumber);
         Assert.Empty(Engine.Exceptions);
@@ -35,11 +32,8 @@ public class MenuScreensTests : GameTest
         Engine.RunSeconds(1f);
         HostInput.SetAxis(MyInput.horizontalAxe, 0f);
         MenuScene.Press(KeyCode.Return);
-        Engine.RunSeconds(1f);
-        Assert.Equal(6, Engine.ActiveSceneIndex);
+        Engine.RunSeconds(2f);
         Assert.Equal(4, Menu.startSegment);
-        Menu.Instance.LoadSceneFromEmptyManager();
-        Engine.RunSeconds(1f);
         Assert.Equal(2, Engine.ActiveSceneIndex);
         Assert.Equal(13, SaveGameWrapper.getInstance().GetInt("achievedSegments"));
         Assert.Empty(Engine.Exceptions);
@@ -74,9 +68,7 @@ public class MenuScreensTests : GameTest
         BootToMainMenu(true);
         Choose("Settings");
         Choose("Brightness");
-        HostInput.SetAxis(MyInput.horizontalAxe, 1f);
-        Engine.RunSeconds(1f);
-        HostInput.SetAxis(MyInput.horizontalAxe, 0f);
+        MenuScene.Press(KeyCode.RightArrow, 60);
         MenuScene.Press(KeyCode.Return);
         float gamma = Menu.GetGamma();
         Assert.True(gamma > 1.25f);
@@ -94,15 +86,18 @@ public class MenuScreensTests : GameTest
         BootToMainMenu(true);
         Choose("Settings");
         Choose("Resolution: ");
+        MenuScene.Press(KeyCode.Return);
         Engine.RunFrames(10);
-        int level = QualitySettings.GetQualityLevel();
-        Assert.Equal(level, SaveGameWrapper.getInstance().GetInt("graphicSettings"));
-        Assert.Equal(new[] { "Resolution: ", "Low" }, HighlightedLabels());
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
+        Assert.Equal(1, SaveGameWrapper.getInstance().GetInt("graphicSettings"));
+        Assert.Equal(new[] { "Resolution: ", "Medium" }, HighlightedLabels());
+        Assert.Equal(new[] { 1600, 900 }, new[] { Screen.width, Screen.height }); // the size picked for it on this desktop
 
         NewRun(saveFolder);
         BootToMainMenu(false);
         Engine.RunFrames(10);
-        Assert.Equal(level, QualitySettings.GetQualityLevel());
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
+        Assert.Equal(new[] { 1600, 900 }, new[] { Screen.width, Screen.height });
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -128,7 +123,7 @@ public class MenuScreensTests : GameTest
         HostScreen.SetDisplay(1, 1600, 1000);
         BootToMainMenu(true);
         Choose("Settings");
-        Choose("Fullscreen");
+        Choose("Switch monitor");
         Engine.RunFrames(20);
         Assert.Equal(1, ScreenManager.GetInstance().GetMonitorIndex());
         Assert.Equal(1, ScreenManager.GetInstance().GetActiveDisplayIndex());
@@ -226,7 +221,7 @@ public class MenuScreensTests : GameTest
 
     [Theory]
     [InlineData(23, "Antonymizer (Locked)", 0)]
-    [InlineData(48, "Antonymizer (0/", 6)]
+    [InlineData(48, "Antonymizer (0/", 7)]
     public void MiniGamesStayLockedUntilTheGameIsFinished(int achievedSegments, string headline, int sceneAfterChoosing)
     {
         BootWithSavedProgress(3, 12, achievedSegments);

@@ -26,12 +26,12 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void StartNewGameLoadsTheEmptySceneManager()
+    public void StartNewGameGoesThroughTheEmptySceneManagerToThePrologue()
     {
         BootToMainMenu(true);
         MenuScene.Press(KeyCode.Return);
         Engine.RunSeconds(3f);
-        Assert.Equal(6, Engine.ActiveSceneIndex);
+        Assert.Equal(1, Engine.ActiveSceneIndex);                // chapter 0's scene, loaded by scene 6's manager
         Assert.Equal(0, SaveGameWrapper.getInstance().GetInt("sequentiellProgression"));
     }
 
@@ -42,9 +42,7 @@ public class MenuTests : GameTest
         MenuScene.Press(KeyCode.DownArrow);
         MenuScene.Press(KeyCode.Return);
         for (int i = 0; i < 3; i++) MenuScene.Press(KeyCode.DownArrow);
-        HostInput.SetAxis(MyInput.horizontalAxe, -1f);
-        Engine.RunSeconds(2f);
-        HostInput.SetAxis(MyInput.horizontalAxe, 0f);
+        MenuScene.Press(KeyCode.LeftArrow, 120);   // the "Horizontal" axis, held
         float volume = AudioListener.volume;
         Assert.InRange(volume, 0.1f, 0.9f);
         SaveGameWrapper.getInstance().SaveGameStorage();

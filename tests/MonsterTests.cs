@@ -622,8 +622,9 @@ public class MonsterTests : GameTest
         Engine.RunFrames(3);
         Engine.RegisterScene(2, "Chapter 1", () => { });            // its objects are built below, once it is loaded
         Menu.chapterNumber = 1;
-        menu.LoadSceneFromEmptyManager();
-        Engine.RunFrames(3);
+        MenuScene.RegisterEmptyScene();
+        menu.LoadEmptyScene();                                      // scene 6, whose manager loads the chapter
+        Engine.RunFrames(6);
         Make("input", typeof(MyInput));
         CompleteHud(MobileHud());
         World world = LevelWorld(heroX);

@@ -489,8 +489,9 @@ public class WordTests : GameTest
         Menu.mMiniGame = true;            // what the menu's mini-game list sets
         Menu.mMiniGameSceneIndex = 0;
         Engine.RegisterScene(7, "MiniGames", () => { });
-        menu.LoadSceneFromEmptyManager(); // what the empty scene's manager calls
-        Engine.RunFrames(5);
+        MenuScene.RegisterEmptyScene();
+        menu.LoadEmptyScene();            // scene 6, whose manager loads the mini-games scene
+        Engine.RunFrames(10);
         MenuScene.BuildMobileHud();       // the scene's HUD
         World world = Level(menu, allowed, wcPrefab, letters, x);
         world.baseMusicAudio.audioClips[0] = AudioClip.Create("mini-game music", 0, 1, 44100, false);

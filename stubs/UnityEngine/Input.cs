@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Input (keys, buttons, axes, mouse and touches, all set by the host through
-// UnityStandIn.HostInput and turned into this frame's down/up edges at the start of each frame), KeyCode, Touch, TouchPhase.
+// UnityStandIn.HostInput and turned into this frame's down/up edges at the start of each frame; "Horizontal" and
+// "Vertical" follow the arrow and WASD keys while the host sets no value for them), KeyCode, Touch, TouchPhase.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -103,7 +104,19 @@ namespace UnityEngine
         public static bool GetButtonDown(string buttonName) { return s_Buttons.Contains(buttonName) && !s_PrevButtons.Contains(buttonName); }
         public static bool GetButtonUp(string buttonName) { return !s_Buttons.Contains(buttonName) && s_PrevButtons.Contains(buttonName); }
 
-        public static float GetAxis(string axisName) { float v; return axisName != null && s_HostAxes.TryGetValue(axisName, out v) ? v : 0f; }
+        public static float GetAxis(string axisName)
+        {
+            float v;
+            if (axisName != null && s_HostAxes.TryGetValue(axisName, out v)) return v;
+            // As Unity's default input manager: "Horizontal" moves with left/right and A/D, "Vertical" with up/down and W/S.
+            if (axisName == "Horizontal") return KeyAxis(KeyCode.LeftArrow, KeyCode.A, KeyCode.RightArrow, KeyCode.D);
+            if (axisName == "Vertical") return KeyAxis(KeyCode.DownArrow, KeyCode.S, KeyCode.UpArrow, KeyCode.W);
+            return 0f;
+        }
+        static float KeyAxis(KeyCode negative, KeyCode altNegative, KeyCode positive, KeyCode altPositive)
+        {
+            return (GetKey(positive) || GetKey(altPositive) ? 1f : 0f) - (GetKey(negative) || GetKey(altNegative) ? 1f : 0f);
+        }
         public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 
         public static bool GetMouseButton(int button) { return button >= 0 && button < s_Mouse.Length && s_Mouse[button]; }

@@ -215,7 +215,7 @@ public class ScreenManager : MonoBehaviour {
 
 	void Update()
 	{
-		if(mWantedWidth != Screen.width || mWantedHeight != Screen.height)
+		if(mSwitchResolution == null && (mWantedWidth != Screen.width || mWantedHeight != Screen.height))
 		{
 			mWantedWidth = Screen.width;
 			mWantedHeight = Screen.height;
