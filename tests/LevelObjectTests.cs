@@ -34,7 +34,7 @@ public class LevelObjectTests : GameTest
         World.hero.transform.position = machine.display.transform.position;
         Engine.RunFrames(2);
         Tap(machine.transform.Find("TouchArea").GetComponent<TouchButtonWorld>());
-        Engine.RunFrames(2);
+        Engine.RunSeconds(0.2f);                      // the HUD gives the right side to the display after 0.1 s
         Assert.True(HeroController.heroIsUsingDisplay);
         foreach (string letter in new[] { "c", "a", "t" }) Tap(Buttons("TouchOnCreate").First(b => b.m_Key == letter));
         Assert.Equal(new[] { "t", "a", "c" }, machine.instantiationStrings);
@@ -1112,13 +1112,15 @@ public class LevelObjectTests : GameTest
         MenuScene.BuildMobileHud();
     }
 
-    // A touch on a world button: its Update calls the click handler when the touch lands in its rect; then the
-    // finger lifts (Unity sends OnMouseUp for a touch).
+    // A finger on a world button, where its camera shows it, then lifted: the engine sends OnMouseDown and OnMouseUp
+    // to the collider under it, and the button's Update calls its click handler for a tap in its rect.
     static void Tap(TouchButtonWorld button)
     {
-        button.m_ClickDelegate(button);
+        Vector2 point = button.m_Camera.WorldToScreenPoint(button.transform.position + button.m_OffsetPosition);
+        HostInput.SetTouches(HostInput.MakeTouch(0, point, TouchPhase.Began));
         Engine.RunFrames(1);
-        button.SendMessage("OnMouseUp");
+        HostInput.SetTouches(HostInput.MakeTouch(0, point, TouchPhase.Ended));
+        Engine.RunFrames(1);
     }
 
     static IEnumerable<TouchButtonWorld> Buttons(string handler)
@@ -1317,7 +1319,8 @@ public class LevelObjectTests : GameTest
             Transform sign = new GameObject("sign_" + i).transform; sign.parent = machine.signLettersParent;
             new GameObject("sign_letter", typeof(SpriteRenderer)).transform.parent = sign;
         }
-        Transform touchArea = child("TouchArea");
+        Transform touchArea = child("TouchArea");                         // the machine's body, above the ground
+        touchArea.localPosition = new Vector3(0f, 1.5f, 0f);
         touchArea.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
         touchArea.gameObject.AddComponent<TouchButtonWorld>().isUseMachineTrigger = true;
         Transform plates = child("queue_plates");

@@ -605,6 +605,11 @@ public class MonsterTests : GameTest
         death.GetComponent<BoxCollider2D>().size = new Vector2(1, 2); death.GetComponent<BoxCollider2D>().isTrigger = true;
         tail.dangerZone = danger.GetComponent<BoxCollider2D>();
         tail.deathZone = death.GetComponent<BoxCollider2D>();
+        FearSting stingScript = tailObject.AddComponent<FearSting>();   // the tail's joints follow the sting
+        stingScript.fearSting = sting;
+        stingScript.tailStartPoint1 = tail.tailStartPoint1;
+        stingScript.tailStartPoint2 = tail.tailStartPoint2;
+        stingScript.tailRope = ropeScript;
         root.SetActive(true);
         return fear;
     }

@@ -19,6 +19,7 @@ namespace UnityStandIn
         static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
         static int? s_RequestedScene;
         static float s_FixedAccumulator;
+        static GameObject s_MouseDownObject;
 
         class Invocation { public MonoBehaviour owner; public string method; public float due, rate; }
         static readonly List<Invocation> s_Invokes = new List<Invocation>();
@@ -44,6 +45,7 @@ namespace UnityStandIn
             s_SceneNames.Clear();
             SceneCount = 1;
             s_FixedAccumulator = 0f;
+            s_MouseDownObject = null;
             ActiveSceneIndex = 0;
             Exceptions.Clear();
             Time.Reset();
@@ -95,7 +97,7 @@ namespace UnityStandIn
             {
                 started = false;
                 foreach (MonoBehaviour b in Live())
-                    if (!b.m_Started && b.m_Live) { b.m_Started = started = true; SendEngineMessage(b, "Start"); }
+                    if (!b.m_Started && b.m_Live) { b.m_Started = started = true; SendEngineMessage(b, "Main"); SendEngineMessage(b, "Start"); }
             }
 
             s_FixedAccumulator += Time.deltaTime;
@@ -111,6 +113,7 @@ namespace UnityStandIn
                 Time.deltaTime = dt;
             }
 
+            SendMouseMessages();
             SendToStarted("Update");
             Coroutine.Resume("Update");
             RunInvokes();
@@ -123,6 +126,26 @@ namespace UnityStandIn
 
             foreach (var pending in s_PendingDestroy.ToArray())
                 if (pending.Value <= Time.time) { s_PendingDestroy.Remove(pending); DestroyNow(pending.Key); }
+        }
+
+        // OnMouseDown to the scripts of the collider under the pointer (through the main camera) when mouse button 0
+        // goes down (a first touch acts as the mouse), OnMouseUp to the same object when it goes up.
+        static void SendMouseMessages()
+        {
+            if (Input.GetMouseButtonDown(0) && Camera.main != null)
+            {
+                Vector3 pointer = Input.mousePosition;
+                pointer.z = -Camera.main.transform.position.z;
+                Collider2D hit = Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(pointer));
+                s_MouseDownObject = hit == null ? null : hit.gameObject;
+                if (s_MouseDownObject != null) SendEngineMessage(s_MouseDownObject, "OnMouseDown", null);
+            }
+            else if (Input.GetMouseButtonUp(0) && s_MouseDownObject != null)
+            {
+                GameObject target = s_MouseDownObject;
+                s_MouseDownObject = null;
+                if (!target.m_Destroyed) SendEngineMessage(target, "OnMouseUp", null);
+            }
         }
 
         // Sends a per-frame message to every live script that has started.

@@ -37,7 +37,8 @@ namespace UnityEngine
         public static float dpi { get { return s_Dpi; } }
         public static bool fullScreen { get; set; }
         public static int sleepTimeout { get; set; }
-        public static Resolution[] resolutions { get { return s_Resolutions.ToArray(); } }
+        // A phone offers only the resolution it runs at.
+        public static Resolution[] resolutions { get { return Application.isMobilePlatform ? new[] { currentResolution } : s_Resolutions.ToArray(); } }
         public static Resolution currentResolution { get { return R(s_Width, s_Height); } }
 
         public static void SetResolution(int width, int height, bool fullscreen) { SetResolution(width, height, fullscreen, 0); }
