@@ -86,6 +86,7 @@ public class FenrirCinematicTests : GameTest
         MobileManager.Instance.demoEndPanel = Child(MobileManager.Instance.gameObject, "DemoEndPanel").gameObject;
         MobileManager.Instance.demoEndPanel.SetActive(false);
         MobileManager.Instance.menuButton = Child(MobileManager.Instance.gameObject, "MenuButton", typeof(Image)).GetComponent<Image>();
+        UnityEngine.Object.DontDestroyOnLoad(MobileManager.Instance.gameObject); // the HUD lives on into the chapter
         Engine.RunFrames(3);
         return menu;
     }
@@ -214,7 +215,7 @@ public class FenrirCinematicTests : GameTest
         Transform root = new GameObject("fenrir_arena").transform;
         root.gameObject.SetActive(false);
         Transform rig = Child(Child(root.gameObject, "camera_rig").gameObject, "rotation_parent");
-        CameraFollow follow = Part<CameraFollow>(rig, "main_camera", typeof(Camera), typeof(AudioListener));
+        CameraFollow follow = Part<CameraFollow>(rig, "main_camera", typeof(Camera), typeof(AudioListener), typeof(MainCamera));
         follow.tag = "MainCamera";
         follow.startZoomPositionA = Child(root.gameObject, "zoom_a");
         follow.startZoomPositionB = Child(root.gameObject, "zoom_b");
@@ -723,7 +724,8 @@ public class FenrirCinematicTests : GameTest
         Arena a = BeginFight();
         a.events.SendMessage("BeginNextPhase");
         Camera.main.orthographicSize = 8;
-        HeroController.heroDied = true; // what the hero's death sets
+        a.hero.heroIsgrounded = true;               // what his own loop finds: he stands on the floor
+        a.events.SendMessage("ExecuteDeathWave");   // kills the grounded hero
         a.events.SendMessage("BeginNextPhase");
         Engine.RunFrames(2);
         Assert.Equal(2, a.fight.phase);

@@ -121,7 +121,7 @@ public class WordTests : GameTest
         Vector2 from = screen.WorldToScreenPoint(GameObject.Find("Scramble_n(Clone)").transform.position);
         Vector2 to = screen.WorldToScreenPoint(GameObject.Find("Scramble_e(Clone)").transform.position + Vector3.right * 1.5f);
         Drag(from, to);                     // the "n" tile dragged behind the "e"
-        Press(KeyCode.Return);              // passes the word back
+        MobileManager.Instance.AcceptScrambleButton(); // the HUD's accept passes the word back
         Engine.RunSeconds(1f);
         foreach (LetterBehaviour letter in UnityEngine.Object.FindObjectsOfType<LetterBehaviour>())
             letter.SendMessage("PutLetterInScramblerPosition"); // the event of the letters' pass_scramble animation
@@ -312,6 +312,19 @@ public class WordTests : GameTest
     }
 
     [Fact]
+    public void Hints_ATriggerWordCraftedOnItsAsset_SwitchesTheHintAreaOff()
+    {
+        GameObject door = DoorPrefab();
+        door.GetComponent<Assets>().assetType = "door";                 // first_hint_triggers: 1;door;open;off
+        Level(new[] { "open" }, door, "open", 0f);
+        HintAreaAt(1, new Vector3(-10, -1, 0), new Vector3(0, 10, 0)); // the hero stands in it
+        Engine.RunSeconds(3f);
+
+        Assert.Equal(HintArea.NONE_ID, HintSystem.Instance.IdOfCurrentHintArea);
+        AssertClean();
+    }
+
+    [Fact]
     public void Hints_RiddleWithoutSolution_TurnsTheButtonOff()
     {
         Level(new string[0], null, "", 0f);
@@ -385,17 +398,15 @@ public class WordTests : GameTest
     // ---------------------------------------------------------------- job 38: found-words feed
 
     [Fact]
-    public void FoundWordsFeed_ShowNewWord_ShowsTheWordAndTheLabel()
+    public void FoundWordsFeed_ANewlyCraftedWord_ShowsWithTheLabel_TheOlderMovesUp()
     {
+        Level(new[] { "open" }, DoorPrefab(), "open", 0f);
         Text[] feed;
         Text label;
         FoundWordsFeed(out feed, out label);
-        Engine.RunFrames(2);
-
-        WordsFoundManager.ShowNewWord("door");
         Engine.RunFrames(1);
-        WordsFoundManager.ShowNewWord("open");
-        Engine.RunFrames(10);
+        WordsFoundManager.ShowNewWord("door");  // shown before
+        Engine.RunSeconds(3f);                  // "open" is crafted beside its door
 
         Assert.Equal("New word found!", label.text);
         Assert.Equal("DOOR", feed[0].text);

@@ -50,6 +50,14 @@ public class WordsFoundManager : MonoBehaviour {
 		if(LanguageManager.GetInstance().IsAsianLanguage()){
 			textVerticalDistance = 0.7f;
 		}
+
+		FindObjectOfType<WordCraft>().mWordFoundDelegate += ShowFoundWord;
+	}
+
+	private static void ShowFoundWord (string word, bool newWord) {
+		if(newWord){
+			ShowNewWord(word);
+		}
 	}
 
 	

@@ -558,7 +558,10 @@ public class FenrirFight : MonoBehaviour, ReactToCinematic
     {
         MainCamera.ShakeCamera(0.05f, 0.001f);
         if (heroController.heroIsgrounded)
+        {
+            HeroController.heroDied = true;
             StartCoroutine(heroController.KillHero("spikes_death", 5, 1f, 0, 0, 1.4f, true));
+        }
     }
 
     public void CopyLetterSprites(GameObject from, GameObject to)

@@ -435,6 +435,8 @@ public class Assets : MonoBehaviour {
 			else
 				CheckAchivement( wordCraft );
 		}
+		if( condition )
+			UpdateHintSystem( wordCraft );
 		switch (assetType) {
 		case "empty":
 			break;

@@ -995,6 +995,11 @@ public class MobileManager : MonoBehaviour
         }
     }
 
+    public void AcceptScrambleButton()
+    {
+        HeroController.m_PassScrambleFromTouch = true;
+    }
+
 
     public void ActivateJumpButton()
     {
