@@ -234,7 +234,7 @@ public class HeroWorldTests : GameTest
     [Fact]
     public void LettersCarried_ActionKeyGripsTheLetterUpLiftsItItFollowsAndIsThrown()
     {
-        StartGame(() => LetterInSegment1(new Vector3(1.2f, 0f, 0f)));
+        StartGame(() => LetterInSegment1(new Vector3(1.2f, 0f, 0f)), RuntimePlatform.WindowsPlayer); // a PC: keys only
         HeroController hero = World.myHeroController;
         Transform letter = world.spawnObjects[0].transform;
         Transform master = letter.GetComponent<LetterChilds>().masterLetter;
@@ -246,8 +246,7 @@ public class HeroWorldTests : GameTest
         Engine.RunFrames(2);
         Assert.Same(master, hero.pullLetter);
         HeroAnimationEvent("LiftLetter");
-        MobileManager.Instance.UpArrowDown();
-        Engine.RunFrames(2);
+        Press(KeyCode.UpArrow);
         Assert.True(hero.letterLifted);
         Assert.Same(letter, hero.liftedLetter);
         Assert.Same(hero.heroArm, letter.parent);
@@ -263,7 +262,7 @@ public class HeroWorldTests : GameTest
         Engine.RunSeconds(0.5f);
         Assert.Equal(hero.liftedLetterpositions[0].position, letter.position);
 
-        MobileManager.Instance.UpArrowDown();
+        MobileManager.Instance.UpArrowDown();       // the HUD's up button throws (no key does)
         Engine.RunFrames(1);
         Assert.True(hero.throwing);
         HeroAnimationEvent("ThrowLetter");
@@ -576,9 +575,9 @@ public class HeroWorldTests : GameTest
 
     // A saved game at chapter 1, segment 1; scene 0's menu, then its play button, which loads the chapter scene
     // (BuildChapterScene, then what the test adds) and starts at the saved segment.
-    void StartGame(Action buildMore = null)
+    void StartGame(Action buildMore = null, RuntimePlatform platform = RuntimePlatform.Android)
     {
-        HostApp.SetPlatform(RuntimePlatform.Android);
+        HostApp.SetPlatform(platform);
         Layers.Define(GroundLayer, "ground");
         Layers.Define(LetterLayer, "letter");
         Layers.Define(HeroTriggerLayer, "hero_trigger");

@@ -3184,7 +3184,7 @@ public bool LetterHit()
 				{
 					if (lever.IsPullingAllowed())
 					{
-						MyInput.m_TouchJoyStick.ActionConditionMet();
+						if (MyInput.m_TouchJoyStick != null) MyInput.m_TouchJoyStick.ActionConditionMet();
 						if (MobileManager.Instance.actionButtonfaded && MobileManager.Instance.actionButtonfadeAllowed)
 						{
 							MobileManager.Instance.FadetoggleActionButton();
@@ -3202,7 +3202,7 @@ public bool LetterHit()
 			}
 			else
 			{
-				MyInput.m_TouchJoyStick.ActionConditionMet();
+				if (MyInput.m_TouchJoyStick != null) MyInput.m_TouchJoyStick.ActionConditionMet();
 				if (MobileManager.Instance.actionButtonfaded && MobileManager.Instance.actionButtonfadeAllowed && MobileManager.Instance.blockedInTutorial)
 				{
 					MobileManager.Instance.FadetoggleActionButton();
@@ -5387,7 +5387,7 @@ public bool LetterHit()
             {
                 Flip(MyInput.GetHorizontalAxisValue());
             }
-            if (MyInput.JumpKeyDown() || MyInput.m_TouchJoyStick.OnTouchUpClick(0))
+            if (MyInput.JumpKeyDown() || (MyInput.m_TouchJoyStick != null && MyInput.m_TouchJoyStick.OnTouchUpClick(0)))
             {
                 JumpToNextLetter();
             }

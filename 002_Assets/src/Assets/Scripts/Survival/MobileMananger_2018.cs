@@ -1096,7 +1096,7 @@ public class MobileManager : MonoBehaviour
         {
             SetUpArrorActive(false);
             color.a = 0.3f;
-            MyInput.m_TouchJoyStick.SetActionButtonFalse();
+            if (MyInput.m_TouchJoyStick != null) MyInput.m_TouchJoyStick.SetActionButtonFalse();
             actionButtonfaded = true;
         }
 
