@@ -90,9 +90,6 @@ public abstract class GameTest : IDisposable
 
     protected static void Press(KeyCode key)
     {
-        HostInput.SetKey(key, true);
-        Engine.RunFrames(1);
-        HostInput.SetKey(key, false);
-        Engine.RunFrames(1);
+        MenuScene.Press(key);
     }
 }
