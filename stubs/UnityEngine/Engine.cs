@@ -132,11 +132,12 @@ namespace UnityStandIn
         // goes down (a first touch acts as the mouse), OnMouseUp to the same object when it goes up.
         static void SendMouseMessages()
         {
-            if (Input.GetMouseButtonDown(0) && Camera.main != null)
+            Camera camera = Input.GetMouseButtonDown(0) ? Camera.main : null;
+            if (camera != null)
             {
                 Vector3 pointer = Input.mousePosition;
-                pointer.z = -Camera.main.transform.position.z;
-                Collider2D hit = Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(pointer));
+                pointer.z = -camera.transform.position.z;
+                Collider2D hit = Physics2D.OverlapPoint(camera.ScreenToWorldPoint(pointer));
                 s_MouseDownObject = hit == null ? null : hit.gameObject;
                 if (s_MouseDownObject != null) SendEngineMessage(s_MouseDownObject, "OnMouseDown", null);
             }
