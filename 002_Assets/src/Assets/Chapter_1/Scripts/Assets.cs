@@ -617,7 +617,7 @@ public class Assets : MonoBehaviour {
 			}
 			if (!secondHintWasActivated) {
 				foreach (AssetHintTrigger assetHintTrigger in HintSystem.Instance.secondaryAssetHintTriggers) {
-					if (HintIsTriggered (assetHintTrigger, wordCraft)) {
+					if (assetType == assetHintTrigger.assetType && wordCraft == assetHintTrigger.wordCraft) {
 						if (HintSystem.Instance.IdOfCurrentHintArea == assetHintTrigger.hint) {
 							secondHintWasActivated = true;
 							switch (assetHintTrigger.switchBehaviour) {
