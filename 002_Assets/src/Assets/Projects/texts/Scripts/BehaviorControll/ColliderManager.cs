@@ -34,7 +34,7 @@ namespace myClasses
         }
         public static void EnableAll3DColliders(Transform thisObject, bool condition)
         {
-            Collider[] colliders = thisObject.GetComponentsInChildren<Collider>();
+            Collider[] colliders = thisObject.GetComponentsInChildren<Collider>(true);
             for(int i = 0; i < colliders.Length; i++)
             {
                 //will only set the the gameobject active (not just the collider)
