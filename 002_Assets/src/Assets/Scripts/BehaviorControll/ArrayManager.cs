@@ -29,7 +29,7 @@ namespace myClasses
             Transform vailidTransform = null;
             for(int i = 0; i < parent.childCount; i++)
             {
-                if(parent.GetChild(i).name.Contains(index.ToString()))
+                if(NameEndsWithIndex(parent.GetChild(i).name, index))
                 {
                     if(parent.GetChild(i).childCount > 0 && searchGrandChildren)
                     {
@@ -43,6 +43,16 @@ namespace myClasses
                 }
             }
             return vailidTransform;
+        }
+        static bool NameEndsWithIndex(string name, int index)
+        {
+            int end = name.Length - 1;
+            while(end >= 0 && (name[end] < '0' || name[end] > '9')) end--;
+            if(end < 0) return false;
+            int start = end;
+            while(start > 0 && name[start - 1] >= '0' && name[start - 1] <= '9') start--;
+            int number;
+            return int.TryParse(name.Substring(start, end - start + 1), out number) && number == index;
         }
 
         //Experimental please don't use 
