@@ -190,6 +190,10 @@ public class Censor : MonoBehaviour {
 			ResetBeam();
 			thisLetterBeheviour.IgnoreHero();
 			isCensoringLetter = false;
+		}else{
+			censoredLetters.Remove(censoredLetter);
+			ResetBeam();
+			isCensoringLetter = false;
 		}
 	}
 
