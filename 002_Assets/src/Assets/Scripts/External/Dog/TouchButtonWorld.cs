@@ -50,6 +50,7 @@ public class TouchButtonWorld : MonoBehaviour
 		GameObject obj = new GameObject();
 		debug = obj.AddComponent<UnityEngine.UI.Image>();
 		debug.color = new Color(Random.Range(0.0f, 1.0f), Random.Range(0.0f, 1.0f), Random.Range(0.0f, 1.0f));
+		debug.enabled = false;
 		debug.rectTransform.anchorMin = new Vector2(0, 0);
 		debug.rectTransform.anchorMax = new Vector2(0, 0);
 		debug.rectTransform.pivot = new Vector2(0.5f, 0.5f);
