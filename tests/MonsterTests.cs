@@ -186,6 +186,22 @@ public class MonsterTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
+
+    // a golden word's light that reaches the Hate before its sonar has seen the word drives it back (repelling)
+    [Fact]
+    public void GoldenLightDrivesTheHateBack()
+    {
+        string word = "love";
+        Level(-10, word.Select(c => LetterPrefab(c.ToString(), 1f)).ToArray(), word.Select((c, i) => new Vector3(4 + i * 1.1f, 0.05f, 0)).ToArray());
+        Engine.RunSeconds(2f);
+        HateMonster hate = Hate(new Vector3(6, 1, 0));
+        Engine.RunFrames(1);
+        hate.gameObject.SendMessage("Activate");
+        Engine.RunSeconds(0.5f);
+        Assert.True(hate.transform.GetChild(0).GetComponent<Animator>().GetBool("repell"));
+        Assert.True(hate.transform.position.x > 7f, "driven back: x = " + hate.transform.position.x);
+        Assert.Empty(Engine.Exceptions);
+    }
     // the Hate prefab: body, sprites (animator, animation events), the reaction triggers and where the hero is held
     static HateMonster Hate(Vector3 position)
     {

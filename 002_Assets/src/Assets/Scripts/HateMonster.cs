@@ -970,7 +970,7 @@ public class HateMonster : MonoBehaviour, EndFightMonsterInterface
         {
             mTransToGold = 0f;
         }
-        if (goldenSonarTransform.position.x > thisTransform.position.x)
+        if (goldenSonarTransform != null && goldenSonarTransform.position.x > thisTransform.position.x)
         {
             mTransToGold = -repellSpeed;
         }
