@@ -68,6 +68,7 @@ public class Lie : MonoBehaviour
 	private bool rightWallHit;
 	private bool leftWallHit;
 	private Vector2 wallHitPoint;
+	private Vector2 rightWallHitPoint;
 
 	public Transform[] lieAnimatedLetters;
 	public GameObject justMonsterSprites;
@@ -962,7 +963,7 @@ public class Lie : MonoBehaviour
 
 		if (rightWallHit) {
 			if (i == lieLetters.Length - 1) {
-				lieLettersEndHorizontalPositions [i].x = wallHitPoint.x - 1.0f;
+				lieLettersEndHorizontalPositions [i].x = rightWallHitPoint.x - 1.0f;
 			}
 		}
 
@@ -997,7 +998,11 @@ public class Lie : MonoBehaviour
 		RaycastHit2D hit = Physics2D.Raycast (ray.origin, ray.direction, rayLength, World.staticWCGround);
 		
 		if (hit) {
-			wallHitPoint = hit.point;
+			if (direction.x > 0.0f) {
+				rightWallHitPoint = hit.point;
+			} else {
+				wallHitPoint = hit.point;
+			}
 		}
 		
 		return (bool)hit;
