@@ -162,7 +162,7 @@ public class MobileManager : MonoBehaviour
             wsTutorialDone = false;
         }
 
-        if (LanguageManager.GetInstance().isChinese())
+        if (!isInCreditsScene && LanguageManager.GetInstance().isChinese())
         {
             SwitchToChineseGraphics();
         }
