@@ -3086,9 +3086,12 @@ public class WordCraft : MonoBehaviour
         for (int i = 0; i < sub_words.Length; i++)
         {
             int justWordIndex = justWords.IndexOf(sub_words[i]);
-            justWords.RemoveAt(justWordIndex);
-            justWordsCrafted.RemoveAt(justWordIndex);
-            justWordsActivated.RemoveAt(justWordIndex);
+            if (justWordIndex != -1)
+            {
+                justWords.RemoveAt(justWordIndex);
+                justWordsCrafted.RemoveAt(justWordIndex);
+                justWordsActivated.RemoveAt(justWordIndex);
+            }
         }
     }
 
