@@ -384,7 +384,7 @@ public class WorldEasterEggs : MonoBehaviour
 		case (int)EasterEggIndexes.OLD:
 		case (int)EasterEggIndexes.RETRO:
 			StartCoroutine(Camera.main.GetComponent<MainCamera>().ActivatePastEffectIn(0.15f, true));
-			wordPosition.Add(easterEggIndex, Vector2.zero);
+			wordPosition.Add(easterEggIndex, wordcraftLetters[0].thisTransform.position);
 			break;
 		case (int)EasterEggIndexes.WASP:
 		case (int)EasterEggIndexes.SWARM:
