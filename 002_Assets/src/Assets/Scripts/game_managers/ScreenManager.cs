@@ -37,6 +37,7 @@ public class ScreenManager : MonoBehaviour {
 	void Awake() {
 		if (mInstance != null) {
 			Destroy (gameObject);
+			return;
 		} 
 		
 		mInstance = this;
