@@ -2827,7 +2827,7 @@ public class Menu : MonoBehaviour {
         menuPointHorizontalPosition = new int[menuPointsCount];         // defines menu spritesize horizontally
         textSize = new Vector2[menuPointsCount];                        // defines actual menu spritesize
 
-        if (menuPointsCount < selectionIndex)
+        if (menuPointsCount <= selectionIndex)
         {
             selectionIndex = 0;
             mMenuSelection.SetSelectionIndex(selectionIndex);
