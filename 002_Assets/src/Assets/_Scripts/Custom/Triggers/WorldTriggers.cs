@@ -472,7 +472,7 @@ public class WorldTriggers : MonoBehaviour
 	{
 		for(int index = 0; index < objectsBeforeTriggerPrefabs.Length; index++)
 		{
-			GameObject prefabInstantiated = Instantiate(objectsBeforeTriggerPrefabs[index], objectsBeforeTriggerPrefabsPositions[index].position, spawnPositions[index].rotation) as GameObject;
+			GameObject prefabInstantiated = Instantiate(objectsBeforeTriggerPrefabs[index], objectsBeforeTriggerPrefabsPositions[index].position, objectsBeforeTriggerPrefabsPositions[index].rotation) as GameObject;
 			World.additionalGameObjects.Add(prefabInstantiated);
 			prefabInstantiated.transform.parent = spawnParent;
 		}
