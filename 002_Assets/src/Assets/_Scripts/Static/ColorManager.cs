@@ -20,6 +20,7 @@ namespace myClasses
 				float newOpacity = opacityIndex;
 				newOpacity = Mathf.Clamp(opacityIndex/255f, 0, 1);
 				overlayScript.predefinedColors[colorIndex].a = newOpacity;
+				overlayScript.overlayColor = overlayScript.predefinedColors[colorIndex];
 			}
 		}
 	}
