@@ -224,6 +224,10 @@ public class Display : MonoBehaviour
 		{
 			return;
 		}
+		if (mycollider.tag != "Player")
+		{
+			return;
+		}
 		ActivateDisplay(false, string.Empty);
 		StartCoroutine(CancelDisplayUse());
 		base.gameObject.transform.parent.transform.GetComponent<UseMachine>().SetHighlightColors(false, true);
