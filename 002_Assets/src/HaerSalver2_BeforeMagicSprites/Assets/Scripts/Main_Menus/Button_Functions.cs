@@ -172,7 +172,7 @@ public class Button_Functions : MonoBehaviour
 			wsTutorialDone = false;
 		} 
 			
-		if (LanguageManager.GetInstance ().isChinese ()) {
+		if (!isInCreditsScene && LanguageManager.GetInstance ().isChinese ()) {
 			SwitchToChineseGraphics();
 		}
 	}
