@@ -206,8 +206,9 @@ public class BackgroundParallax : MonoBehaviour
         int backGroundIndex = int.Parse(splittedBackgroundName[1]) - 1;
         int backGroundPositionIndex = int.Parse(splittedBackgroundName[2]);
         string backgroundPath = isForeground ? this.backGroundsPath + "foreground_1_" + backGroundPositionIndex : this.backGroundsPath + "background_" + (backGroundIndex + 1) + "_" + backGroundPositionIndex;
-        this.backgrounds[backGroundIndex][backGroundPositionIndex] = Resources.Load<Transform>(backgroundPath);
-        GameObject realBackground = this.backgrounds[backGroundIndex][backGroundPositionIndex].gameObject;
+        Transform[] parallaxLayer = isForeground ? this.foregroundsPrefabs : this.backgrounds[backGroundIndex];
+        parallaxLayer[backGroundPositionIndex] = Resources.Load<Transform>(backgroundPath);
+        GameObject realBackground = parallaxLayer[backGroundPositionIndex].gameObject;
         GameObject spawn = Instantiate(realBackground, backgroundRoot.position, Quaternion.identity);
         spawn.transform.parent = backgroundRoot;
         spawn.name = backgroundName;
