@@ -233,7 +233,7 @@ public class CameraFollow : MonoBehaviour
 	{
 		bool heroCondition = false;
 
-		if(hero && heroRigidBody)
+		if(hero)
 		{
 			if(hero.GetComponent<HeroController>())
 			{
@@ -252,10 +252,10 @@ public class CameraFollow : MonoBehaviour
 				}
 			}
 		
-			if(thisTransform.position.x - hero.position.x < -xMargin 
+			if(heroRigidBody && (thisTransform.position.x - hero.position.x < -xMargin 
 			&& (heroRigidBody.velocity.x > 0 || RopeGrabbed()) 
 			|| thisTransform.position.x - hero.position.x > xMargin 
-			&& (heroRigidBody.velocity.x < 0 || RopeGrabbed()) || World.playingIntro)
+			&& (heroRigidBody.velocity.x < 0 || RopeGrabbed()) || World.playingIntro))
 				heroCondition = true;
 		}
 
