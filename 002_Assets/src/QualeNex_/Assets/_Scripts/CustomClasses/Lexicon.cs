@@ -14,7 +14,7 @@ public class Lexicon
         TextAsset bindata = Resources.Load(_filePath) as TextAsset;
         string stuff = bindata.text;
 
-        foreach (string nextLine in stuff.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.RemoveEmptyEntries))
+        foreach (string nextLine in stuff.Split(new char[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries))
         {
             if (nextLine != null)
             {
@@ -31,7 +31,7 @@ public class Lexicon
         TextAsset bindataAnt = Resources.Load(_filePathAntonyms) as TextAsset;
         string stuffAnt = bindataAnt.text;
 
-        foreach (string nextLine in stuffAnt.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.RemoveEmptyEntries))
+        foreach (string nextLine in stuffAnt.Split(new char[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries))
         {
             string line = nextLine.Trim();
             line = line.Replace("\r", string.Empty);
