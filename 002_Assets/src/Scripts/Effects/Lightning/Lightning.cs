@@ -64,6 +64,7 @@ public class Lightning : MonoBehaviour
     private void GetLigtMasks()
     {
         lightningMasks = GameObject.FindGameObjectsWithTag("lightning_mask"); //Get all lightning masks with appropriate tag
+        World.lightningMasks = lightningMasks;
         foreach (GameObject lightningMask in lightningMasks)  //For every lightning mask
         {
             SpriteRenderer lightningMaskSpriteRenderer = lightningMask.GetComponent<SpriteRenderer>(); //get spriteRenderer component
