@@ -717,6 +717,24 @@ public class FenrirCinematicTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
+    // With "life", "live", "care" and "pure" used, some draws of the spawnsor's letters find no third word that keeps
+    // clear of a used word; the last candidate is then taken instead of drawing for ever.
+    [Fact]
+    public void SpawnsorLettersAreChosenWhenFewGoldenWordsAreLeft()
+    {
+        Arena a = BeginFight();
+        UnityEngine.Random.seed = 7;
+        for (int i = 0; i < 20; i++)
+        {
+            World.bossFightGoldenWords = new List<string> { "hope", "love", "save", "safe", "heal", "cure", "calm", "kind" };
+            World.bossFightUsedGoldenWords = new List<string> { "life", "live", "care", "pure" };
+            var draw = new System.Threading.Thread(() => a.events.SendMessage("ReconfigureUseMachine")) { IsBackground = true };
+            draw.Start();
+            Assert.True(draw.Join(2000), "draw " + i + " ended");
+        }
+        Assert.Empty(Engine.Exceptions);
+    }
+
     // When the hero dies the fight goes back to the memorized phase, and a phase change arriving meanwhile is ignored.
     [Fact]
     public void PhaseIsKeptAcrossTheHerosDeath()

@@ -513,7 +513,7 @@ public class FenrirFight : MonoBehaviour, ReactToCinematic
                 candidateGoldenWords.Remove(wordInFirstPos);
             }
 
-            if (CandidateLettersFormUsedWords(firstCandidateWords.ToArray()) && candidateGoldenWords.Count > 0)
+            if (CandidateLettersFormUsedWords(firstCandidateWords.ToArray()) && !candidateGoldenWords.Contains(wordInFirstPos))
             {
                 firstCandidateWords.Remove(wordInFirstPos);
                 i -= 1;
