@@ -52,7 +52,7 @@ public class HeroInkManager : MonoBehaviour
 		lastDelay = randomLinkDelay;
 		
 		inkController[animatorIndex].StopAllCoroutines();
-		StartCoroutine(inkController[animatorIndex].SetAnimatorIn(randomLinkDelay, myInkAnimationindex));
+		inkController[animatorIndex].StartCoroutine(inkController[animatorIndex].SetAnimatorIn(randomLinkDelay, myInkAnimationindex));
 	}
 
 
