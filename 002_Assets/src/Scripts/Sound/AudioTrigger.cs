@@ -16,6 +16,7 @@ public class AudioTrigger : MonoBehaviour {
 	void Start (){
 		triggerEntered = false;
 		aSource = GetComponent <AudioSource>();
+		volume = aSource.volume;
 		Sound.LoadAudioClip(aSource, SwitchAudioClip());
 	}
 	
