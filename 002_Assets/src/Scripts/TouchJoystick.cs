@@ -177,7 +177,7 @@ public class TouchJoystick : MonoBehaviour
                 m_AxisLerp.x = 0;
             }
 
-            if ( GetX() > 0.1f || GetY() > 0.1f )
+            if ( Mathf.Abs( GetX() ) > 0.1f || Mathf.Abs( GetY() ) > 0.1f )
             {
                 m_AxisHasBeenUsed = true;
                 m_ActionContidionMet = false;
