@@ -88,6 +88,7 @@ public class DoomMonster : MonoBehaviour, EndFightMonsterInterface
 
 	int mAnimationIndexBreakWall = 2;	// starts with 3th index
 	int mLastAnimationBreakWall = 2;
+	Coroutine mBreakWallRoutine;
 
 	public bool afterGarmrBuildUpDoom;
 
@@ -889,7 +890,11 @@ public class DoomMonster : MonoBehaviour, EndFightMonsterInterface
 		{
 			mAnimationIndexBreakWall = 2;
 			mLastAnimationBreakWall = 2;
-			StartCoroutine(BreakWallAgain());	
+			if (mBreakWallRoutine != null)
+			{
+				StopCoroutine(mBreakWallRoutine);
+			}
+			mBreakWallRoutine = StartCoroutine(BreakWallAgain());	
 		}
 	}
 
@@ -902,7 +907,14 @@ public class DoomMonster : MonoBehaviour, EndFightMonsterInterface
 
 		animator.SetInteger("breakWallAnimation", -1);
 
-		StartCoroutine(BreakWallAgain());		
+		if (doomMonsterActive == false)
+		{
+			mBreakWallRoutine = StartCoroutine(BreakWallAgain());
+		}
+		else
+		{
+			mBreakWallRoutine = null;
+		}
 	}
 
 	private bool DoomAgroReactionTriggered()
