@@ -381,6 +381,9 @@ public class Trigger : MonoBehaviour {
 
   public void ResetLetterP() {
     // Missing last letter for this word (now the first)
+    if (!wordCraftLetters[3]) {
+      return;
+    }
     wordCraftLetters[3].horizontalWCIndex = -1;
     wordCraftLetters[3].animator.SetBool("activate", false);
   }
