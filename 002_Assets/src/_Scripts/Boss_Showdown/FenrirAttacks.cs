@@ -132,6 +132,10 @@ public class FenrirAttacks : RecurringEvent {
             fenrirFight.SetFenrirBoolTrue( "hero_is_middle_left" );            
         }
 
+        if (middle.ContainsHorizontally(heroX)){
+            fenrirFight.SetFenrirBoolTrue( "hero_is_middle" );
+        }
+
         if (middleRight.ContainsHorizontally(heroX)){
             fenrirFight.SetFenrirBoolTrue( "hero_is_middle_right" );            
         }
