@@ -89,8 +89,6 @@ public class MonsterAttacks : RecurringEvent
 		yield return new WaitForSeconds (seconds);
 
 		fenrirFight.SetFenrirSpawnsorActive (condition);
-
-		StartCoroutine (SetFenrirSpawnsorBoolIn (1.0f, true));
 	}
 
 	IEnumerator CallOnSpawned(EndFightMonsterInterface teleportableMonster)
