@@ -53,6 +53,8 @@ public class FenrirSmashOrUndergroundAttack : RecurringEvent
             fenrirFight.SetFenrirBoolTrue("hero_is_left");
         if(middleLeft.ContainsHorizontally(heroX))
             fenrirFight.SetFenrirBoolTrue("hero_is_middle_left");
+        if(middle.ContainsHorizontally(heroX))
+            fenrirFight.SetFenrirBoolTrue("hero_is_middle");
         if(middleRight.ContainsHorizontally(heroX))
             fenrirFight.SetFenrirBoolTrue("hero_is_middle_right");
         if(right.ContainsHorizontally(heroX))
