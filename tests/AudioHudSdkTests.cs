@@ -7,7 +7,7 @@ using UnityStandIn;
 using Xunit;
 using static LevelScene;
 
-// Issue 13: audio (jobs.md 32), mobile HUD and pause (34), publisher SDK (35), achievements (36), mini-games (37).
+// Audio, mobile HUD and pause, publisher SDK, achievements, mini-games.
 public class AudioHudSdkTests : GameTest
 {
     // the platform's achievements outlive a run of the game; each test starts with a player who has none
@@ -16,7 +16,7 @@ public class AudioHudSdkTests : GameTest
         PlatformAchievements.Reset();
     }
 
-    // ---------------------------------------------------------------- job 32: audio
+    // ---------------------------------------------------------------- audio
 
     [Fact]
     public void AudioEventStringPlaysTheNamedClipOnTheNamedSource()
@@ -233,7 +233,7 @@ public class AudioHudSdkTests : GameTest
         return world;
     }
 
-    // ---------------------------------------------------------------- job 34: mobile HUD and pause
+    // ---------------------------------------------------------------- mobile HUD and pause
 
     [Fact]
     public void MenuButtonPausesTheGameAndTheSoundToggleIsSaved()
@@ -346,7 +346,7 @@ public class AudioHudSdkTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // ---------------------------------------------------------------- job 35: publisher SDK
+    // ---------------------------------------------------------------- publisher SDK
 
     [Fact]
     public void UnpaidGameGetsTheAdTimerAndARewardedAdResetsIt()
@@ -453,7 +453,7 @@ public class AudioHudSdkTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // ---------------------------------------------------------------- job 36: achievements and leaderboards
+    // ---------------------------------------------------------------- achievements and leaderboards
 
     [Fact]
     public void FoundQuoteAndFinishedChapterReachThePlatform()
@@ -579,7 +579,7 @@ public class AudioHudSdkTests : GameTest
         return door;
     }
 
-    // ---------------------------------------------------------------- job 37: mini-games
+    // ---------------------------------------------------------------- mini-games
 
     [Fact]
     public void WordHunterScoresAWordCraftedFromDispensedLetters()

@@ -7,7 +7,7 @@ using UnityStandIn;
 using Xunit;
 using static LevelScene;
 
-// Jobs 29 (the Fenrir boss fight and its word tubes) and 30 (cinematics and chapter end).
+// The Fenrir boss fight and its word tubes; cinematics and chapter end.
 public class FenrirCinematicTests : GameTest
 {
     const int BossFightScene = 4; // chapter 3 is scene chapter + 1
@@ -382,7 +382,7 @@ public class FenrirCinematicTests : GameTest
         return arena;
     }
 
-    // ---- job 29: the Fenrir fight and the word tubes ----
+    // ---- the Fenrir fight and the word tubes ----
 
     [Fact]
     public void BossFightBeginsPhasesAdvanceOnGoldenWordsAndWinUnlocksChapter3()
@@ -753,7 +753,7 @@ public class FenrirCinematicTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // ---- job 30: cinematics and chapter end ----
+    // ---- cinematics and chapter end ----
 
     [Fact]
     public void CinematicTriggerBlocksHeroAndChapterEndLoadsNextChapter()

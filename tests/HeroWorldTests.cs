@@ -7,7 +7,7 @@ using static LevelScene;
 
 public class HeroWorldTests : GameTest
 {
-    // ---------- Input mapping (jobs.md 7) ----------
+    // ---------- Input mapping ----------
 
     [Fact]
     public void InputMapping_KeysAndPadAnswerTheHerosQueries()
@@ -63,7 +63,7 @@ public class HeroWorldTests : GameTest
     }
 
 
-    // ---------- Hero moves (jobs.md 8) ----------
+    // ---------- Hero moves ----------
 
     [Fact]
     public void HeroMoves_RunsWalksJumpsAndLands()
@@ -229,7 +229,7 @@ public class HeroWorldTests : GameTest
         HostInput.SetAxis("Horizontal", axis);
     }
 
-    // ---------- Letters carried (jobs.md 9) ----------
+    // ---------- Letters carried ----------
 
     [Fact]
     public void LettersCarried_ActionKeyGripsTheLetterUpLiftsItItFollowsAndIsThrown()
@@ -338,7 +338,7 @@ public class HeroWorldTests : GameTest
         segment.spawnPositions[0].localPosition = localPosition;
     }
 
-    // ---------- Letters: physics, hazards, respawn (jobs.md 12) ----------
+    // ---------- Letters: physics, hazards, respawn ----------
 
     [Fact]
     public void Letters_ALetterFallingOnSpikesIsDestroyedAndRespawnedIntoTheSpawnObjects()
@@ -386,7 +386,7 @@ public class HeroWorldTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // ---------- Death and respawn (jobs.md 10) ----------
+    // ---------- Death and respawn ----------
 
     [Fact]
     public void Death_HazardKillsHeroAndWorldRespawnsItAndResetsTheSegment()
@@ -437,7 +437,7 @@ public class HeroWorldTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // ---------- Level segments (jobs.md 11) ----------
+    // ---------- Level segments ----------
 
     [Fact]
     public void Segments_EnteringTheNextSegmentConfiguresIt()
@@ -462,7 +462,7 @@ public class HeroWorldTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // ---------- Camera (jobs.md 31) ----------
+    // ---------- Camera ----------
 
     [Fact]
     public void Camera_FollowsTheHeroWithinTheZonesBoundsAndZoomAndShakes()

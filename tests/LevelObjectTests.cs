@@ -6,10 +6,10 @@ using UnityStandIn;
 using Xunit;
 using static LevelScene;
 
-// Level objects: letter dispensers, teleporters, levers, triggers, hazards and background (jobs 19-23 and 33).
+// Level objects: letter dispensers, teleporters, levers, triggers, hazards and background.
 public class LevelObjectTests : GameTest
 {
-    // ---- job 19: letter dispensers ----
+    // ---- letter dispensers ----
 
     [Fact]
     public void DispenserSpawnsTheLettersChosenOnItsDisplay()
@@ -47,7 +47,7 @@ public class LevelObjectTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // ---- job 20: teleporters ----
+    // ---- teleporters ----
 
     [Fact]
     public void LettersOnEveryPadAreCentredThenTeleportedToTheirTargets()
@@ -128,7 +128,7 @@ public class LevelObjectTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // ---- job 21: levers, gates, platforms, timers ----
+    // ---- levers, gates, platforms, timers ----
 
     [Fact]
     public void PulledLeverOpensItsGateStartsTheTimerAndResets()
@@ -210,7 +210,7 @@ public class LevelObjectTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // ---- job 22: level triggers and activations ----
+    // ---- level triggers and activations ----
 
     [Fact]
     public void ActivationTriggerConfiguresAndActivatesItsAsset()
@@ -628,7 +628,7 @@ public class LevelObjectTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // ---- job 23: hazards and set pieces ----
+    // ---- hazards and set pieces ----
 
     [Fact]
     public void CrusherConfiguredByItsTriggerGoesDownAndUpInTurn()
@@ -1005,7 +1005,7 @@ public class LevelObjectTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // ---- job 33: background and decoration ----
+    // ---- background and decoration ----
 
     [Fact]
     public void ParallaxTilesFollowTheCameraAndSwitchTheirImage()

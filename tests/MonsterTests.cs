@@ -6,10 +6,10 @@ using UnityStandIn;
 using Xunit;
 using static LevelScene;
 
-// Issue 11: the monsters Fear, Hate, Lie, Doom and Propaganda (jobs.md 24-28), in a level started from the menu.
+// The monsters Fear, Hate, Lie, Doom and Propaganda, in a level started from the menu.
 public class MonsterTests : GameTest
 {
-    // jobs.md 24: Fear chases the hero, its tail stings him (knocked out, intoxicated, the sting effect), a second sting kills
+    // Fear chases the hero, its tail stings him (knocked out, intoxicated, the sting effect), a second sting kills
     [Fact]
     public void FearChasesStingsAndKillsOnTheSecondSting()
     {
@@ -101,7 +101,7 @@ public class MonsterTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // jobs.md 25: Activate starts the Hate; it walks toward the hero and kills him (rips his head)
+    // Activate starts the Hate; it walks toward the hero and kills him (rips his head)
     [Fact]
     public void HateActivatedWalksToTheHeroAndKillsHim()
     {
@@ -234,7 +234,7 @@ public class MonsterTests : GameTest
         reaction.hateMonsterScript = hate;
     }
 
-    // jobs.md 27: the hero entering the Doom's ActivationTrigger configures (ConfigureDoom) and activates it: it falls in,
+    // the hero entering the Doom's ActivationTrigger configures (ConfigureDoom) and activates it: it falls in,
     // lands, and after its landing clip's events walks to the hero and kills him
     [Fact]
     public void DoomActivatedByItsTriggerLandsWalksAndKillsTheHero()
@@ -374,7 +374,7 @@ public class MonsterTests : GameTest
         return trigger;
     }
 
-    // jobs.md 28: the Propaganda's ActivationTrigger starts its music and knocks the hero back; once built up
+    // the Propaganda's ActivationTrigger starts its music and knocks the hero back; once built up
     // (animation event), the hero entering its blow zone is blown back
     [Fact]
     public void PropagandaBlowsTheHeroBack()
@@ -399,7 +399,7 @@ public class MonsterTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // jobs.md 28: three bullets shot into its trumpets defeat the Propaganda; its defeat clip spawns a Lie in its place
+    // three bullets shot into its trumpets defeat the Propaganda; its defeat clip spawns a Lie in its place
     [Fact]
     public void ThreeTrumpetHitsDefeatThePropagandaAndSpawnALie()
     {
@@ -513,7 +513,7 @@ public class MonsterTests : GameTest
         return lie;
     }
 
-    // jobs.md 26: a Lie next to a crafted word that has an antonym in the lexicon absorbs the word's letters and spawns
+    // a Lie next to a crafted word that has an antonym in the lexicon absorbs the word's letters and spawns
     // the antonym's letters (from the letter prefabs); a word without an antonym is left alone
     [Theory]
     [InlineData("evil", "good")]

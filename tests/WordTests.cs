@@ -8,7 +8,7 @@ using Xunit;
 using Xunit.Abstractions;
 using static LevelScene;
 
-// Issue 9: word crafting, easter eggs, golden/white-bubble words, word scrambler, hints, quotes and prologue, found-words feed.
+// Word crafting, easter eggs, golden/white-bubble words, word scrambler, hints, quotes and prologue, found-words feed.
 public class WordTests : GameTest
 {
     readonly ITestOutputHelper output;
@@ -20,7 +20,7 @@ public class WordTests : GameTest
         Assert.Empty(Engine.Exceptions);
     }
 
-    // ---------------------------------------------------------------- job 13: word crafting
+    // ---------------------------------------------------------------- word crafting
 
     [Fact]
     public void Crafting_AllowedWordNextToItsAsset_ActivatesItAndSavesTheWord()
@@ -48,7 +48,7 @@ public class WordTests : GameTest
         AssertClean();
     }
 
-    // ---------------------------------------------------------------- job 14: easter eggs
+    // ---------------------------------------------------------------- easter eggs
 
     [Fact]
     public void EasterEgg_WorldWord_SpawnsItsEffect_BreakingTheWordRemovesIt()
@@ -81,7 +81,7 @@ public class WordTests : GameTest
         AssertClean();
     }
 
-    // ---------------------------------------------------------------- job 15: golden-light and white-bubble words
+    // ---------------------------------------------------------------- golden-light and white-bubble words
 
     [Fact]
     public void GoldenAndWhiteBubbleWords_PlaceTheirSonarsAtTheWord()
@@ -99,7 +99,7 @@ public class WordTests : GameTest
         AssertClean();
     }
 
-    // ---------------------------------------------------------------- job 16: word scrambler
+    // ---------------------------------------------------------------- word scrambler
 
     [Fact]
     public void Scrambler_ReordersTheWordBesideTheHero_AndPassesItBackIntoTheWorld()
@@ -284,7 +284,7 @@ public class WordTests : GameTest
         Engine.RunSeconds(0.5f);
     }
 
-    // ---------------------------------------------------------------- job 17: hints
+    // ---------------------------------------------------------------- hints
 
     [Fact]
     public void Hints_EnteringTheArea_FirstUseShowsRiddle_SecondHighlightsSolution()
@@ -340,7 +340,7 @@ public class WordTests : GameTest
         AssertClean();
     }
 
-    // ---------------------------------------------------------------- job 18: quotes and the prologue
+    // ---------------------------------------------------------------- quotes and the prologue
 
     [Fact]
     public void Quotes_HeroEntersQuoteTrigger_QuoteShownSavedAndCounted()
@@ -395,7 +395,7 @@ public class WordTests : GameTest
         AssertClean();
     }
 
-    // ---------------------------------------------------------------- job 38: found-words feed
+    // ---------------------------------------------------------------- found-words feed
 
     [Fact]
     public void FoundWordsFeed_ANewlyCraftedWord_ShowsWithTheLabel_TheOlderMovesUp()
