@@ -39,7 +39,6 @@ public class Lightning : MonoBehaviour
         RandomLightning(1.5f); //First lightning 1.5 seconds after the start
 
          StartCoroutine(myClasses.Wait.CallMethod(0.1f, "GetLigtMasks", gameObject)); //Get all lightning masks
-     World.lightningMasks = lightningMasks;
      distanceForLightning = 75;
      lightningActive = true;
 	}
