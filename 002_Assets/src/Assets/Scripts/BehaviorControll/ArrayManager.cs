@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 
 namespace myClasses
@@ -46,13 +47,9 @@ namespace myClasses
         }
         static bool NameEndsWithIndex(string name, int index)
         {
-            int end = name.Length - 1;
-            while(end >= 0 && (name[end] < '0' || name[end] > '9')) end--;
-            if(end < 0) return false;
-            int start = end;
-            while(start > 0 && name[start - 1] >= '0' && name[start - 1] <= '9') start--;
+            Match lastNumber = Regex.Match(name, "([0-9]+)[^0-9]*$");
             int number;
-            return int.TryParse(name.Substring(start, end - start + 1), out number) && number == index;
+            return lastNumber.Success && int.TryParse(lastNumber.Groups[1].Value, out number) && number == index;
         }
 
         //Experimental please don't use 
