@@ -110,8 +110,9 @@ public class LevelObjectTests : GameTest
         LetterBehaviour a = LetterAt("a", 10.4f), b = LetterAt("b", 13.7f);
         Engine.RunFrames(2);
 
-        tankObject.SendMessage("Activate");                                        // its activation trigger arms it,
-        events.CheckToSpawnMonster();                                              // its animation brings a monster
+        tankObject.SendMessage("Activate");                                        // its activation trigger brings a monster
+        Assert.NotNull(tank.mSpawnedMonster);
+        events.CheckToSpawnMonster();                                              // its animation brings no second while busy
         Engine.RunSeconds(2.5f);
         Assert.True(tube.teleportIsBusy);                                          // a monster walks into the tank
         Assert.True(tankObject.GetComponentInChildren<Animator>().GetBool("red_blinking"));

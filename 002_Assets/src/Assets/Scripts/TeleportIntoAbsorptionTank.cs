@@ -45,8 +45,8 @@ public class TeleportIntoAbsorptionTank : MonoBehaviour
 
     public void Activate()
     {
-        CheckToSpawnMonster();
         mHasBeenActivated = true;
+        CheckToSpawnMonster();
     }
 
     public void CheckToSpawnMonster()
