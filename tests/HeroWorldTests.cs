@@ -499,6 +499,8 @@ public class HeroWorldTests : GameTest
         Engine.RunSeconds(1.5f);
         Assert.Equal(Vector3.zero, Camera.main.transform.localPosition);
 
+        World.ChangeRenderColor(Color.gray, 1f);                    // the level's light takes the colour asked for
+        Assert.Equal(Color.gray, RenderSettings.ambientLight);
         MainCamera effects = Camera.main.GetComponent<MainCamera>();
         effects.ActivatePastEffect(true);
         Assert.True(Camera.main.GetComponent<NoiseEffect>().enabled);

@@ -807,7 +807,6 @@ public class World : MonoBehaviour
 				{
 					RenderSettings.ambientLight = newColor;
 					Debug.Log ("Setting custom Render Color for Chapter 3");
-					RenderSettings.ambientLight = Menu.GetDefaultChaptersBrightness();
 				}
 			
 				SunLight.ChangeLightIntensity (sunLightMultiplicator);
